@@ -58,12 +58,12 @@ public class CBookController
 
 				if (vol == 1)
 				{
-					t.BookType      = bookType.bible;
+					t.BookType      = bookType.BIBLE;
 					t.isSingleChapter = isdisplay == false;
 				}
 				else
 				{
-					t.BookType          = bookType.chapterBook;
+					t.BookType          = bookType.BOOK;
 				}
 
 				texts.Add(t);
@@ -103,7 +103,7 @@ public class CBookController
 
 			sql += where;
 			
-			if (bk.BookType == bookType.bible && bk.isSingleChapter == false)
+			if (bk.BookType == bookType.BIBLE && bk.isSingleChapter == false)
 				sql += " order by id, chapter ";
 
 			DataSet ds = data.getDataSet(sql);
@@ -117,7 +117,7 @@ public class CBookController
 			for (int ptr=0;ptr < ds.Tables[0].Rows.Count;ptr++)
 			{
 				DataRow row = ds.Tables[0].Rows[ptr];
-				if (bk.BookType != bookType.bible 
+				if (bk.BookType != bookType.BIBLE 
 					|| !(row["name"].ToString().Equals(lastName)))
 				{
 					lastName = row["name"].ToString();
@@ -141,7 +141,7 @@ public class CBookController
 				// we add subchapters for Chapter Books
 				// we do not add subchapters for single chapters in Chapter Books
 				//    these shown as toplevels nodes
-				if (bk.BookType == bookType.bible && bk.isSingleChapter == false)
+				if (bk.BookType == bookType.BIBLE && bk.isSingleChapter == false)
 				{
 					treeLabel = "";
 					treeLabel = row["name"].ToString() + " Chapter: "+row["chapter"].ToString();

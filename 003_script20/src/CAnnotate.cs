@@ -33,14 +33,14 @@ namespace script2_0
             m_chapterNum.chapterId = -1;
             m_textOp = new CTextOp(m_app);
             mBindBook = pBindBook;
-            m_bindToForm = (Form)mBindBook;
+            m_bindToForm = mBindBook;
         }
         public CAnnotate(CApplication pApp, frmScripture pBindScript): base(pApp, pBindScript)
         {
             m_app = pApp;
             m_chapterNum.chapterId = -1;
             mBindScript = pBindScript;
-            m_bindToForm = (Form)mBindScript;
+            m_bindToForm = mBindScript;
             m_textOp = new CTextOp(m_app);
         }
         #endregion

@@ -188,17 +188,17 @@ namespace script2_0
 				int typ = (int)row["type"];
 				temp = (bool) row["useView"];
 
-				// Only type 1 texts with useView set get the ChapterHeader list table. Type 2
+				// Only type 1 texts with useView set get the ChapterHeader list table. Type 1
 				// means a Bible, and any other type is a text that is single-chapter when useView
 				// is off.
 				if(temp && typ == 1)
 					book.ListTable = listTableName;
 
-				if(typ == 2)
+				if(typ == 1)
 					book.BookType = bookType.BIBLE;
 				else
 				{
-					book.BookType = bookType.TEXT;
+					book.BookType = bookType.BOOK;
 					book.isSingleChapter = !temp;
 				}
 				

@@ -53,8 +53,8 @@ namespace script2_0
       m_baseForm = pBase;
       activeType = this.m_baseForm.wt;
       // load the history box
-      m_app.getHistoryMgr.addHistoryWatcher(historyType.In,new ComboBox());
-      m_app.getHistoryMgr.addHistoryWatcher(historyType.ViewBrowse,new ComboBox());
+      m_app.getHistoryMgr.addHistoryWatcher(historyType.DOCUMENT_OPEN,new ComboBox());
+      m_app.getHistoryMgr.addHistoryWatcher(historyType.BROWSER_NAV,new ComboBox());
     }
 
     public CApplicationMenu(CApplication pApp)
@@ -62,8 +62,8 @@ namespace script2_0
       m_app = pApp;
       winIds = new ArrayList();
       // load the history box
-      m_app.getHistoryMgr.addHistoryWatcher(historyType.In,new ComboBox());
-      m_app.getHistoryMgr.addHistoryWatcher(historyType.ViewBrowse,new ComboBox());
+      m_app.getHistoryMgr.addHistoryWatcher(historyType.DOCUMENT_OPEN,new ComboBox());
+      m_app.getHistoryMgr.addHistoryWatcher(historyType.BROWSER_NAV,new ComboBox());
     }
 
     /// <summary>
@@ -100,9 +100,9 @@ namespace script2_0
     {
       switch(activeType) 
       {
-        case WindowType.Commentary:
+        case WindowType.WINTYPE_BIBLIOGRAPHY:
           break;
-        case WindowType.Scripture:
+        case WindowType.WINTYPE_SCRIPTURE:
           try
           {
             ((frmScripture)m_baseForm).searchSelected();
@@ -111,7 +111,7 @@ namespace script2_0
           {
           }
           break;
-        case WindowType.ScripturalVerse:
+        case WindowType.WINTYPE_DIGITALBOOK:
           try
           {
             ((frmBook)m_baseForm).searchSelected();
@@ -132,7 +132,7 @@ namespace script2_0
     {
       switch(activeType) 
       {
-        case WindowType.Commentary:
+        case WindowType.WINTYPE_BIBLIOGRAPHY:
           try
           {
           m_baseForm.putTextInDoc();
@@ -141,7 +141,7 @@ namespace script2_0
           {
           }
           break;
-        case WindowType.Scripture:
+        case WindowType.WINTYPE_SCRIPTURE:
           try
           {
           m_baseForm.putTextInDoc();
@@ -150,7 +150,7 @@ namespace script2_0
           {
           }
           break;
-        case WindowType.ScripturalVerse:
+        case WindowType.WINTYPE_DIGITALBOOK:
           try
           {
           m_baseForm.putTextInDoc();
@@ -274,27 +274,27 @@ namespace script2_0
       switch(nId) 
       {
         case 0:
-          m_app.mainWindow.opFormFactory(bookType.Scripture,-1);
+          m_app.mainWindow.opFormFactory(bookType.BIBLE,-1);
           break;
         case 1:
-          m_app.mainWindow.opFormFactory(bookType.ScripturalVerse,-1);
+          m_app.mainWindow.opFormFactory(bookType.DIGITAL,-1);
           break;
         // "Open File" and "New Text File" both open a text window. Only the second argument, 1 or
         // 0, tells them apart.
         case 2:
-          m_app.mainWindow.opFormFactory(bookType.In,1);
+          m_app.mainWindow.opFormFactory(bookType.DOCUMENT,1);
           break;
         case 3:
-          m_app.mainWindow.opFormFactory(bookType.In,0);
+          m_app.mainWindow.opFormFactory(bookType.DOCUMENT,0);
           break;
         case 5:
-          m_app.mainWindow.opFormFactory(bookType.Commentary,-1);
+          m_app.mainWindow.opFormFactory(bookType.BIBLIOGRAPHY,-1);
           break;
         case 7:
-          m_app.mainWindow.opFormFactory(bookType.ViewBrowse,-1);
+          m_app.mainWindow.opFormFactory(bookType.WWW,-1);
           break;
         case 8:
-          m_app.mainWindow.opFormFactory(bookType.HyperText,-1);
+          m_app.mainWindow.opFormFactory(bookType.HYPERTEXT,-1);
           break;
         default:
           break;
@@ -308,7 +308,7 @@ namespace script2_0
     {
       // Recent-file history items carry the file path as their Text, and it is passed to the new
       // window unchanged.
-      frmTextFile frm = (frmTextFile)m_app.mainWindow.opFormFactory(bookType.In,0);
+      frmTextFile frm = (frmTextFile)m_app.mainWindow.opFormFactory(bookType.DOCUMENT,0);
       frm.MdiParent = m_app.mainWindow;
       frm.Show();
       frm.loadDocOnOpen(((MenuItem)sender).Text);
@@ -525,50 +525,50 @@ namespace script2_0
         // paste, cut, undo and select-all handlers act on whichever control was set last.
         switch(m_baseForm.documentBase.documentType)
         {
-          case bookType.Scripture:
+          case bookType.BIBLE:
             displayText = ((frmScripture)m_baseForm).getDisplayText;
             mnuX.MenuItems.Add(makeScriptMenu());
             nuItem = new MenuItem();
             nuItem.Text = "Edit";
-            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.Scripture));
+            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.BIBLE));
             break;
           // Grammar documents reuse the scripture menus and are cast to frmScripture.
-          case bookType.Grammar:
+          case bookType.BOOK:
             displayText = ((frmScripture)m_baseForm).getDisplayText;
             mnuX.MenuItems.Add(makeScriptMenu());
             nuItem = new MenuItem();
             nuItem.Text = "Edit";
-            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.Scripture));
+            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.BIBLE));
             break;
-          case bookType.Commentary:
+          case bookType.BIBLIOGRAPHY:
             nuItem = new MenuItem();
             nuItem.Text = "Bibliography";
             mnuX.MenuItems.Add(makeBiblioMenu());
             break;
-          case bookType.ViewBrowse:
+          case bookType.WWW:
             nuItem = new MenuItem();
             nuItem.Text = "Browser";
             mnuX.MenuItems.Add(makeBrowserMenu());
             break;
-          case bookType.In:
+          case bookType.DOCUMENT:
             displayText = ((frmTextFile)m_baseForm).getDisplayText;
             mnuX.MenuItems.Add(makeTextMenu());
             nuItem = new MenuItem();
             nuItem.Text = "Edit";
-            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.In));
+            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.DOCUMENT));
             break;
-          case bookType.HyperText:
+          case bookType.HYPERTEXT:
             mnuX.MenuItems.Add(makeHyperTextMenu());
             nuItem = new MenuItem();
             nuItem.Text = "Edit";
-            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.HyperText));
+            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.HYPERTEXT));
             break;
-          case bookType.ScripturalVerse:
+          case bookType.DIGITAL:
             displayText = ((frmBook)m_baseForm).getDisplayText;
             mnuX.MenuItems.Add(makeBookMenu());
             nuItem = new MenuItem();
             nuItem.Text = "Edit";
-            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.ScripturalVerse));
+            mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.DIGITAL));
             break;
         }
         nuItem = null;
@@ -617,7 +617,7 @@ namespace script2_0
       deepMenu.Text = "Recent Files"; 
       try 
       {
-        deepMenu.MenuItems.AddRange(getHistMenu(historyType.In));
+        deepMenu.MenuItems.AddRange(getHistMenu(historyType.DOCUMENT_OPEN));
       }
       catch(Exception e)
       {
@@ -642,7 +642,7 @@ namespace script2_0
       deepMenu.Text = "Browser History";
       try
       {
-        deepMenu.MenuItems.AddRange(getHistMenu(historyType.ViewBrowse));
+        deepMenu.MenuItems.AddRange(getHistMenu(historyType.BROWSER_NAV));
         mHist.MenuItems.Add(deepMenu);
       }
       catch(Exception gh)
@@ -1076,7 +1076,7 @@ namespace script2_0
       MenuItem eMenu = new MenuItem("Scripture");
       // The chapter navigation, tree and orientation commands are enabled only when volume 0 of
       // the controller is a Scripture book.
-      bool bookavailable = ((frmScripture)m_baseForm).getController.getVolume(byte.MinValue).BookType==bookType.Scripture;
+      bool bookavailable = ((frmScripture)m_baseForm).getController.getVolume(byte.MinValue).BookType==bookType.BIBLE;
 
       MenuItem mtmp = new MenuItem();
       mtmp = new MenuItem();
@@ -1096,7 +1096,7 @@ namespace script2_0
       eMenu.MenuItems.AddRange(new MenuItem[] {mtmp});
       mtmp.Index = 2;
       mtmp.Text = "Toggle Select Mode";
-      mtmp.Enabled = ((frmScripture)m_baseForm).getScripture.documentType == bookType.Scripture;
+      mtmp.Enabled = ((frmScripture)m_baseForm).getScripture.documentType == bookType.BIBLE;
       mtmp.Click += new System.EventHandler(this.scriptOp);
 
       mtmp = new MenuItem();
@@ -1412,7 +1412,7 @@ namespace script2_0
       wind.MenuItems.AddRange(new MenuItem[] {item});
       item.Index = wind.MenuItems.Count-1;
       item.Text = "-";
-      getWindowsItems(wind,bookType.GenericRTF);
+      getWindowsItems(wind,bookType.NULL);
       return wind;
       
     }
@@ -1450,7 +1450,7 @@ namespace script2_0
     {
       // Operations for Scripture, Book, In File, Cross Reference
       MenuItem[] itemsY;
-      if(type == bookType.Scripture) 
+      if(type == bookType.BIBLE) 
       {
         itemsY = new MenuItem[8];
       }
@@ -1518,7 +1518,7 @@ namespace script2_0
       misc.Text = "Copy to HyperText Editor";
       misc.Click += new System.EventHandler(this.sendTextHyperTextEdit);
       
-      if(type == bookType.ScripturalVerse) 
+      if(type == bookType.DIGITAL) 
       {
         misc = new MenuItem();
         top.MenuItems.AddRange(new MenuItem[] {misc});
@@ -1530,7 +1530,7 @@ namespace script2_0
         misc.Text = "Bookmark this Item";
         misc.Click += new System.EventHandler(this.bookMark);
       }
-      if(type == bookType.In) 
+      if(type == bookType.DOCUMENT) 
       {
         misc = new MenuItem();
         top.MenuItems.AddRange(new MenuItem[] {misc});
@@ -1544,7 +1544,7 @@ namespace script2_0
 
 
       }
-      if(type == bookType.Scripture) 
+      if(type == bookType.BIBLE) 
       {
         misc = new MenuItem();
         top.MenuItems.AddRange(new MenuItem[] {misc});
@@ -1657,7 +1657,7 @@ namespace script2_0
           itemsZ[i] = new MenuItem();
           itemsZ[i].Index = i;
           itemsZ[i].Text = hl[i]; 
-          if(typeOf==historyType.ViewBrowse)
+          if(typeOf==historyType.BROWSER_NAV)
           {
             itemsZ[i].Click += new System.EventHandler(this.browserNavFavorite);
           }
@@ -1684,7 +1684,7 @@ namespace script2_0
         try
         {
             MenuItem[] itemsZ;
-            string[] hl = m_app.getHistoryMgr.getHistoryList(historyType.In);
+            string[] hl = m_app.getHistoryMgr.getHistoryList(historyType.DOCUMENT_OPEN);
             if (hl.GetUpperBound(0) == -1)
             {
                 string[] foo = { "There are no items in History" };

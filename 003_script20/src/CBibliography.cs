@@ -39,7 +39,7 @@ namespace script2_0
 			// column.
 			FormatNotes = "NA";
 			Notes = "";
-			documentType = bookType.BIBLIO;
+			documentType = bookType.BIBLIOGRAPHY;
 		}
 		public int addAuthor(Author pAuth)
 		{

@@ -19,7 +19,7 @@ public class CBookController:CObjBase
 		protected Volume m_vol;
 		protected ArrayList books;
 		protected Boolean m_loading=false;
-		protected Volume m_loadedVol=null;
+		protected Volume m_loadedVol;
 		//'''--------------------------------------------------------------------
 		//'''<summary> Constructor
 		//''' ---------------------------------------------------------------------
@@ -98,7 +98,7 @@ public class CBookController:CObjBase
 			sqlstr += wh;
 			
 			// Single-chapter and non-bible volumes keep the database row order.
-			if (m_vol.BookType == bookType.bible && ! m_vol.isSingleChapter)
+			if (m_vol.BookType == bookType.BIBLE && ! m_vol.isSingleChapter)
 			{
 				sqlstr += " order by id, chapter ";
 			}
@@ -132,7 +132,7 @@ public class CBookController:CObjBase
                 // For a bible volume a new book starts only when the name changes, which relies on
                 // the "order by id, chapter" clause keeping a book's chapter rows together. Any
                 // other volume type makes a node and a Book for every row.
-                if (m_vol.BookType != bookType.bible || !drow["name"].ToString().Equals(prevBookInColl))
+                if (m_vol.BookType != bookType.BIBLE || !drow["name"].ToString().Equals(prevBookInColl))
                 {
                     prevBookInColl = drow["name"].ToString();
                     Int32 nTreeNode = bindTree.Nodes.Add(new TreeNode(prevBookInColl));
@@ -159,7 +159,7 @@ public class CBookController:CObjBase
                     numBooks++;
                 }
 
-                if (m_vol.BookType == bookType.bible && ! m_vol.isSingleChapter)
+                if (m_vol.BookType == bookType.BIBLE && ! m_vol.isSingleChapter)
 				{
 					
 					chapterLine = drow["name"].ToString() + " Chapter: " + drow["chapter"].ToString();
@@ -221,7 +221,7 @@ public class CBookController:CObjBase
 			DataSet drc;
 			Int32 iBook;
 			Int32 iPage;
-			if (m_vol.BookType != bookType.bible)
+			if (m_vol.BookType != bookType.BIBLE)
 			{
 				sql = "Select * from ScriptureBookMarks where ";
 				sql = sql + " VolId=" + m_vol.getId().ToString();
@@ -282,7 +282,7 @@ public class CBookController:CObjBase
 			DataRow dr;
 			Int32 idx;
 
-			if (m_vol.BookType != bookType.bible)
+			if (m_vol.BookType != bookType.BIBLE)
 			{
 				sql = "Select * from ScriptureBookMarks where ";
 				sql = sql + " VolId=" + m_vol.getId().ToString() + " order by fkParent,pageid";

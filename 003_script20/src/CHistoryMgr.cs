@@ -38,24 +38,24 @@ namespace script2_0
 		{
 			// Only one watcher per type; a second call for a type already in the list does
 			// nothing.
-			if(this.getHistoryWatcher(id).ListID != historyType.Unshown)
+			if(this.getHistoryWatcher(id).ListID != historyType.NO_HISTORY)
 			{
 				return;
 			}
 			switch(id)
 			{
-				case historyType.Search:
+				case historyType.VOLUME_SEARCH:
 					// The watcher shares the same list object, so later adds and clears show
 					// through it.
 					m_list.Add( new History(id,g_Search.m_history));
 					break;
-				case historyType.SearchBook:
+				case historyType.BOOK_SEARCH:
 					m_list.Add( new History(id,g_SearchBook.m_history));
 					break;
-				case historyType.Viewer:
+				case historyType.DOCUMENT_OPEN:
 					m_list.Add( new History(id,g_Files.m_history));
 					break;
-				case historyType.Browser:
+				case historyType.BROWSER_NAV:
 					m_list.Add( new History(id,g_url.m_history));
 					break;
 				default:
@@ -68,19 +68,19 @@ namespace script2_0
 
 			switch(type)
 			{
-				case historyType.Search:
+				case historyType.VOLUME_SEARCH:
 					g_Search.m_history.Clear();
 					break;
 
-				case historyType.SearchBook:
+				case historyType.BOOK_SEARCH:
 					g_SearchBook.m_history.Clear();
 					break;
 
-				case historyType.Viewer:
+				case historyType.DOCUMENT_OPEN:
 					g_Files.m_history.Clear();
 					break;
 
-				case historyType.Browser:
+				case historyType.BROWSER_NAV:
 					g_url.m_history.Clear();
 					break;
 			}
@@ -134,16 +134,16 @@ namespace script2_0
 		{
 			switch(id)
 			{
-				case historyType.Search:
+				case historyType.VOLUME_SEARCH:
 					g_Search.addItemToList(val);
 					break;
-				case historyType.SearchBook:
+				case historyType.BOOK_SEARCH:
 					g_SearchBook.addItemToList(val);
 					break;
-				case historyType.Viewer:
+				case historyType.DOCUMENT_OPEN:
 					g_Files.addItemToList(val);
 					break;
-				case historyType.Browser:
+				case historyType.BROWSER_NAV:
 					g_url.addItemToList(val);
 					break;
 				default:
@@ -177,7 +177,7 @@ namespace script2_0
 				}
 			}
 			// A fresh Unshown entry stands for "not found" instead of null.
-			return new History(historyType.Unshown);
+			return new History(historyType.NO_HISTORY);
 
 		}
 		public void readHistoryFile()

@@ -24,7 +24,7 @@ namespace script2_0
 			m_verses = new ArrayList();
 			taskBarHist = "No Book Loaded.";
 			m_docForm = (frmScripture)pForm;
-			documentType = bookType.HEBREW;
+			documentType = bookType.BIBLE;
 			m_ScriptDef = new ScriptureDef();
 			m_ScriptDef.DEF_ID = -1;
 			ptrSearch = -1;
@@ -41,7 +41,7 @@ namespace script2_0
 
 			// Painting is switched off while the text is rebuilt; the catch below or setVerseTags
 			// turns it back on.
-			if (pVol.BookType == bookType.HEBREW) m_docForm.getDisplayText.setPaintOff = false;
+			if (pVol.BookType == bookType.BIBLE) m_docForm.getDisplayText.setPaintOff = false;
 
 			bookName = pVol.Book;
 			m_verses = new ArrayList();
@@ -85,7 +85,7 @@ namespace script2_0
 				// least one row.
 				fBarText = vDataSet.Tables[0].Rows[0]["name"].ToString();
 
-				if (pVol.BookType == bookType.HEBREW)
+				if (pVol.BookType == bookType.BIBLE)
 				{
 					fBarText = fBarText + " Chapter: " + vDataSet.Tables[0].Rows[0]["chapter"].ToString();
 				}
@@ -129,7 +129,7 @@ namespace script2_0
 						string tag;
 						tag = "";
 
-						if (pVol.BookType == bookType.HEBREW)
+						if (pVol.BookType == bookType.BIBLE)
 						{
 							tag = tag + vDataRow["name"].ToString() + ": " + vDataRow["chapter"].ToString() + " : " + vDataRow["verse"].ToString().TrimEnd();
 						}
@@ -142,7 +142,7 @@ namespace script2_0
 						m_verses.Add(verse);
 						pString = pString + tag;
 
-						if (pVol.BookType == bookType.HEBREW)
+						if (pVol.BookType == bookType.BIBLE)
 						{
 							// The form caption is rewritten for every row, so it ends up showing
 							// the last verse's chapter.
@@ -179,7 +179,7 @@ namespace script2_0
 		/// </summary>
 		public void setVerseTags()
 		{
-			if (this.m_documentType == bookType.HEBREW)
+			if (this.m_documentType == bookType.BIBLE)
 			{
 				m_docForm.rtbSetPaint = false;
 				System.Drawing.Font fnt;
@@ -211,7 +211,7 @@ namespace script2_0
 		/// </summary>
 		public void setVerseTags(ArrayList pVerses)
 		{
-			if (this.m_documentType == bookType.HEBREW)
+			if (this.m_documentType == bookType.BIBLE)
 			{
 				m_docForm.rtbSetPaint = false;
 				System.Drawing.Font fnt;
@@ -241,7 +241,7 @@ namespace script2_0
 		{
 			string h;
 			h = "";
-			if (pVol.BookType == bookType.HEBREW) m_docForm.getDisplayText.setPaintOff = false;
+			if (pVol.BookType == bookType.BIBLE) m_docForm.getDisplayText.setPaintOff = false;
 			m_verses = new ArrayList();
 			string nameTable = pVol.NameTable;
 			string tableName = pVol.BookTable;
@@ -359,7 +359,7 @@ namespace script2_0
 							string tag;
 							tag = "";
 
-							if (pVol.BookType == bookType.HEBREW)
+							if (pVol.BookType == bookType.BIBLE)
 							{
 								tag = tag + vDataRow["name"].ToString() + ": " + vDataRow["chapter"].ToString() + " : " + vDataRow["verse"].ToString().TrimEnd();
 							}

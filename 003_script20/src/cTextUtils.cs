@@ -157,15 +157,15 @@ namespace script2_0
                                 }
                                 txtOb1.isModule = true;
                                 txtOb1.ModuleFile = fileName.Name;
-                                // Type 2 means a text book. Every other type is treated as an
+                                // Type 1 means a Bible. Every other type is treated as an
                                 // intro, which is single-chapter exactly when useView is false.
-                                if (type == 2)
+                                if (type == 1)
                                 {
-                                    txtOb1.BookType = bookType.TEXT_BOOK;
+                                    txtOb1.BookType = bookType.BIBLE;
                                 }
                                 else
                                 {
-                                    txtOb1.BookType = bookType.INTRO;
+                                    txtOb1.BookType = bookType.BOOK;
                                     txtOb1.isSingleChapter = !v;
                                 }
                                 pTextList.Add(txtOb1);
@@ -299,7 +299,7 @@ namespace script2_0
             m_fileData.name = "New File.rtf";
             m_bindToForm = pForm;
             ptrSearch = -1;
-            documentType = scriptLib.bookType.NON_BIBLE_DOC;
+            documentType = scriptLib.bookType.DOCUMENT;
             m_PrintDocument = new System.Drawing.Printing.PrintDocument();
             startFont = m_app.getUi.getFont(scriptLib.fontType.MAIN_DOC).font;
             m_boundText = pForm.getDisplayText;
@@ -317,7 +317,7 @@ namespace script2_0
             ptrSearch = -1;
             m_PrintDocument = new System.Drawing.Printing.PrintDocument();
             startFont = m_app.getUi.getFont(scriptLib.fontType.MAIN_DOC).font;
-            documentType = scriptLib.bookType.HTML_DOC;
+            documentType = scriptLib.bookType.HYPERTEXT;
             startFont = m_app.getUi.getFont(scriptLib.fontType.MAIN_DOC).font;
         }
 
@@ -356,7 +356,7 @@ namespace script2_0
                 m_bindToForm.Text = " Text File:" + m_fileData.name;
                 m_bindToForm.statusLabelText = m_bindToForm.Text;
             }
-            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.TEXT_FILE, t_file.path);
+            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.DOCUMENT_OPEN, t_file.path);
             m_app.mainWindow.setMainMenu();
         }
 
@@ -389,7 +389,7 @@ namespace script2_0
             }
 
             m_app.mainWindow.setMainMenu();
-            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.TEXT_FILE, file);
+            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.DOCUMENT_OPEN, file);
         }
 
         public void saveFile()
@@ -416,7 +416,7 @@ namespace script2_0
                 m_bindToForm.Text = " Text File:" + m_fileData.name;
                 m_bindToForm.statusLabelText = m_bindToForm.Text;
             }
-            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.TEXT_FILE, t_file.path);
+            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.DOCUMENT_OPEN, t_file.path);
             m_app.mainWindow.setMainMenu();
         }
 
@@ -442,7 +442,7 @@ namespace script2_0
                 m_bindToForm.Text = " Html File:" + m_fileData.name;
                 m_bindToForm.statusLabelText = m_bindToForm.Text;
             }
-            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.TEXT_FILE, t_file.path);
+            m_app.getHistoryMgr.addToHistory(scriptLib.historyType.DOCUMENT_OPEN, t_file.path);
             m_app.mainWindow.setMainMenu();
         }
         /// <summary>

@@ -22,12 +22,12 @@ namespace script2_0 {
         /// Decides which reference source copyRef uses and whether "Copy with Reference" is
         /// enabled. It stays htmlStd when a constructor without a form is used.
         /// </summary>
-        protected scriptLib.bookType m_typeOf = scriptLib.bookType.htmlStd;
+        protected scriptLib.bookType m_typeOf = scriptLib.bookType.WWW;
         private CApplication m_app;
 
         public CTextOp(scriptRTB pDisplayText, frmTextFile pForm, CApplication pApp) {
             m_app = pApp;
-           m_typeOf = bookType.iText;
+           m_typeOf = bookType.DOCUMENT;
             bndTextForm = pForm;
             displayText = pDisplayText;
         }
@@ -47,14 +47,14 @@ namespace script2_0 {
             m_app = pApp;
             bndDigitalForm = pForm;
             displayText = pDisplayText;
-            m_typeOf = bookType.digital;
+            m_typeOf = bookType.DIGITAL;
         }
 
         public CTextOp(scriptRTB pDisplayText, frmHtmlEdit pForm, CApplication pApp) {
             m_app = pApp;
             bndHtmlForm = pForm;
             displayText = pDisplayText;
-            m_typeOf = bookType.htmlEditor;
+            m_typeOf = bookType.HYPERTEXT;
         }
         
         /// <summary>
@@ -289,15 +289,15 @@ namespace script2_0 {
         public void copyRef(object sender, System.EventArgs e) {
 		    dObj = new DataObject();
 		    
-		    if (m_typeOf == bookType.intAnks) {
+		    if (m_typeOf == bookType.BIBLE) {
                 dObj.SetData(displayText.SelectedText + "\r" + bndScriptForm.getDocRefDescription);
 		    }
 
-            if (m_typeOf == bookType.digital) {
+            if (m_typeOf == bookType.DIGITAL) {
                   dObj.SetData(displayText.SelectedText + "\r" + bndDigitalForm.getDocRefDescription);
             }
 
-            if (m_typeOf == bookType.iText) {
+            if (m_typeOf == bookType.DOCUMENT) {
                 dObj.SetData(displayText.SelectedText + "\r" + bndTextForm.getDocRefDescription);
             }
 		    
@@ -342,7 +342,7 @@ namespace script2_0 {
             MenuItem[] menu_btns;
             // Both branches currently build the same eleven slots. Slot 4 is the first workerItem,
             // which becomes a separator.
-            if (type == bookType.intAnks ) {
+            if (type == bookType.BIBLE ) {
                 menu_btns  = new MenuItem[] {new  MenuItem(), new MenuItem(),new  MenuItem(),new  MenuItem(),workerItem,new  MenuItem(),new MenuItem(),
                  new MenuItem(),new  MenuItem(),new  MenuItem(),new  MenuItem() };
             } else {
@@ -359,7 +359,7 @@ namespace script2_0 {
 		    menu_btns[1].Click += new System.EventHandler(copyRef);
             // A reference is available only when the view knows the source of its text. Here the
             // option is turned off for htmlStd and iText views.
-            if (m_typeOf == bookType.htmlStd || m_typeOf == bookType.iText) { menu_btns[1].Enabled = false; }
+            if (m_typeOf == bookType.WWW || m_typeOf == bookType.DOCUMENT) { menu_btns[1].Enabled = false; }
 
 		    menu_btns[2].Index = 2;
 		    menu_btns[2].Text = "&Paste";
@@ -431,7 +431,7 @@ namespace script2_0 {
 
             
 			// Only the hypertext editor and text files get the formatting toggles.
-			if(type == bookType.htmlEditor) {
+			if(type == bookType.HYPERTEXT) {
             
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 16;
@@ -453,7 +453,7 @@ namespace script2_0 {
                 workerItem.Click += new System.EventHandler(italicText); 
             }
 
-            if (type == bookType.digital) {
+            if (type == bookType.DIGITAL) {
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 15;
                 workerItem.Text = "-";
@@ -464,7 +464,7 @@ namespace script2_0 {
                 workerItem.Click += new System.EventHandler(bookMark); 
             }
 
-            if (type == bookType.iText) {
+            if (type == bookType.DOCUMENT) {
                 // place at to bottom of menu
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 16;
@@ -498,7 +498,7 @@ namespace script2_0 {
 
             // The scripture-only entries below read bndScriptForm. This type therefore needs an
             // instance built with a frmScripture.
-            if (type == bookType.intAnks) {
+            if (type == bookType.BIBLE) {
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 16;
                 workerItem.Text = "-";
@@ -513,7 +513,7 @@ namespace script2_0 {
                 workerItem.Text = "Switch Selection Mode";
                 // Selection mode can be switched only when the loaded document itself is intAnks.
                 // The menu type alone is not enough.
-                workerItem.Enabled = bndScriptForm.getScripture.documentType == bookType.intAnks;
+                workerItem.Enabled = bndScriptForm.getScripture.documentType == bookType.BIBLE;
                 workerItem.Click += new System.EventHandler(switch_select);
 
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
@@ -523,14 +523,14 @@ namespace script2_0 {
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 20;
                 workerItem.Text = "Show Verse Context";
-                workerItem.Enabled = bndScriptForm.getScripture.documentType == bookType.intAnks;
+                workerItem.Enabled = bndScriptForm.getScripture.documentType == bookType.BIBLE;
                 // Verse context needs both an intAnks document and a search results display. This
                 // matches the check in context().
                 if (!bndScriptForm.isSearchDisplay) { workerItem.Enabled = false; }
                 workerItem.Click += new System.EventHandler(context);
             }
 
-            if (type == bookType.intAnks) {
+            if (type == bookType.BIBLE) {
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 21;
                 workerItem.Text = "-";

@@ -33,7 +33,7 @@ namespace script2_0
 
 		private frmScripture m_Script;
 		private frmTextFile m_Text;
-        protected docObjectType docContainerType = docObjectType.MSWord;
+        protected docObjectType docContainerType = docObjectType.DOCTYPE_SCRIPTURE;
 		private System.Windows.Forms.CheckBox chkCase;
 		private System.Windows.Forms.ComboBox cboSearch;
 		private System.Windows.Forms.Label label2;
@@ -64,7 +64,7 @@ namespace script2_0
 			m_documentType = typeOf;
 			m_Script = pForm;
 			mRtf = m_Script.getDisplayText;
-			docContainerType = docObjectType.MSWord;
+			docContainerType = docObjectType.DOCTYPE_SCRIPTURE;
 			searchScriptEngine = new CScripture(m_app, pForm);
 		}
 
@@ -79,7 +79,7 @@ namespace script2_0
 			m_documentType = typeOf;
 			m_Text = pForm;
 			mRtf = m_Text.getDisplayText;
-			docContainerType = docObjectType.MSRichText;
+			docContainerType = docObjectType.DOCTYPE_TEXT;
 			searchTextEngine = new CTextFile(m_app, pForm);
 			canReplaceText = true;
 		}
@@ -289,9 +289,9 @@ namespace script2_0
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			// Rich text documents skip the volume checks and only highlight inside the open text.
-			if(docContainerType != docObjectType.MSRichText)
+			if(docContainerType != docObjectType.DOCTYPE_TEXT)
 			{
-				if(m_Script.getController.getVolume(0).BookType == bookType.bible)
+				if(m_Script.getController.getVolume(0).BookType == bookType.BIBLE)
 				{
 					// Linking is switched off during the local search and restored afterwards, so
 					// this window does not re-enter its own linked search; the saved flag still
@@ -339,7 +339,7 @@ namespace script2_0
 
                 // The verse engine replaces the window text with a result list; with "Search in
                 // Window" checked, the matches are only highlighted in the text already shown.
-                if ((m_Script.getController.getVolume(0).BookType == bookType.bible) && (!chkOnlyWindow.Checked))
+                if ((m_Script.getController.getVolume(0).BookType == bookType.BIBLE) && (!chkOnlyWindow.Checked))
 				{	
 					// then we can use the custom bible search engine  - much faster than Find!
 
@@ -357,17 +357,17 @@ namespace script2_0
 
 					m_Script.isSearchDisplay = true;
 					m_Script.rebuildContext();
-					setInterfaceByBookType(bookType.searchResult);
+					setInterfaceByBookType(bookType.SEARCHRESULT);
 					m_Script.setCaptions(ptmpVol.Book,m_Script.Text);
 
 				}
 				// Verse tags are set for any bible volume, so searchScriptEngine must already
 				// exist when the engine search was skipped.
-				if(ptmpVol.BookType == bookType.bible)
+				if(ptmpVol.BookType == bookType.BIBLE)
 					searchScriptEngine.setVerseTags();
 
 				// The second argument is true for every type except bible.
-				SearchAll(cboSearch.Text, (typeOf!=bookType.bible));
+				SearchAll(cboSearch.Text, (typeOf!=bookType.BIBLE));
 				try {
 					m_Script.setNavTabIndex = 2;
 				}
@@ -382,9 +382,9 @@ namespace script2_0
 				// entry, not one per linked window.
 				if(!test.Equals(cboSearch.Text) && !slaved)
 				{
-					m_app.getHistoryMgr.addToHistory(historyType.SEARCHHIST,cboSearch.Text); 
+					m_app.getHistoryMgr.addToHistory(historyType.VOLUME_SEARCH,cboSearch.Text); 
 					cboSearch.Items.Clear(); 
-					cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.SEARCHHIST));
+					cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.VOLUME_SEARCH));
 					cboSearch.SelectedIndex = 0;
 				}
 			}
@@ -544,9 +544,9 @@ namespace script2_0
 					}
 					if(!test.Equals(cboSearch.Text) && !slaved)
 					{
-						m_app.getHistoryMgr.addToHistory(historyType.SEARCHHIST,cboSearch.Text); 
+						m_app.getHistoryMgr.addToHistory(historyType.VOLUME_SEARCH,cboSearch.Text); 
 						cboSearch.Items.Clear(); 
-						cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.SEARCHHIST));
+						cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.VOLUME_SEARCH));
 					}
 					try
 					{
@@ -567,7 +567,7 @@ namespace script2_0
 			try
 			{
 				
-				bookType typeOf = bookType.none;
+				bookType typeOf = bookType.NULL;
 
 				string srchString = cboSearch.Text.Trim();
 				if(chkExact.Checked)
@@ -575,14 +575,14 @@ namespace script2_0
 					srchString = cboSearch.Text;
 				}
 				// typeOf is always none here, so writeResult is always true.
-				SearchAll(srchString, (typeOf!= bookType.bible));
+				SearchAll(srchString, (typeOf!= bookType.BIBLE));
 
 				string test =cboSearch.Items[0].ToString();
 				if(!test.Equals(cboSearch.Text) && !slaved)
 				{
-					m_app.getHistoryMgr.addToHistory(historyType.SEARCHHIST,cboSearch.Text); 
+					m_app.getHistoryMgr.addToHistory(historyType.VOLUME_SEARCH,cboSearch.Text); 
 					cboSearch.Items.Clear(); 
-					cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.SEARCHHIST));
+					cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.VOLUME_SEARCH));
 					cboSearch.SelectedIndex = 0;
 				}
 
@@ -636,14 +636,14 @@ namespace script2_0
 				// The finally block runs for a blank string too, so SearchLocations is reset to an
 				// empty list.
 				bool isDisplay = false;
-				if(docContainerType == docObjectType.MSWord) isDisplay = m_Script.isSearchDisplay;
+				if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) isDisplay = m_Script.isSearchDisplay;
 				else isDisplay = m_Text.isSearchDisplay;
 
 				CObjBase fnd;
 
 				if(!isDisplay) 
 				{
-					if(docContainerType == docObjectType.MSWord) 
+					if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
 						fnd = m_Script.getScripture;
 					else fnd = m_Text.getTextFile;
 				}
@@ -678,9 +678,9 @@ namespace script2_0
 			int plgt = cboSearch.Text.Trim().Length;
 			CObjBase fnd;
 			bool isDisplay = false;
-			if(docContainerType == docObjectType.MSWord) 
+			if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
 			{
-					if(fScript.getScripture.documentType == bookType.codex)
+					if(fScript.getScripture.documentType == bookType.BOOK)
 					{
 						m_app.mainWindow.statusBarText = "Use the \'Search Results Pane\' to view Codex search results";
 					}
@@ -690,7 +690,7 @@ namespace script2_0
 
 			if(!isDisplay) 
 			{
-				if(docContainerType == docObjectType.MSWord) 
+				if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
 					fnd = fScript.getScripture;
 				else fnd = fTxt.getTextFile;
 			}
@@ -730,7 +730,7 @@ namespace script2_0
                 }
                 catch
                 {
-                    setInterfaceByBookType(bookType.none);
+                    setInterfaceByBookType(bookType.NULL);
                 }
 			}
 			// Linked windows are always cleared, even when this window shows no search result.
@@ -744,7 +744,7 @@ namespace script2_0
 
 		public void setInterfaceByBookType(bookType typeOf)
 		{
-			bool isBible= typeOf == bookType.bible;
+			bool isBible= typeOf == bookType.BIBLE;
 
 			chkSearchBook.Enabled = isBible;
 			chkOnlyWindow.Enabled = isBible;
@@ -767,11 +767,11 @@ namespace script2_0
 
 		private void ctlSearch_Load(object sender, System.EventArgs e)
 		{
-			m_app.getHistoryMgr.addHistoryWatcher(historyType.SEARCHHIST, cboSearch);
-			cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.SEARCHHIST));
+			m_app.getHistoryMgr.addHistoryWatcher(historyType.VOLUME_SEARCH, cboSearch);
+			cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.VOLUME_SEARCH));
 			// Codex results are stepped through the result tree, so Find Next and Clear are turned
 			// off.
-			if(m_Script.getController.getLoadedVolume.BookType == bookType.codex)
+			if(m_Script.getController.getLoadedVolume.BookType == bookType.BOOK)
 			{
 				button2.Enabled=false;
 				button5.Enabled=false;
@@ -787,7 +787,7 @@ namespace script2_0
 		{
 			get 
 			{ 
-				if( docContainerType == docObjectType.MSWord) 
+				if( docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
 					return searchScriptEngine;
 				else return searchTextEngine;
 			}
@@ -840,7 +840,7 @@ namespace script2_0
 		{
 			get 
 			{ 
-				if(docContainerType == docObjectType.MSWord) 
+				if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
 					return (Form)m_Script;
 				else return (Form)m_Text;
 			}

@@ -15,7 +15,7 @@ namespace script2_0
 	public class frmBase : Form
 	{
 		private System.ComponentModel.Container components;
-		public WindowType wt = WindowType.XT_APP;
+		public WindowType wt = WindowType.WINTYPE_NULL;
 		
 		protected CApplication m_app;
 		protected CObjBase	   m_docBase;
@@ -58,7 +58,7 @@ namespace script2_0
 		{
 			InitializeComponent();
 			wt = pType;
-			if(wt != WindowType.XT_APP)
+			if(wt != WindowType.WINTYPE_NULL)
 			{
 				// Every window type other than XT_APP opens as an MDI child of the main window, so
 				// mainWindow must already be set.

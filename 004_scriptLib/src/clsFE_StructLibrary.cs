@@ -306,7 +306,16 @@ namespace scriptLib
         LIST,
         WWW,
         SEARCHRESULT,
-        NULL
+        NULL,
+        septuagint
+    };
+
+    /// <summary>
+    /// Positions of the font rows that CUiUtility.getFont(int) reads, in ObjectFonts' row order.
+    /// </summary>
+    public class fontType
+    {
+        public const int MAIN_DOC = 0;
     };
 
     public struct chapter

@@ -1,0 +1,30 @@
+using System.Windows.Forms;
+
+namespace script2_0
+{
+	/// <summary>
+	/// The rich text box of the document windows. setPaintOff false stops its painting while the
+	/// text is rebuilt; true paints it again.
+	/// </summary>
+	public class scriptRTB : RichTextBox
+	{
+		private const int WM_PAINT = 0x000F;
+		private bool m_paint = true;
+
+		public bool setPaintOff
+		{
+			get { return m_paint; }
+			set
+			{
+				m_paint = value;
+				if (m_paint) this.Invalidate();
+			}
+		}
+
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == WM_PAINT && !m_paint) return;
+			base.WndProc(ref m);
+		}
+	}
+}

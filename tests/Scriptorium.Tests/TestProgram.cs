@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using script2_0;
+using Xunit;
+
+// The program's windows share the working folder and the history file, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Scriptorium.Tests
+{
+	/// <summary>Starts the program as CApplication.Main does, on a fresh copy of the shipped data.</summary>
+	public static class TestProgram
+	{
+		/// <summary>The folder the shipped data is built into beside the test assembly.</summary>
+		public static string DataDir
+		{
+			get { return Path.GetDirectoryName(typeof(TestProgram).Assembly.Location); }
+		}
+
+		/// <summary>The shipped files the program reads from its own folder (Application.StartupPath).</summary>
+		public static readonly string[] ProgramFiles = { "history.txt", "base.htm", "references.spi", "dictionary.spi", "prayers.smd" };
+
+		/// <summary>
+		/// A new working folder holding a fresh copy of exegesis.mdb and a docs folder. Under dotnet
+		/// test the program's folder is the test host's, so fresh copies of the shipped files it
+		/// reads from there are put beside the test host, and UIParam.txt starts from its defaults.
+		/// </summary>
+		public static string FreshFolder()
+		{
+			foreach (string file in ProgramFiles)
+				File.Copy(Path.Combine(DataDir, file), Path.Combine(Application.StartupPath, file), true);
+			File.Delete(Path.Combine(Application.StartupPath, "UIParam.txt"));
+			string dir = Path.Combine(Path.GetTempPath(), "scriptorium-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(dir, "docs"));
+			File.Copy(Path.Combine(DataDir, "exegesis.mdb"), Path.Combine(dir, "exegesis.mdb"));
+			Environment.CurrentDirectory = dir;
+			return dir;
+		}
+
+		public static CApplication Start()
+		{
+			FreshFolder();
+			return Restart();
+		}
+
+		/// <summary>Starts again on the data of the current working folder, as a second run does.</summary>
+		public static CApplication Restart()
+		{
+			CApplication app = new CApplication();
+			frmMainWin win = new frmMainWin(app);
+			app.mainWindow = win;
+			win.Show();
+			Application.DoEvents();
+			return app;
+		}
+	}
+}
