@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using script2_0;
 using Xunit;
@@ -53,6 +54,43 @@ namespace Scriptorium.Tests
 			win.Show();
 			Application.DoEvents();
 			return app;
+		}
+
+		/// <summary>Answers the next modal dialog the program shows, such as a message box, with this button.</summary>
+		public static void Answer(DialogResult answer)
+		{
+			OnNextDialog(delegate(Form dialog) { dialog.DialogResult = answer; });
+		}
+
+		/// <summary>Answers the next file dialog the program shows with this path, as typed and confirmed.</summary>
+		public static void AnswerFile(string path)
+		{
+			OnNextDialog(delegate(Form dialog)
+			{
+				BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+				object fileDialog = dialog.GetType().GetField("owner", field).GetValue(dialog);
+				((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", field).GetValue(fileDialog)).Text = path;
+				((Button)typeof(FileDialog).GetField("openSaveButton", field).GetValue(fileDialog)).PerformClick();
+			});
+		}
+
+		static void OnNextDialog(Action<Form> answer)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.Modal)
+					{
+						timer.Stop();
+						answer(form);
+						return;
+					}
+				}
+			};
+			timer.Start();
 		}
 	}
 }
