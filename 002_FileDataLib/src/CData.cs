@@ -45,6 +45,17 @@ namespace FileDataLib
 				return dsData;
 			}
 
+			/// <summary>The values fill the SQL's ? marks, in order.</summary>
+			public System.Data.DataSet getDataSet(string sSQL, params object[] values)
+			{
+				System.Data.OleDb.OleDbCommand sqlCmd = new System.Data.OleDb.OleDbCommand(sSQL, m_connection.conn());
+				foreach (object value in values)
+					sqlCmd.Parameters.AddWithValue("?", value);
+				System.Data.DataSet dsData = new System.Data.DataSet();
+				new System.Data.OleDb.OleDbDataAdapter(sqlCmd).Fill(dsData);
+				return dsData;
+			}
+
 			public System.Data.DataSet getDataSet(string sSQL)
 			{
 				try

@@ -31,7 +31,7 @@ namespace script2_0
         {
             m_app = pApp;
             m_chapterNum.chapterId = -1;
-            m_textOp = new CTextOp(m_app);
+            m_textOp = new CTextOp(pBindBook.getNoteBox, pBindBook, m_app);
             mBindBook = pBindBook;
             m_bindToForm = mBindBook;
         }
@@ -362,7 +362,7 @@ namespace script2_0
         public ContextMenu setMenu
         {
             get {
-                    return m_textOp.getUtilityMenu(0);
+                    return m_textOp.getUtilityMenu(1);
                 }
         }
         public string noteText
