@@ -64,11 +64,14 @@ namespace FileDataLib
 				}
 			}
 
-			public int exeCommand(string sSQL)
+			/// <summary>values, if any, fill the command's ? placeholders in order.</summary>
+			public int exeCommand(string sSQL, params object[] values)
 			{
 				try
 				{
 					System.Data.OleDb.OleDbCommand oleCmd = new System.Data.OleDb.OleDbCommand(sSQL, m_connection.conn());
+					foreach (object value in values)
+						oleCmd.Parameters.AddWithValue("?", value);
 					return oleCmd.ExecuteNonQuery();
 				}
 				catch( System.Data.OleDb.OleDbException eDB )
