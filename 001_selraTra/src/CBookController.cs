@@ -38,6 +38,7 @@ public class CBookController
 			string sSQL    = "select * from Texts order by id";
 			bool isdisplay = false;
 			DataSet dataSet= this.data.getDataSet(sSQL);
+			texts.Clear();
 			string vb_type = "ChapterHeader";
 			string[] retVal= new string[dataSet.Tables[0].Rows.Count];
 			for (int ptr=0;ptr < dataSet.Tables[0].Rows.Count;ptr++)

@@ -70,7 +70,7 @@ namespace selraTra {
 			DigitalBook book = this.findBook(bookID);
 			string sTable = book.tablename.Trim();
 			DataSet pageSet = m_mainForm.controller.data.getDataSet("select * from "+sTable+" where num ="+page.ToString());
-            pageId = page;
+            pageId = m_mainForm.pageId = page;
 			return pageSet.Tables[0].Rows[0]["text"].ToString();
 		}
 		/// <summary>
@@ -82,7 +82,7 @@ namespace selraTra {
 			string retVal = "";
 			string tName = book.tablename;
 			m_pages.Clear();
-            loaded_book_id = pBookId;
+            bookID = pBookId;
 			tree.SelectedNode = null;
 			tree.Nodes.Clear();
 			m_pages.Clear();
@@ -165,37 +165,38 @@ namespace selraTra {
 		/// <summary>
 		/// Move to next page
 		/// </summary>
-		public void navnext()
+		public string navnext()
 		{
 			if (pageCount >= pageId+1)
 			{
-				this.showPage(++pageId);
+				return this.showPage(++pageId);
 			}
+			return this.showPage(pageId);
 		}
 		/// <summary>
 		/// Move to previous page
 		/// </summary>
-		public void navprev()
+		public string navprev()
 		{
 			if (pageId > 1)
 			{
 				pageId--;
-				this.showPage(pageId);
 			}
+			return this.showPage(pageId);
 		}
 		/// <summary>
 		/// Move to first page
 		/// </summary>
-		public void navfirst()
+		public string navfirst()
         {
-            this.showPage(1);
+            return this.showPage(1);
         }
 		/// <summary>
 		/// Move to last page
 		/// </summary>
-		public void navlast()
+		public string navlast()
 		{
-			this.showPage(pageCount);
+			return this.showPage(pageCount);
 		}
 		/// <summary>
 		/// find a book, by ID.

@@ -85,11 +85,13 @@ public class CImportFunctions
 					}
 				}
 				
-				if (buffer.Length > 0)
+				if (buffer.Length > 0 && nextCharNotPartOfSegment == false)
 				{
 					string sSQL = "insert into "+BookForm.textBox2.Text.Trim()+" (page,[text]) values(?, ?)";
 					thisData.exeCommand(sSQL, p, buffer);
 				}
+				else if (buffer.Length >0 && BookForm.checkBox2.Enabled == true && BookForm.checkBox2.Checked)
+					notes = notes+buffer+ "\r";
 
 				p = line;
 				buffer = "";
@@ -203,11 +205,13 @@ public class CImportFunctions
 						}
 					}
 					
-					if (buffer.Length > 0)
+					if (buffer.Length > 0 && nextCharNotPartOfSegment == false)
 					{
 						string sSQL = "insert into "+BookForm.textBox2.Text.Trim()+" (page,[text]) values(?, ?)";
 						thisData.exeCommand(sSQL, p, buffer);
 					}
+					else if (buffer.Length >0 && BookForm.checkBox2.Enabled == true && BookForm.checkBox2.Checked)
+						notes = notes+buffer+ "\r";
 
 					p = line;
 					buffer = "";
