@@ -40,6 +40,9 @@ namespace script2_0
 			linkAllSearch = m_app.getUiPersist.getItem(3).value.Trim().Equals("1");
 			this.Load += new EventHandler(this.frmMainWin_Load);
 			this.MdiChildActivate += new EventHandler(this.frmMainWin_MdiChildActivate);
+			// A closed window leaves the MDI client; the menu is built again without it.
+			foreach (Control c in this.Controls)
+				if (c is MdiClient) c.ControlRemoved += new ControlEventHandler(this.frmMainWin_MdiChildActivate);
 			this.Closed += new EventHandler(this.frmMainWin_Closed);
 		}
 
