@@ -1649,10 +1649,8 @@ namespace script2_0
           string[] foo = {"There are no items in History"};
           hl = foo;
         }
-        // The array is sized from GetUpperBound(0), which is the length minus one. A list of 3
-        // entries gives 2 items.
-        itemsZ = new MenuItem[hl.GetUpperBound(0)];
-        for(int i=0;i<hl.GetUpperBound(0);i++) 
+        itemsZ = new MenuItem[hl.Length];
+        for(int i=0;i<hl.Length;i++) 
         {
           itemsZ[i] = new MenuItem();
           itemsZ[i].Index = i;
@@ -1690,8 +1688,8 @@ namespace script2_0
                 string[] foo = { "There are no items in History" };
                 hl = foo;
             }
-            itemsZ = new MenuItem[hl.GetUpperBound(0)];
-            for (int i = 0; i < hl.GetUpperBound(0); i++)
+            itemsZ = new MenuItem[hl.Length];
+            for (int i = 0; i < hl.Length; i++)
             {
                 itemsZ[i] = new MenuItem();
                 itemsZ[i].Index = i;
