@@ -1,5 +1,7 @@
+using System.Drawing;
 using System.Windows.Forms;
 using script2_0;
+using scriptLib;
 using Xunit;
 
 namespace Scriptorium.Tests
@@ -20,7 +22,135 @@ namespace Scriptorium.Tests
 			app.mainWindow.Close();
 		}
 
-		static string[] Texts(MenuItem menu)
+		[Fact]
+		public void WindowsMenuActivatesArrangesAndFollowsTheOpenWindows()
+		{
+			CApplication app = TestProgram.Start();
+			frmMainWin main = app.mainWindow;
+			Assert.Empty(Texts(Item(main.Menu, "Windows")));
+			Form bib = main.opFormFactory(bookType.BIBLIOGRAPHY, -1);
+			Form doc = main.opFormFactory(bookType.DOCUMENT, 0);
+			Application.DoEvents();
+			Assert.Equal(new[] { bib.Text, doc.Text, "-", "Cascade Windows", "Tile Horizontally", "Tile Vertically", "Arrange Icons" },
+				Texts(Item(main.Menu, "Windows")));
+
+			// Each entry activates its own window, through the menu built for the window active then.
+			Assert.Same(doc, main.ActiveMdiChild);
+			Item(main.Menu, "Windows").MenuItems[0].PerformClick();
+			Assert.Same(bib, main.ActiveMdiChild);
+			Item(main.Menu, "Windows").MenuItems[1].PerformClick();
+			Assert.Same(doc, main.ActiveMdiChild);
+
+			Item(Item(main.Menu, "Windows"), "Tile Vertically").PerformClick();
+			Assert.Equal(bib.Top, doc.Top);
+			Assert.True(bib.Right <= doc.Left || doc.Right <= bib.Left);
+			Item(Item(main.Menu, "Windows"), "Tile Horizontally").PerformClick();
+			Assert.Equal(bib.Left, doc.Left);
+			Assert.True(bib.Bottom <= doc.Top || doc.Bottom <= bib.Top);
+			Item(Item(main.Menu, "Windows"), "Cascade Windows").PerformClick();
+			Assert.True(bib.Bounds.IntersectsWith(doc.Bounds));
+			Assert.NotEqual(bib.Location, doc.Location);
+
+			// A closed window leaves the menu; with none open it is empty.
+			doc.Close();
+			Application.DoEvents();
+			Assert.Equal(6, Item(main.Menu, "Windows").MenuItems.Count);
+			bib.Close();
+			Application.DoEvents();
+			Assert.Empty(Texts(Item(main.Menu, "Windows")));
+			main.Close();
+		}
+
+		[Fact]
+		public void HistoryMenuShowsEveryEntryOfThePreviousRun()
+		{
+			CApplication app = TestProgram.Start();
+			Assert.Equal(new[] { "There are no items in History" }, HistoryMenu(app, "Recent Files"));
+			app.getHistoryMgr.addToHistory(historyType.DOCUMENT_OPEN, "first.txt");
+			app.getHistoryMgr.addToHistory(historyType.DOCUMENT_OPEN, "second.txt");
+			app.getHistoryMgr.addToHistory(historyType.BROWSER_NAV, "http://localhost/base.htm");
+			app.mainWindow.Close();
+
+			app = TestProgram.Restart();
+			Assert.Equal(new[] { "second.txt", "first.txt" }, HistoryMenu(app, "Recent Files"));
+			Assert.Equal(new[] { "http://localhost/base.htm" }, HistoryMenu(app, "Browser History"));
+			app.mainWindow.Close();
+		}
+
+		[Fact]
+		public void ExitAsksAndCancelKeepsTheProgramRunning()
+		{
+			CApplication app = TestProgram.Start();
+			TestProgram.Answer(DialogResult.Cancel);
+			Item(Item(app.mainWindow.Menu, "Program"), "Exit Scriptorium").PerformClick();
+			Assert.True(app.mainWindow.Visible);
+
+			TestProgram.Answer(DialogResult.OK);
+			Item(Item(app.mainWindow.Menu, "Program"), "Exit Scriptorium").PerformClick();
+			Assert.True(app.mainWindow.IsDisposed);
+		}
+
+		[Fact]
+		public void OptionsSaveAFontAndASettingForTheNextRunAndClearAHistoryList()
+		{
+			CApplication app = TestProgram.Start();
+			app.getHistoryMgr.addToHistory(historyType.DOCUMENT_OPEN, "first.txt");
+			string face = FontFamily.Families[1].Name;
+			Assert.NotEqual(face, app.getUi.getFont(fontType.MAIN_DOC).font.Name);
+			Timer timer = new Timer();
+			timer.Tick += delegate
+			{
+				foreach (Form dialog in Application.OpenForms)
+				{
+					if (!(dialog is fProperties)) continue;
+					timer.Stop();
+					((ListBox)Find(dialog, "lstFonts")).SelectedIndex = fontType.MAIN_DOC;
+					((ComboBox)Find(dialog, "cboFace")).SelectedItem = face;
+					((NumericUpDown)Find(dialog, "numSize")).Value = 15;
+					((CheckBox)Find(dialog, "chkBold")).Checked = true;
+					Find(dialog, "cboColor").Text = "DarkRed";
+					Find(dialog, "txtParam3").Text = "1";
+					((ComboBox)Find(dialog, "cboHistory")).SelectedItem = "Recent Files";
+					((Button)Find(dialog, "btnClear")).PerformClick();
+					((Button)Find(dialog, "btnOK")).PerformClick();
+					return;
+				}
+			};
+			timer.Start();
+			Item(Item(app.mainWindow.Menu, "Program"), "Options").PerformClick();
+			Assert.Equal(new[] { "There are no items in History" }, HistoryMenu(app, "Recent Files"));
+			app.mainWindow.Close();
+
+			app = TestProgram.Restart();
+			objFont font = app.getUi.getFont(fontType.MAIN_DOC);
+			Assert.Equal(face, font.font.Name);
+			Assert.Equal(15, font.font.Size);
+			Assert.True(font.font.Bold);
+			Assert.Equal("DarkRed", font.color);
+			// "Chain Search", the fourth parameter, links every search.
+			Assert.True(app.mainWindow.linkAllSearch);
+			Assert.Equal(new[] { "There are no items in History" }, HistoryMenu(app, "Recent Files"));
+			app.mainWindow.Close();
+		}
+
+		static Control Find(Form dialog, string name)
+		{
+			return dialog.Controls.Find(name, true)[0];
+		}
+
+		static string[] HistoryMenu(CApplication app, string list)
+		{
+			return Texts(Item(Item(app.mainWindow.Menu, "History"), list));
+		}
+
+		static MenuItem Item(Menu menu, string text)
+		{
+			foreach (MenuItem item in menu.MenuItems)
+				if (item.Text == text) return item;
+			return null;
+		}
+
+		static string[] Texts(Menu menu)
 		{
 			string[] texts = new string[menu.MenuItems.Count];
 			for (int i = 0; i < texts.Length; i++) texts[i] = menu.MenuItems[i].Text;
