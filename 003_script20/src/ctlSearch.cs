@@ -770,8 +770,8 @@ namespace script2_0
 			m_app.getHistoryMgr.addHistoryWatcher(historyType.VOLUME_SEARCH, cboSearch);
 			cboSearch.Items.AddRange(m_app.getHistoryMgr.getHistoryList(historyType.VOLUME_SEARCH));
 			// Codex results are stepped through the result tree, so Find Next and Clear are turned
-			// off.
-			if(m_Script.getController.getLoadedVolume.BookType == bookType.BOOK)
+			// off; a text document has no volume.
+			if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE && m_Script.getController.getLoadedVolume.BookType == bookType.BOOK)
 			{
 				button2.Enabled=false;
 				button5.Enabled=false;

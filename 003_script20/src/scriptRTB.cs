@@ -21,6 +21,22 @@ namespace script2_0
 			}
 		}
 
+		/// <summary>
+		/// Find selects the match it finds, as the Windows rich text box does (Mono's only returns
+		/// its position); the search code steps on from the selection.
+		/// </summary>
+		public new int Find(string str, int start, RichTextBoxFinds options)
+		{
+			return Find(str, start, -1, options);
+		}
+
+		public new int Find(string str, int start, int end, RichTextBoxFinds options)
+		{
+			int at = base.Find(str, start, end, options);
+			if (at != -1) Select(at, str.Length);
+			return at;
+		}
+
 		protected override void WndProc(ref Message m)
 		{
 			if (m.Msg == WM_PAINT && !m_paint) return;
