@@ -122,7 +122,7 @@ namespace FileDataLib
 			
 			try
 			{				
-				rtb.SaveFile(filedata.path,t);
+				saveBox(rtb, filedata.path, t);
 			}
 			catch (Exception e)
 			{
@@ -153,7 +153,7 @@ namespace FileDataLib
 			}
 			try
 			{
-				rtb.SaveFile(fileData.path,t);
+				saveBox(rtb, fileData.path, t);
 			}
 			catch (Exception e)
 			{
@@ -171,12 +171,24 @@ namespace FileDataLib
 				fd.isRichText = false;
 				// The HTML save writes the box's plain text, with no markup conversion, to
 				// whatever path the dialog returned.
-				rtb.SaveFile(fd.path,t);
+				saveBox(rtb, fd.path, t);
 			}	
 			return fd;
 		}
 
 
+
+		/// <summary>
+		/// Saves the box as rich text, or writes its text for plain text: the box's own plain text
+		/// save (Mono's) breaks each line where it wraps on the screen.
+		/// </summary>
+		private static void saveBox(RichTextBox rtb, string path, RichTextBoxStreamType t)
+		{
+			if (t == RichTextBoxStreamType.PlainText)
+				File.WriteAllText(path, rtb.Text);
+			else
+				rtb.SaveFile(path, t);
+		}
 
 		public fileDat openFileDialog( )
 		{

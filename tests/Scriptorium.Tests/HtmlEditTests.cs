@@ -1,0 +1,107 @@
+using System.IO;
+using System.Windows.Forms;
+using script2_0;
+using Xunit;
+using static Scriptorium.Tests.TextFileTests;
+
+namespace Scriptorium.Tests
+{
+	public class HtmlEditTests
+	{
+		/// <summary>Types two lines, "Grace" bold and "peace" italic, into a new HTML editor.</summary>
+		static frmHtmlEdit TypeGraceAndPeace(CApplication app)
+		{
+			Click(app, "Program", " HTML Editor ");
+			frmHtmlEdit frm = (frmHtmlEdit)app.mainWindow.ActiveMdiChild;
+			RichTextBox text = frm.getDisplayText;
+			text.SelectedText = "Grace and peace\nbe with you";
+			text.Select(0, 5);
+			Item(text.ContextMenu, "Bold").PerformClick();
+			text.Select(10, 5);
+			Item(text.ContextMenu, "Italic").PerformClick();
+			return frm;
+		}
+
+		static void Set(Form frm, string name, object value)
+		{
+			Control control = frm.Controls.Find(name, true)[0];
+			if (control is CheckBox) ((CheckBox)control).Checked = (bool)value;
+			else if (control is NumericUpDown) ((NumericUpDown)control).Value = (int)value;
+			else control.Text = (string)value;
+		}
+
+		[Fact]
+		public void ConvertToHtmlFollowsTheOptions()
+		{
+			CApplication app = TestProgram.Start();
+			frmHtmlEdit frm = TypeGraceAndPeace(app);
+			Click(app, "Hypertext", "Convert to Html");
+			string html = frm.getDisplayText.Text;
+			Assert.StartsWith("\r<TABLE width=100% >", html);
+			Assert.Contains("<B>Grace</FONT>", html);
+			Assert.Contains("<i>peace", html);
+			Assert.Contains("</i>be with you", html);
+			Assert.Contains("size='4'", html);
+			Assert.Equal(1, html.Split(new[] { "<BR>" }, System.StringSplitOptions.None).Length - 1);
+			Assert.DoesNotContain("<html>", html);
+
+			TestProgram.Answer(DialogResult.No);
+			frm.Close();
+			frm = TypeGraceAndPeace(app);
+			Set(frm, "chkNewLines", false);
+			Set(frm, "chkTitleAndBody", true);
+			Set(frm, "txtTitle", "Blessing");
+			Set(frm, "txtTableSize", "80%");
+			Set(frm, "numSmallestFont", 2);
+			Set(frm, "chkPlus", true);
+			frm.startConversion();
+			html = frm.getDisplayText.Text;
+			Assert.StartsWith("<html>\r\r<head>\r\r<title>Blessing", html);
+			Assert.Contains("<TABLE width=80%>", html);
+			Assert.Contains("size='+6'", html);
+			Assert.DoesNotContain("<BR>", html);
+			TestProgram.Answer(DialogResult.No);
+			app.mainWindow.Close();
+		}
+
+		[Fact]
+		public void SaveWritesTheHtmlAndPreviewPutsItInTheDocumentsFolder()
+		{
+			CApplication app = TestProgram.Start();
+			string page = Path.GetFullPath("docs/grace.htm");
+			frmHtmlEdit frm = TypeGraceAndPeace(app);
+			frm.startConversion();
+			string html = frm.getDisplayText.Text;
+			TestProgram.AnswerFile(page);
+			Click(app, "Hypertext", "Save");
+			Assert.Equal(html, File.ReadAllText(page));
+
+			Click(app, "Hypertext", "Preview in Browser");
+			string preview = Path.GetFullPath("docs/preview" + frm.sessionId + ".htm");
+			Assert.Equal(html, File.ReadAllText(preview));
+
+			frm.getDisplayText.SelectedText = "<P>Amen</P>";
+			TestProgram.Answer(DialogResult.Yes);
+			frm.Close();
+			Assert.True(frm.IsDisposed);
+			Assert.StartsWith("<P>Amen</P>", File.ReadAllText(page));
+			app.mainWindow.Close();
+		}
+
+		[Fact]
+		public void CopyToHyperTextEditorBringsTheSelectedText()
+		{
+			CApplication app = TestProgram.Start();
+			frmTextFile doc = NewTextFile(app);
+			doc.getDisplayText.SelectedText = "The Lord is my shepherd";
+			doc.getDisplayText.Select(4, 4);
+			Click(app, "Edit", "Copy to HyperText Editor");
+			frmHtmlEdit frm = (frmHtmlEdit)app.mainWindow.ActiveMdiChild;
+			Assert.Equal("Lord", frm.getDisplayText.Text);
+			TestProgram.Answer(DialogResult.No);
+			frm.Close();
+			TestProgram.Answer(DialogResult.No);
+			app.mainWindow.Close();
+		}
+	}
+}
