@@ -153,6 +153,7 @@ namespace script2_0
 			converter.tableSize = txtTableSize.Text;
 			converter.convertToHTML(m_text, converter.getTargetText, !chkNewLines.Checked, (int)numSmallestFont.Value, chkPlus.Checked);
 			m_text.Text = converter.getTargetText.Text;
+			TextChangedFlag = true;
 		}
 
 		/// <summary>

@@ -172,6 +172,8 @@ namespace script2_0
 				case 1:
 					if(flagDocumentStateChange(true))
 						return;
+					// Saved or discarded: loading replaces the text.
+					TextChangedFlag = false;
 					m_file.openFile();
 					break;
 				case 2:
