@@ -107,10 +107,10 @@ namespace Scriptorium.Tests
 
 			txt.getDisplayText.Text = Page("b.htm", "Page B");
 			txt.getDisplayText.SelectAll();
-			ContextMenu menu = new CTextOp(txt.getDisplayText, txt, app).getContextMenuItems(bookType.DOCUMENT);
-			foreach (MenuItem item in menu.MenuItems)
+			foreach (MenuItem item in txt.getDisplayText.ContextMenu.MenuItems)
 				if (item.Text == "Open in browser") item.PerformClick();
 			Assert.Equal("Page B\r\nAlpha & text", Shown(frm));
+			TestProgram.Answer(DialogResult.No);
 			app.mainWindow.Close();
 		}
 

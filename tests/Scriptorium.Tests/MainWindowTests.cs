@@ -31,7 +31,7 @@ namespace Scriptorium.Tests
 			Form bib = main.opFormFactory(bookType.BIBLIOGRAPHY, -1);
 			Form doc = main.opFormFactory(bookType.DOCUMENT, 0);
 			Application.DoEvents();
-			Assert.Equal(new[] { bib.Text, doc.Text, "-", "Cascade Windows", "Tile Horizontally", "Tile Vertically", "Arrange Icons" },
+			Assert.Equal(new[] { bib.Text.Trim(), doc.Text.Trim(), "-", "Cascade Windows", "Tile Horizontally", "Tile Vertically", "Arrange Icons" },
 				Texts(Item(main.Menu, "Windows")));
 
 			// Each entry activates its own window, through the menu built for the window active then.

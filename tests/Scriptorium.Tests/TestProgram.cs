@@ -29,6 +29,7 @@ namespace Scriptorium.Tests
 		/// </summary>
 		public static string FreshFolder()
 		{
+			if (pending != null) pending.Stop();
 			foreach (string file in ProgramFiles)
 				File.Copy(Path.Combine(DataDir, file), Path.Combine(Application.StartupPath, file), true);
 			File.Delete(Path.Combine(Application.StartupPath, "UIParam.txt"));
@@ -74,9 +75,13 @@ namespace Scriptorium.Tests
 			});
 		}
 
+		/// <summary>The answer still waiting for its dialog; a new answer or a new start drops it.</summary>
+		static Timer pending;
+
 		static void OnNextDialog(Action<Form> answer)
 		{
-			Timer timer = new Timer();
+			if (pending != null) pending.Stop();
+			Timer timer = pending = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
