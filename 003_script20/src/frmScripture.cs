@@ -1,35 +1,238 @@
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 using scriptLib;
 
 namespace script2_0
 {
-	/// <summary>The Scripture window (its issue fills it).</summary>
+	/// <summary>
+	/// The Scripture window: the book and chapter tree of a volume beside the text of the node
+	/// selected. The navigation side holds the tree, the bookmarks list and the search results list
+	/// as pages that setNavTabIndex chooses.
+	/// </summary>
 	public class frmScripture : frmBase
 	{
-		public TreeView ScriptTree = new TreeView();
-		public TreeView resultsTree = new TreeView();
-		public TreeView codexResultTree = new TreeView();
-		public bool SelectMode;
-		public bool isLinked;
-		public bool isLoadLists;
+		public TreeView ScriptTree;
+		public TreeView resultsTree;
+		public TreeView codexResultTree;
+		/// <summary>In selection mode a click in the text selects the verse under the caret.</summary>
+		public bool SelectMode = false;
+		/// <summary>A search in this window is passed on to the other linked Scripture windows.</summary>
+		public bool isLinked = false;
+		/// <summary>True while a list is being filled; selection events then do nothing.</summary>
+		public bool isLoadLists = false;
 		public bool pluginLoaded;
 		public bool BookMarkEnable;
-		public string labelBookmarks;
-		public string labelSearch;
-		public int setNavTabIndex;
-		protected scriptRTB m_text = new scriptRTB();
+
+		protected scriptRTB m_text;
 		protected CBookController m_controller;
 		protected CScripture m_scripture;
 
+		private Panel navPanel;
+		private Splitter navSplitter;
+		private TabControl navTabs;
+		private Label lblBookmarks;
+		private Label lblSearch;
+		private Label lblCaption;
+
 		public frmScripture(CApplication pApp, Volume vol) : base(pApp, WindowType.WINTYPE_SCRIPTURE)
 		{
+			InitializeComponent();
+			// CScripture sets the display's font from the display values on each load.
+			m_display.currentFont = m_app.getUi.getFont(scriptLib.fontType.MAIN_DOC).font;
+			m_display.defaultFont = m_display.currentFont;
+			m_text.Font = m_display.currentFont;
+
 			m_scripture = new CScripture(pApp, this);
+			// A volume that is not a Bible is read as a book; getAppMenu gives it the Scripture menus.
+			m_scripture.documentType = vol.BookType;
+			documentBase = m_scripture;
 			m_controller = new CBookController(pApp, ScriptTree, this, vol);
+			m_textOp = new CTextOp(m_text, this, pApp);
+			this.Text = vol.Book;
+		}
+
+		private void InitializeComponent()
+		{
+			ScriptTree = newTree();
+			resultsTree = newTree();
+			codexResultTree = newTree();
+			lblBookmarks = newLabel();
+			lblSearch = newLabel();
+			lblCaption = newLabel();
+			lblCaption.Font = new Font(lblCaption.Font, FontStyle.Bold);
+
+			navTabs = new TabControl();
+			navTabs.Dock = DockStyle.Fill;
+			navTabs.TabPages.Add(newPage("Books", ScriptTree, null));
+			navTabs.TabPages.Add(newPage("Bookmarks", resultsTree, lblBookmarks));
+			navTabs.TabPages.Add(newPage("Search", codexResultTree, lblSearch));
+			navPanel = new Panel();
+			navPanel.Dock = DockStyle.Left;
+			navPanel.Width = 220;
+			navPanel.Controls.Add(navTabs);
+			navSplitter = new Splitter();
+			navSplitter.Dock = DockStyle.Left;
+
+			m_text = new scriptRTB();
+			m_text.Dock = DockStyle.Fill;
+			m_text.HideSelection = false;
+
+			this.Controls.Add(m_text);
+			this.Controls.Add(lblCaption);
+			this.Controls.Add(navSplitter);
+			this.Controls.Add(navPanel);
+			this.ClientSize = new Size(760, 520);
+			this.Load += new EventHandler(this.frmScripture_Load);
+			ScriptTree.AfterSelect += new TreeViewEventHandler(this.ScriptTree_AfterSelect);
+		}
+
+		private static TreeView newTree()
+		{
+			TreeView tree = new TreeView();
+			tree.Dock = DockStyle.Fill;
+			tree.HideSelection = false;
+			return tree;
+		}
+
+		private static Label newLabel()
+		{
+			Label lbl = new Label();
+			lbl.Dock = DockStyle.Top;
+			lbl.Height = 20;
+			lbl.TextAlign = ContentAlignment.MiddleLeft;
+			return lbl;
+		}
+
+		private static TabPage newPage(string title, TreeView tree, Label caption)
+		{
+			TabPage page = new TabPage(title);
+			page.Controls.Add(tree);
+			if (caption != null) page.Controls.Add(caption);
+			return page;
+		}
+
+		private void frmScripture_Load(object sender, EventArgs e)
+		{
+			isLoadLists = true;
+			m_controller.loadTree();
+			isLoadLists = false;
+			rebuildContext();
+			if (ScriptTree.Nodes.Count > 0) ScriptTree.SelectedNode = ScriptTree.Nodes[0];
+		}
+
+		private void ScriptTree_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			if (isLoadLists || m_controller.isLoading) return;
+			loadNode(e.Node);
+		}
+
+		/// <summary>
+		/// Shows the text of a tree node: a chapter of a Bible book, or one text of a volume without
+		/// chapters (each kept as chapter 1). A book node with chapters selects its first chapter.
+		/// </summary>
+		protected void loadNode(TreeNode node)
+		{
+			if (node.Parent == null && node.Nodes.Count > 0)
+			{
+				ScriptTree.SelectedNode = node.Nodes[0];
+				return;
+			}
+			if (isSearchDisplay)
+			{
+				isSearchDisplay = false;
+				rebuildContext();
+			}
+			Volume vol = m_controller.getLoadedVolume;
+			if (node.Parent != null)
+				m_scripture.loadVerses(vol, node.Parent.Index + 1, m_controller.getBook(node.Parent.Index).findChapter(node.Index).chapterId);
+			else
+				m_scripture.loadVerses(vol, node.Index + 1, 1);
+			m_scripture.setVerseTags();
+			setCaptions(m_scripture.baseCaption, this.Text);
+		}
+
+		/// <summary>The Scripture menu's operations, by the item's Index in makeScriptMenu.</summary>
+		public override void formOps(int rq)
+		{
+			switch (rq)
+			{
+				case 1: // Book Marks
+					navPanel.Visible = true;
+					setNavTabIndex = 1;
+					break;
+				case 2: // Toggle Select Mode
+					SelectMode = !SelectMode;
+					break;
+				case 4: // Collapse Tree
+					ScriptTree.CollapseAll();
+					break;
+				case 6: // Previous Book
+					m_scripture.navlastBook();
+					break;
+				case 7: // Previous Chapter
+					m_scripture.navprev();
+					break;
+				case 8: // Next Chapter
+					m_scripture.navnext();
+					break;
+				case 9: // Next Book
+					m_scripture.navnextBook();
+					break;
+				case 13: // Toggle Navigation Pane
+					navPanel.Visible = !navPanel.Visible;
+					navSplitter.Visible = navPanel.Visible;
+					break;
+			}
+		}
+
+		/// <summary>Builds the display's context menu again, and the main menu, for what is shown.</summary>
+		public void rebuildContext()
+		{
+			m_text.ContextMenu = m_textOp.getContextMenuItems(m_scripture.documentType);
+			m_app.mainWindow.setMainMenu();
+		}
+
+		/// <summary>The window caption, and the heading over the text.</summary>
+		public void setCaptions(string book, string caption)
+		{
+			this.Text = caption;
+			lblCaption.Text = book;
+		}
+
+		public override void putTextInDoc()
+		{
+			((frmTextFile)m_app.mainWindow.findWindow(WindowType.WINTYPE_TEXT, bookType.DOCUMENT)).getDisplayText.SelectedText = m_text.SelectedText;
+		}
+
+		public override void sendTextHyperTextEdit()
+		{
+			((frmHtmlEdit)m_app.mainWindow.findWindow(WindowType.WINTYPE_HYPERTEXT, bookType.HYPERTEXT)).getDisplayText.SelectedText = m_text.SelectedText;
 		}
 
 		public scriptRTB getDisplayText { get { return m_text; } }
 		public CBookController getController { get { return m_controller; } }
 		public CScripture getScripture { get { return m_scripture; } }
+
+		/// <summary>The page of the navigation side: 0 the tree, 1 the bookmarks, 2 the search results.</summary>
+		public int setNavTabIndex
+		{
+			get { return navTabs.SelectedIndex; }
+			set { navTabs.SelectedIndex = value; }
+		}
+
+		public string labelBookmarks
+		{
+			get { return lblBookmarks.Text; }
+			set { lblBookmarks.Text = value; }
+		}
+
+		public string labelSearch
+		{
+			get { return lblSearch.Text; }
+			set { lblSearch.Text = value; }
+		}
+
 		public void setSelectedVerse() { }
 		public void searchSelected() { }
 		public void BookMark() { }
@@ -39,8 +242,6 @@ namespace script2_0
 		public void openPlugin(int idx) { }
 		public void switchOrientation() { }
 		public void toggleRefPane() { }
-		public void rebuildContext() { }
-		public void setCaptions(string book, string caption) { }
 		public void searchEnable() { }
 		public void clearSearch() { }
 		public void setDictionary() { }

@@ -21,6 +21,21 @@ namespace script2_0
 			}
 		}
 
+		/// <summary>
+		/// Mono's Find returns where the text is but leaves the selection where it was; as on
+		/// Windows, the text found is selected.
+		/// </summary>
+		public new int Find(string str, int start, int end, RichTextBoxFinds options)
+		{
+			int at = base.Find(str, start, end, options);
+			if (at >= 0) this.Select(at, str.Length);
+			return at;
+		}
+
+		public new int Find(string str) { return Find(str, 0, -1, RichTextBoxFinds.None); }
+
+		public new int Find(string str, int start, RichTextBoxFinds options) { return Find(str, start, -1, options); }
+
 		protected override void WndProc(ref Message m)
 		{
 			if (m.Msg == WM_PAINT && !m_paint) return;
