@@ -12,6 +12,7 @@ namespace script2_0
 	/// </summary>
 	public class frmScripture : frmBase
 	{
+		private const int WM_NCPAINT = 0x0085;
 		public TreeView ScriptTree;
 		public TreeView resultsTree;
 		public TreeView codexResultTree;
@@ -27,6 +28,7 @@ namespace script2_0
 		protected scriptRTB m_text;
 		protected CBookController m_controller;
 		protected CScripture m_scripture;
+		protected ctlSearch m_search;
 
 		private Panel navPanel;
 		private Splitter navSplitter;
@@ -49,6 +51,12 @@ namespace script2_0
 			documentBase = m_scripture;
 			m_controller = new CBookController(pApp, ScriptTree, this, vol);
 			m_textOp = new CTextOp(m_text, this, pApp);
+			m_search = new ctlSearch(pApp, this, vol.BookType);
+			m_search.Dock = DockStyle.Right;
+			m_search.Visible = false;
+			this.Controls.Add(m_search);
+			// "Auto Chain", the second UI parameter, links each new window's searches.
+			isLinked = m_app.getUiPersist.getItem(1).value.Trim().Equals("1");
 			this.Text = vol.Book;
 		}
 
@@ -85,6 +93,7 @@ namespace script2_0
 			this.ClientSize = new Size(760, 520);
 			this.Load += new EventHandler(this.frmScripture_Load);
 			ScriptTree.AfterSelect += new TreeViewEventHandler(this.ScriptTree_AfterSelect);
+			codexResultTree.AfterSelect += new TreeViewEventHandler(this.codexResultTree_AfterSelect);
 		}
 
 		private static TreeView newTree()
@@ -134,22 +143,64 @@ namespace script2_0
 		protected void loadNode(TreeNode node)
 		{
 			if (node.Parent == null && node.Nodes.Count > 0)
-			{
 				ScriptTree.SelectedNode = node.Nodes[0];
-				return;
-			}
+			else if (node.Parent != null)
+				loadText(node.Parent.Index + 1, m_controller.getBook(node.Parent.Index).findChapter(node.Index).chapterId);
+			else
+				loadText(node.Index + 1, 1);
+		}
+
+		/// <summary>Shows a chapter of the volume's book (numbered from 1), in place of a search result.</summary>
+		protected void loadText(int bookId, int chapter)
+		{
 			if (isSearchDisplay)
 			{
 				isSearchDisplay = false;
 				rebuildContext();
 			}
-			Volume vol = m_controller.getLoadedVolume;
-			if (node.Parent != null)
-				m_scripture.loadVerses(vol, node.Parent.Index + 1, m_controller.getBook(node.Parent.Index).findChapter(node.Index).chapterId);
-			else
-				m_scripture.loadVerses(vol, node.Index + 1, 1);
+			m_scripture.loadVerses(m_controller.getLoadedVolume, bookId, chapter);
 			m_scripture.setVerseTags();
 			setCaptions(m_scripture.baseCaption, this.Text);
+		}
+
+		/// <summary>A text found by a search of a volume that is not a Bible: it shows with the words highlighted.</summary>
+		private void codexResultTree_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			if (isLoadLists || m_search.getSearchCodexBookID == -1) return;
+			loadText(m_search.getSearchCodexBookID, 1);
+			m_search.searchCodex();
+		}
+
+		/// <summary>Searches this window's volume for the words, in its search pane.</summary>
+		public void runSearch(string searchText)
+		{
+			searchEnable();
+			m_search.searchFor = searchText;
+			if (m_controller.getLoadedVolume.BookType == bookType.BIBLE)
+				m_search.searchData();
+			else
+				m_search.searchCodexData();
+		}
+
+		/// <summary>Edit > Search and the context menu's Search: searches for the selected text.</summary>
+		public void searchSelected()
+		{
+			runSearch(m_text.SelectedText);
+		}
+
+		/// <summary>Shows the search pane.</summary>
+		public void searchEnable()
+		{
+			m_search.Visible = true;
+		}
+
+		/// <summary>Puts back the text of the node selected in the tree, in place of a search result.</summary>
+		public void clearSearch()
+		{
+			m_search.clearSearch();
+			m_search.setInterfaceByBookType(m_scripture.documentType);
+			BookMarkEnable = true;
+			if (ScriptTree.SelectedNode != null) loadNode(ScriptTree.SelectedNode);
 		}
 
 		/// <summary>The Scripture menu's operations, by the item's Index in makeScriptMenu.</summary>
@@ -157,6 +208,9 @@ namespace script2_0
 		{
 			switch (rq)
 			{
+				case 0: // Search
+					searchEnable();
+					break;
 				case 1: // Book Marks
 					navPanel.Visible = true;
 					setNavTabIndex = 1;
@@ -198,6 +252,9 @@ namespace script2_0
 		{
 			this.Text = caption;
 			lblCaption.Text = book;
+			// Mono paints an MDI child's title bar again only on WM_NCPAINT.
+			Message paint = Message.Create(Handle, WM_NCPAINT, new IntPtr(1), IntPtr.Zero);
+			WndProc(ref paint);
 		}
 
 		public override void putTextInDoc()
@@ -213,6 +270,7 @@ namespace script2_0
 		public scriptRTB getDisplayText { get { return m_text; } }
 		public CBookController getController { get { return m_controller; } }
 		public CScripture getScripture { get { return m_scripture; } }
+		public ctlSearch getSearch { get { return m_search; } }
 
 		/// <summary>The page of the navigation side: 0 the tree, 1 the bookmarks, 2 the search results.</summary>
 		public int setNavTabIndex
@@ -234,7 +292,6 @@ namespace script2_0
 		}
 
 		public void setSelectedVerse() { }
-		public void searchSelected() { }
 		public void BookMark() { }
 		public void deleteBookMark() { }
 		public void saveAnnote() { }
@@ -242,8 +299,6 @@ namespace script2_0
 		public void openPlugin(int idx) { }
 		public void switchOrientation() { }
 		public void toggleRefPane() { }
-		public void searchEnable() { }
-		public void clearSearch() { }
 		public void setDictionary() { }
 	}
 }
