@@ -41,7 +41,7 @@ namespace script2_0
             m_chapterNum.chapterId = -1;
             mBindScript = pBindScript;
             m_bindToForm = mBindScript;
-            m_textOp = new CTextOp(m_app);
+            m_textOp = new CTextOp(pBindScript.getNoteText, pBindScript, m_app);
         }
         #endregion
 
@@ -362,7 +362,7 @@ namespace script2_0
         public ContextMenu setMenu
         {
             get {
-                    return m_textOp.getUtilityMenu(0);
+                    return m_textOp.getUtilityMenu(1);
                 }
         }
         public string noteText

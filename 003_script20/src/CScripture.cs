@@ -121,9 +121,9 @@ namespace script2_0
 						// findVerse can match a cursor position; each verse covers its tag, three
 						// spaces, its text and two newlines.
 						verse.start = pString.Length;
-						// With startChapter 1 and book 3 this gives 1, one less than a zero based
-						// index would give.
-						verse.verseParentNode = (int)vDataRow["book"] - pVol.startChapter - 1;
+						// With startChapter 1 and book 3 this gives 2, the book's zero based index
+						// in the tree.
+						verse.verseParentNode = (int)vDataRow["book"] - pVol.startChapter;
 						verse.verseNode = verse.verseBookID - 1;   // -1 accomodates the array index start with zero
 						verse.verseParentNodeInList = (int)vDataRow["book"] - pVol.startChapter - 1;
 						string tag;
@@ -353,7 +353,7 @@ namespace script2_0
 							verse.verseBookID = (int)vDataRow["verse"];
 							verse.verseBookName = vDataRow["name"].ToString();
 							verse.start = pString.Length;
-							verse.verseParentNode = (int)vDataRow["book"] - pVol.startChapter - 1;
+							verse.verseParentNode = (int)vDataRow["book"] - pVol.startChapter;
 							verse.verseNode = verse.verseBookID - 1;   // -1 accomodates the array index start with zero
 							verse.verseParentNodeInList = (int)vDataRow["book"] - pVol.startChapter - 1;
 							string tag;

@@ -23,12 +23,12 @@ namespace script2_0
 		/// <summary>True while a list is being filled; selection events then do nothing.</summary>
 		public bool isLoadLists = false;
 		public bool pluginLoaded;
-		public bool BookMarkEnable;
 
 		protected scriptRTB m_text;
 		protected CBookController m_controller;
 		protected CScripture m_scripture;
 		protected ctlSearch m_search;
+		protected CAnnotate m_annotate;
 
 		private Panel navPanel;
 		private Splitter navSplitter;
@@ -36,6 +36,7 @@ namespace script2_0
 		private Label lblBookmarks;
 		private Label lblSearch;
 		private Label lblCaption;
+		private scriptRTB txtNote;
 
 		public frmScripture(CApplication pApp, Volume vol) : base(pApp, WindowType.WINTYPE_SCRIPTURE)
 		{
@@ -51,6 +52,8 @@ namespace script2_0
 			documentBase = m_scripture;
 			m_controller = new CBookController(pApp, ScriptTree, this, vol);
 			m_textOp = new CTextOp(m_text, this, pApp);
+			m_annotate = new CAnnotate(pApp, this);
+			txtNote.ContextMenu = m_annotate.setMenu;
 			m_search = new ctlSearch(pApp, this, vol.BookType);
 			m_search.Dock = DockStyle.Right;
 			m_search.Visible = false;
@@ -74,6 +77,10 @@ namespace script2_0
 			navTabs.Dock = DockStyle.Fill;
 			navTabs.TabPages.Add(newPage("Books", ScriptTree, null));
 			navTabs.TabPages.Add(newPage("Bookmarks", resultsTree, lblBookmarks));
+			txtNote = new scriptRTB();
+			txtNote.Dock = DockStyle.Bottom;
+			txtNote.Height = 140;
+			navTabs.TabPages[1].Controls.Add(txtNote);
 			navTabs.TabPages.Add(newPage("Search", codexResultTree, lblSearch));
 			navPanel = new Panel();
 			navPanel.Dock = DockStyle.Left;
@@ -94,6 +101,9 @@ namespace script2_0
 			this.Load += new EventHandler(this.frmScripture_Load);
 			ScriptTree.AfterSelect += new TreeViewEventHandler(this.ScriptTree_AfterSelect);
 			codexResultTree.AfterSelect += new TreeViewEventHandler(this.codexResultTree_AfterSelect);
+			resultsTree.AfterSelect += new TreeViewEventHandler(this.resultsTree_AfterSelect);
+			m_text.MouseUp += new MouseEventHandler(this.m_text_MouseUp);
+			m_text.SelectionChanged += new EventHandler(this.m_text_SelectionChanged);
 		}
 
 		private static TreeView newTree()
@@ -156,6 +166,8 @@ namespace script2_0
 			if (isSearchDisplay)
 			{
 				isSearchDisplay = false;
+				BookMarkEnable = true;
+				m_search.setInterfaceByBookType(m_scripture.documentType);
 				rebuildContext();
 			}
 			m_scripture.loadVerses(m_controller.getLoadedVolume, bookId, chapter);
@@ -198,9 +210,133 @@ namespace script2_0
 		public void clearSearch()
 		{
 			m_search.clearSearch();
-			m_search.setInterfaceByBookType(m_scripture.documentType);
-			BookMarkEnable = true;
 			if (ScriptTree.SelectedNode != null) loadNode(ScriptTree.SelectedNode);
+		}
+
+		/// <summary>Shows a node of the tree, also when it is the one selected already.</summary>
+		protected void showNode(TreeNode node)
+		{
+			if (ScriptTree.SelectedNode == node)
+				loadNode(node);
+			else
+				ScriptTree.SelectedNode = node;
+		}
+
+		/// <summary>The tree node of a chapter of the book at this tree index, or the book's own node.</summary>
+		protected TreeNode chapterNode(int bookIndex, int chapterId)
+		{
+			foreach (chapter ch in m_controller.getBook(bookIndex).bookChapters)
+				if (ch.chapterId == chapterId) return ScriptTree.Nodes[bookIndex].Nodes[ch.nodeID];
+			return ScriptTree.Nodes[bookIndex];
+		}
+
+		/// <summary>The verses shown: the search result's, or the chapter's.</summary>
+		protected CScripture shownVerses
+		{
+			get { return isSearchDisplay ? m_search.srchScript : m_scripture; }
+		}
+
+		/// <summary>Selects a verse's tag and text, without the blank line after it.</summary>
+		protected void selectVerse(Verse v)
+		{
+			if (v.verseTag != null) m_text.Select(v.start, v.end - v.start - 1);
+		}
+
+		/// <summary>In selection mode, the verse under the caret is selected.</summary>
+		public void setSelectedVerse()
+		{
+			selectVerse(shownVerses.findVerse(m_text.SelectionStart));
+		}
+
+		private void m_text_MouseUp(object sender, MouseEventArgs e)
+		{
+			if (SelectMode) setSelectedVerse();
+		}
+
+		/// <summary>The reference of the verse under the caret, such as "Genesis 1:3".</summary>
+		private void m_text_SelectionChanged(object sender, EventArgs e)
+		{
+			Verse v = shownVerses.findVerse(m_text.SelectionStart);
+			if (v.verseBookName != null) m_RefString = v.verseBookName + " " + v.chapterId + ":" + v.verseBookID;
+		}
+
+		/// <summary>
+		/// Show Verse Context: the chapter of the search result's verse under the caret, selected
+		/// in the tree, with that verse selected.
+		/// </summary>
+		public void loadContext()
+		{
+			Verse v = m_search.srchScript.findVerse(m_text.SelectionStart);
+			if (v.verseTag == null) return;
+			setNavTabIndex = 0;
+			showNode(chapterNode(v.verseParentNode, v.chapterId));
+			selectVerse(m_scripture.findVerse(v.chapterId, v.verseBookID));
+		}
+
+		/// <summary>Binds the notes to the book and chapter selected in the tree; false when none is.</summary>
+		protected bool setAnnotateBook()
+		{
+			TreeNode node = ScriptTree.SelectedNode;
+			if (node == null || !BookMarkEnable) return false;
+			chapter ch = new chapter();
+			ch.chapterId = -1;
+			if (node.Parent != null)
+			{
+				ch = m_controller.getBook(node.Parent.Index).findChapter(node.Index);
+				node = node.Parent;
+			}
+			m_annotate.setBook(m_controller.getBook(node.Index), ch);
+			return true;
+		}
+
+		/// <summary>Lists the bookmarks again and marks their chapters in the tree.</summary>
+		protected void refreshBookMarks()
+		{
+			isLoadLists = true;
+			m_controller.setBookMarksOn(m_annotate.loadedBook);
+			isLoadLists = false;
+		}
+
+		/// <summary>Bookmark this Page: a bookmark on the chapter shown, listed with its note.</summary>
+		public void BookMark()
+		{
+			if (!setAnnotateBook()) return;
+			if (!m_annotate.getBookMark(m_annotate.loadedBook, m_annotate.loadedChapter.chapterId))
+				m_annotate.saveBookMark(m_annotate.loadedBook, m_annotate.loadedChapter);
+			refreshBookMarks();
+			m_annotate.getBookMark(m_annotate.loadedBook, m_annotate.loadedChapter.chapterId);
+			txtNote.Text = m_annotate.noteText;
+			formOps(1);
+		}
+
+		/// <summary>A bookmark chosen in the list: its chapter, and its note.</summary>
+		private void resultsTree_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			if (isLoadLists) return;
+			Point page = (Point)m_controller.bookMarkPageList[e.Node.Index];
+			showNode(chapterNode(page.X, page.Y));
+			setAnnotateBook();
+			m_annotate.getBookMark(m_annotate.loadedBook, m_annotate.loadedChapter.chapterId);
+			txtNote.Text = m_annotate.noteText;
+		}
+
+		/// <summary>Save Bookmark (the note's menu): the typed note, under the bookmark's title.</summary>
+		public void saveAnnote()
+		{
+			if (!setAnnotateBook()) return;
+			m_annotate.getBookMark(m_annotate.loadedBook, m_annotate.loadedChapter.chapterId);
+			m_annotate.noteText = txtNote.Text;
+			m_annotate.saveBookMark(m_annotate.loadedBook, m_annotate.loadedChapter);
+			refreshBookMarks();
+		}
+
+		/// <summary>Delete Bookmark (the note's menu): asks, then removes the chapter's bookmark.</summary>
+		public void deleteBookMark()
+		{
+			if (!setAnnotateBook() || !m_annotate.deleteBookMark(m_annotate.loadedBook, m_annotate.loadedChapter)) return;
+			ScriptTree.SelectedNode.ForeColor = Color.Empty;
+			txtNote.Text = "";
+			refreshBookMarks();
 		}
 
 		/// <summary>The Scripture menu's operations, by the item's Index in makeScriptMenu.</summary>
@@ -271,6 +407,15 @@ namespace script2_0
 		public CBookController getController { get { return m_controller; } }
 		public CScripture getScripture { get { return m_scripture; } }
 		public ctlSearch getSearch { get { return m_search; } }
+		/// <summary>The note of the bookmark shown, in the bookmarks page.</summary>
+		public scriptRTB getNoteText { get { return txtNote; } }
+
+		/// <summary>Bookmarks can be made and noted; not while a search result is shown.</summary>
+		public bool BookMarkEnable
+		{
+			get { return txtNote.Enabled; }
+			set { txtNote.Enabled = value; }
+		}
 
 		/// <summary>The page of the navigation side: 0 the tree, 1 the bookmarks, 2 the search results.</summary>
 		public int setNavTabIndex
@@ -291,11 +436,6 @@ namespace script2_0
 			set { lblSearch.Text = value; }
 		}
 
-		public void setSelectedVerse() { }
-		public void BookMark() { }
-		public void deleteBookMark() { }
-		public void saveAnnote() { }
-		public void loadContext() { }
 		public void openPlugin(int idx) { }
 		public void switchOrientation() { }
 		public void toggleRefPane() { }
