@@ -64,6 +64,17 @@ namespace FileDataLib
 				}
 			}
 
+			/// <summary>SQL whose values are passed as parameters, one for each "?".</summary>
+			public System.Data.DataSet getDataSet(string sSQL, params object[] values)
+			{
+				System.Data.OleDb.OleDbCommand sqlCmd = new System.Data.OleDb.OleDbCommand(sSQL, m_connection.conn());
+				foreach (object value in values)
+					sqlCmd.Parameters.AddWithValue("?", value);
+				System.Data.DataSet dsData = new System.Data.DataSet();
+				new System.Data.OleDb.OleDbDataAdapter(sqlCmd).Fill(dsData);
+				return dsData;
+			}
+
 			public int exeCommand(string sSQL)
 			{
 				try

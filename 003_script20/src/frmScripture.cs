@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using scriptLib;
@@ -22,7 +23,6 @@ namespace script2_0
 		public bool isLinked = false;
 		/// <summary>True while a list is being filled; selection events then do nothing.</summary>
 		public bool isLoadLists = false;
-		public bool pluginLoaded;
 
 		protected scriptRTB m_text;
 		protected CBookController m_controller;
@@ -37,6 +37,10 @@ namespace script2_0
 		private Label lblSearch;
 		private Label lblCaption;
 		private scriptRTB txtNote;
+		private Panel refPanel;
+		private Splitter refSplitter;
+		private Label lblRef;
+		private RichTextBox txtRef;
 
 		public frmScripture(CApplication pApp, Volume vol) : base(pApp, WindowType.WINTYPE_SCRIPTURE)
 		{
@@ -93,7 +97,23 @@ namespace script2_0
 			m_text.Dock = DockStyle.Fill;
 			m_text.HideSelection = false;
 
+			lblRef = newLabel();
+			txtRef = new RichTextBox();
+			txtRef.Dock = DockStyle.Fill;
+			txtRef.ReadOnly = true;
+			refPanel = new Panel();
+			refPanel.Dock = DockStyle.Right;
+			refPanel.Width = 260;
+			refPanel.Visible = false;
+			refPanel.Controls.Add(txtRef);
+			refPanel.Controls.Add(lblRef);
+			refSplitter = new Splitter();
+			refSplitter.Dock = DockStyle.Right;
+			refSplitter.Visible = false;
+
 			this.Controls.Add(m_text);
+			this.Controls.Add(refSplitter);
+			this.Controls.Add(refPanel);
 			this.Controls.Add(lblCaption);
 			this.Controls.Add(navSplitter);
 			this.Controls.Add(navPanel);
@@ -339,6 +359,56 @@ namespace script2_0
 			refreshBookMarks();
 		}
 
+		/// <summary>Shows a text in the reference pane, opening the pane if it is hidden.</summary>
+		protected void showReference(string title, string text)
+		{
+			lblRef.Text = title;
+			txtRef.Text = text;
+			refPanel.Visible = true;
+			refSplitter.Visible = true;
+		}
+
+		/// <summary>References: the entry of the plug-in at this position of m_loadedPlugins.</summary>
+		public void openPlugin(int idx)
+		{
+			plugIn plugin = (plugIn)m_app.getPlugin.m_loadedPlugins[idx];
+			DataRow entry = m_app.getPlugin.getEntry(plugin);
+			showReference(plugin.plugInTitle, entry == null ? "No entry found." : entry["entry"].ToString());
+		}
+
+		/// <summary>Toggle References Pane.</summary>
+		public void toggleRefPane()
+		{
+			refPanel.Visible = !refPanel.Visible;
+			refSplitter.Visible = refPanel.Visible;
+		}
+
+		/// <summary>Switch Reference Orientation: the reference pane beside the text or below it.</summary>
+		public void switchOrientation()
+		{
+			refPanel.Size = new Size(260, 160);
+			refPanel.Dock = refPanel.Dock == DockStyle.Right ? DockStyle.Bottom : DockStyle.Right;
+			refSplitter.Dock = refPanel.Dock;
+		}
+
+		/// <summary>A dictionary plug-in is loaded (the context menu's Dictionary is greyed out otherwise).</summary>
+		public bool pluginLoaded
+		{
+			get { return m_app.mainWindow.findDictionary().FileName != null; }
+		}
+
+		/// <summary>Dictionary: the selected word's entry in the dictionary plug-in's file, or that it has none.</summary>
+		public void setDictionary()
+		{
+			plugIn dictionary = m_app.mainWindow.findDictionary();
+			string word = m_text.SelectedText.Trim();
+			DataSet ds = m_app.getPlugin.getPluginsDB(dictionary.FileName).getDataSet("select * from pluginData where word=?", new object[] { word });
+			if (ds.Tables[0].Rows.Count > 0)
+				showReference(dictionary.plugInTitle + ": " + word, ds.Tables[0].Rows[0]["entry"].ToString());
+			else
+				showReference(dictionary.plugInTitle, "No entry for '" + word + "' in the " + dictionary.plugInTitle + ".");
+		}
+
 		/// <summary>The Scripture menu's operations, by the item's Index in makeScriptMenu.</summary>
 		public override void formOps(int rq)
 		{
@@ -435,10 +505,5 @@ namespace script2_0
 			get { return lblSearch.Text; }
 			set { lblSearch.Text = value; }
 		}
-
-		public void openPlugin(int idx) { }
-		public void switchOrientation() { }
-		public void toggleRefPane() { }
-		public void setDictionary() { }
 	}
 }
