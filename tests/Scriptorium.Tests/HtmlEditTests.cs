@@ -89,18 +89,16 @@ namespace Scriptorium.Tests
 		}
 
 		[Fact]
-		public void CopyToHyperTextEditorBringsTheSelectedText()
+		public void CopyToHyperTextEditorBringsTheSelectedVerseText()
 		{
 			CApplication app = TestProgram.Start();
-			frmTextFile doc = NewTextFile(app);
-			doc.getDisplayText.SelectedText = "The Lord is my shepherd";
-			doc.getDisplayText.Select(4, 4);
+			frmScripture bible = (frmScripture)app.mainWindow.loadScript(0);
+			SelectVerseText(bible, "Let there be light");
 			Click(app, "Edit", "Copy to HyperText Editor");
 			frmHtmlEdit frm = (frmHtmlEdit)app.mainWindow.ActiveMdiChild;
-			Assert.Equal("Lord", frm.getDisplayText.Text);
+			Assert.Equal("Let there be light", frm.getDisplayText.Text);
 			TestProgram.Answer(DialogResult.No);
 			frm.Close();
-			TestProgram.Answer(DialogResult.No);
 			app.mainWindow.Close();
 		}
 	}

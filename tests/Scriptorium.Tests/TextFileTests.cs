@@ -30,6 +30,12 @@ namespace Scriptorium.Tests
 			return (frmTextFile)app.mainWindow.ActiveMdiChild;
 		}
 
+		/// <summary>Selects these words of the chapter shown in a Scripture window.</summary>
+		internal static void SelectVerseText(frmScripture bible, string words)
+		{
+			bible.getDisplayText.Select(bible.getDisplayText.Text.IndexOf(words), words.Length);
+		}
+
 		static bool BoldAt(RichTextBox text, string word)
 		{
 			text.Select(text.Text.IndexOf(word), word.Length);
@@ -157,6 +163,19 @@ namespace Scriptorium.Tests
 			Assert.Equal("The Lord is my shepherd", File.ReadAllText(psalm).TrimEnd());
 			for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
 			Assert.Equal(psalm, File.ReadAllText(log).Trim());
+			app.mainWindow.Close();
+		}
+
+		[Fact]
+		public void CopyToDocumentPutsTheSelectedVerseTextInATextWindow()
+		{
+			CApplication app = TestProgram.Start();
+			frmScripture bible = (frmScripture)app.mainWindow.loadScript(0);
+			SelectVerseText(bible, "God created the heaven");
+			Click(app, "Edit", "Copy to Document");
+			frmTextFile doc = (frmTextFile)app.mainWindow.ActiveMdiChild;
+			Assert.Equal("God created the heaven", doc.getDisplayText.Text);
+			TestProgram.Answer(DialogResult.No);
 			app.mainWindow.Close();
 		}
 	}
