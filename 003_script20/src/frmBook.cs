@@ -251,12 +251,12 @@ namespace script2_0
 
 		public override void putTextInDoc()
 		{
-			((frmTextFile)m_app.mainWindow.findWindow(WindowType.WINTYPE_TEXT, bookType.DOCUMENT)).getDisplayText.SelectedText = m_text.SelectedText;
+			m_app.mainWindow.putTextInDoc(m_text.SelectedText);
 		}
 
 		public override void sendTextHyperTextEdit()
 		{
-			((frmHtmlEdit)m_app.mainWindow.findWindow(WindowType.WINTYPE_HYPERTEXT, bookType.HYPERTEXT)).getDisplayText.SelectedText = m_text.SelectedText;
+			m_app.mainWindow.sendTextHyperTextEdit(m_text.SelectedText);
 		}
 
 		private void navButton_Click(object sender, EventArgs e)

@@ -173,7 +173,7 @@ namespace script2_0
 		/// <summary>Puts the text the page shows into an open text window, or a new one.</summary>
 		public void putPageTextToDoc()
 		{
-			((frmTextFile)m_app.mainWindow.findWindow(WindowType.WINTYPE_TEXT, bookType.DOCUMENT)).getDisplayText.SelectedText = m_browser.innerText;
+			m_app.mainWindow.putTextInDoc(m_browser.innerText);
 		}
 	}
 }

@@ -151,6 +151,18 @@ namespace script2_0
 			return opFormFactory(type, 0);
 		}
 
+		/// <summary>Copy to Document: the text goes into an open text window, or a new one.</summary>
+		public void putTextInDoc(string text)
+		{
+			((frmTextFile)findWindow(WindowType.WINTYPE_TEXT, bookType.DOCUMENT)).getDisplayText.SelectedText = text;
+		}
+
+		/// <summary>Copy to HyperText Editor: the text goes into an open HTML editor, or a new one.</summary>
+		public void sendTextHyperTextEdit(string text)
+		{
+			((frmHtmlEdit)findWindow(WindowType.WINTYPE_HYPERTEXT, bookType.HYPERTEXT)).getDisplayText.SelectedText = text;
+		}
+
 		/// <summary>Windows menu: activates the window listed at the clicked item's position.</summary>
 		public void activeWin(object sender, EventArgs e)
 		{

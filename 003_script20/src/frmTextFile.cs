@@ -286,13 +286,13 @@ namespace script2_0
 		/// <summary>Copy to Document: the selected text goes into an open text window, or a new one.</summary>
 		public override void putTextInDoc()
 		{
-			((frmTextFile)m_app.mainWindow.findWindow(WindowType.WINTYPE_TEXT, bookType.DOCUMENT)).getDisplayText.SelectedText = m_text.SelectedText;
+			m_app.mainWindow.putTextInDoc(m_text.SelectedText);
 		}
 
 		/// <summary>Copy to HyperText Editor: the selected text goes into an open HTML editor, or a new one.</summary>
 		public override void sendTextHyperTextEdit()
 		{
-			((frmHtmlEdit)m_app.mainWindow.findWindow(WindowType.WINTYPE_HYPERTEXT, bookType.HYPERTEXT)).getDisplayText.SelectedText = m_text.SelectedText;
+			m_app.mainWindow.sendTextHyperTextEdit(m_text.SelectedText);
 		}
 
 		public override bool flagDocumentStateChange(bool allowCancel)
