@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using selraTra;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
@@ -12,15 +13,15 @@ namespace Scriptorium.Tests
 		public void ConnectListsVolumesTheirTreeAndDigitalBooks()
 		{
 			frmBookBuilder win = Open();
-			TreeView tree = Find<TreeView>(win, "bookTree");
+			TreeView tree = Named<TreeView>(win, "bookTree");
 			Assert.Equal(new[] { "King James Bible", "Aesop's Fables" }, Volumes(win));
 			Assert.Equal(new[] { "Genesis", "Ruth", "John" }, Names(tree.Nodes));
 			Assert.Equal(new[] { "Genesis Chapter: 1", "Genesis Chapter: 2" }, Names(tree.Nodes[0].Nodes));
-			Assert.Equal(new[] { "Poor Richard's Sayings", "The Imitation of Christ" }, Names(Find<TreeView>(win, "digitalTree").Nodes));
-			Assert.Equal(2, Find<CheckedListBox>(win, "lstBooks").CheckedItems.Count);
+			Assert.Equal(new[] { "Poor Richard's Sayings", "The Imitation of Christ" }, Names(Named<TreeView>(win, "digitalTree").Nodes));
+			Assert.Equal(2, Named<CheckedListBox>(win, "lstBooks").CheckedItems.Count);
 
 			// A string naming no database leaves the window on the one it has.
-			Find<TextBox>(win, "tConnString").Text = win.connString.Replace("exegesis.mdb", "missing.mdb");
+			Named<TextBox>(win, "tConnString").Text = win.connString.Replace("exegesis.mdb", "missing.mdb");
 			TestProgram.Answer(DialogResult.OK);
 			Click(win, "btnConnect");
 			Assert.Equal(2, Volumes(win).Length);
@@ -30,11 +31,11 @@ namespace Scriptorium.Tests
 			string other = win.connString.Replace("exegesis.mdb", "other.mdb");
 			new CData(other).exeCommand("delete from Texts where id=1");
 			new CData(other).exeCommand("update DigitalTexts set active=0 where id=2");
-			Find<TextBox>(win, "tConnString").Text = other;
+			Named<TextBox>(win, "tConnString").Text = other;
 			Click(win, "btnConnect");
 			Assert.Equal(new[] { "Aesop's Fables" }, Volumes(win));
 			Assert.Equal(new[] { "The Fox and the Grapes", "The Wolf and the Lamb", "The Lion and the Mouse" }, Names(tree.Nodes));
-			Assert.Equal(new object[] { "Poor Richard's Sayings" }, new ArrayList(Find<CheckedListBox>(win, "lstBooks").CheckedItems).ToArray());
+			Assert.Equal(new object[] { "Poor Richard's Sayings" }, new ArrayList(Named<CheckedListBox>(win, "lstBooks").CheckedItems).ToArray());
 			Assert.Equal(other, win.connString);
 			win.Close();
 		}
@@ -54,17 +55,17 @@ namespace Scriptorium.Tests
 			win.textBox4.Text = "#";
 			win.checkBox1.Checked = true;
 			win.checkBox2.Checked = true;
-			Find<TextBox>(win, "tFileName").Text = file;
+			Named<TextBox>(win, "tFileName").Text = file;
 			Click(win, "btnImport");
-			Assert.Equal("4 pages", Find<Label>(win, "lblPages").Text);
+			Assert.Equal("4 pages", Named<Label>(win, "lblPages").Text);
 			AssertPages(win, names, texts);
 
 			// Without a typed path, Import asks for the file; the pages go after the others.
 			win.chkDontDrop.Checked = true;
-			Find<TextBox>(win, "tFileName").Text = "";
+			Named<TextBox>(win, "tFileName").Text = "";
 			TestProgram.AnswerFile(file);
 			Click(win, "btnImport");
-			Assert.Equal("8 pages", Find<Label>(win, "lblPages").Text);
+			Assert.Equal("8 pages", Named<Label>(win, "lblPages").Text);
 			AssertPages(win, Twice(names), Twice(texts));
 			win.Close();
 		}
@@ -125,18 +126,13 @@ namespace Scriptorium.Tests
 		/// <summary>Chooses the digital book at this place of the list; returns the list of its pages.</summary>
 		static TreeView ChooseBook(frmBookBuilder win, int book)
 		{
-			Find<TreeView>(win, "digitalTree").SelectedNode = Find<TreeView>(win, "digitalTree").Nodes[book];
-			return Find<TreeView>(win, "pageTree");
-		}
-
-		static T Find<T>(Form win, string name) where T : Control
-		{
-			return (T)win.Controls.Find(name, true)[0];
+			Named<TreeView>(win, "digitalTree").SelectedNode = Named<TreeView>(win, "digitalTree").Nodes[book];
+			return Named<TreeView>(win, "pageTree");
 		}
 
 		static void Click(Form win, string name)
 		{
-			Find<Button>(win, name).PerformClick();
+			Named<Button>(win, name).PerformClick();
 		}
 
 		static void AssertNav(frmBookBuilder win, string button, int page, string text)
@@ -169,7 +165,7 @@ namespace Scriptorium.Tests
 
 		static string[] Volumes(frmBookBuilder win)
 		{
-			ComboBox volumes = Find<ComboBox>(win, "cboVolumes");
+			ComboBox volumes = Named<ComboBox>(win, "cboVolumes");
 			string[] names = new string[volumes.Items.Count];
 			volumes.Items.CopyTo(names, 0);
 			return names;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using script2_0;
 using scriptLib;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
@@ -132,22 +133,6 @@ namespace Scriptorium.Tests
 		static string Shown(frmBrowser frm)
 		{
 			return Controls<AxSHDocVw.AxWebBrowser>(frm)[0].Controls[0].Text;
-		}
-
-		/// <summary>Clicks the item found by this path of texts in the main window's current menu.</summary>
-		static void Click(CApplication app, params string[] path)
-		{
-			Menu menu = app.mainWindow.Menu;
-			foreach (string text in path)
-			{
-				MenuItem found = null;
-				foreach (MenuItem item in menu.MenuItems)
-					if (item.Text == text) found = item;
-				Assert.NotNull(found);
-				menu = found;
-			}
-			((MenuItem)menu).PerformClick();
-			Application.DoEvents();
 		}
 
 		static System.Collections.Generic.List<T> Controls<T>(Control parent) where T : Control

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using script2_0;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
@@ -17,24 +18,9 @@ namespace Scriptorium.Tests
 			return (frmBook)app.mainWindow.ActiveMdiChild;
 		}
 
-		/// <summary>Clicks the item of this text in the main menu's menu of this title.</summary>
-		static void Click(CApplication app, string menu, string text)
-		{
-			foreach (MenuItem top in app.mainWindow.Menu.MenuItems)
-				if (top.Text == menu)
-					foreach (MenuItem item in top.MenuItems)
-						if (item.Text == text) { item.PerformClick(); Application.DoEvents(); return; }
-			Assert.Fail(menu + " > " + text + " not found");
-		}
-
-		static T Find<T>(Form frm, string name) where T : Control
-		{
-			return (T)frm.Controls.Find(name, true)[0];
-		}
-
 		static void ClickNote(frmBook frm, string text)
 		{
-			foreach (MenuItem item in Find<RichTextBox>(frm, "noteText").ContextMenu.MenuItems)
+			foreach (MenuItem item in Named<RichTextBox>(frm, "noteText").ContextMenu.MenuItems)
 				if (item.Text == text) item.PerformClick();
 		}
 
@@ -50,10 +36,10 @@ namespace Scriptorium.Tests
 			frmBook imitation = Open(app, "The Imitation of Christ");
 			Assert.StartsWith("He that followeth me", imitation.getDisplayText.Text);
 			Assert.Equal("The Imitation of Christ : Imitation: Page 1", imitation.Text);
-			Assert.Equal(3, Find<TreeView>(imitation, "indexTree").Nodes.Count);
+			Assert.Equal(3, Named<TreeView>(imitation, "indexTree").Nodes.Count);
 
 			frmBook frm = Open(app, "Poor Richard's Sayings");
-			TreeView index = Find<TreeView>(frm, "indexTree");
+			TreeView index = Named<TreeView>(frm, "indexTree");
 			Assert.Equal("Poor Richard's Sayings : Poor Richard: Page 1", frm.getDocRefDescription);
 			Click(app, "Digital Book", "Previous Page");
 			Assert.StartsWith("Early to bed", frm.getDisplayText.Text);
@@ -72,8 +58,8 @@ namespace Scriptorium.Tests
 			index.SelectedNode = index.Nodes[1];
 			Assert.Equal("Lost time is never found again.", frm.getDisplayText.Text);
 
-			Control results = Find<TreeView>(frm, "resultsTree");
-			Control nav = Find<Panel>(frm, "navPane");
+			Control results = Named<TreeView>(frm, "resultsTree");
+			Control nav = Named<Panel>(frm, "navPane");
 			Click(app, "Digital Book", "Toggle Index Pane");
 			Click(app, "Digital Book", "Toggle Results Pane");
 			Click(app, "Digital Book", "Toggle Navigation Pane");
@@ -91,7 +77,7 @@ namespace Scriptorium.Tests
 			frm.getDisplayText.Select(frm.getDisplayText.Text.IndexOf("early"), 5);
 			Click(app, "Edit", "Search");
 
-			TreeView results = Find<TreeView>(frm, "resultsTree");
+			TreeView results = Named<TreeView>(frm, "resultsTree");
 			Assert.Equal(2, results.Nodes.Count);
 			Assert.Equal("Poor Richard: Page 1", results.Nodes[0].Text);
 			Assert.Equal("Poor Richard: Page 4", results.Nodes[1].Text);
@@ -119,7 +105,7 @@ namespace Scriptorium.Tests
 			Click(app, "Edit", "Bookmark this Item");
 			Assert.Equal(1, BookMarkRows(app));
 			Click(app, "Digital Book", "Book Marks");
-			RichTextBox note = Find<RichTextBox>(frm, "noteText");
+			RichTextBox note = Named<RichTextBox>(frm, "noteText");
 			Assert.Equal("Blank Bookmark.", note.Text);
 			note.Text = "Read it twice.";
 			ClickNote(frm, "Save Bookmark");
@@ -130,7 +116,7 @@ namespace Scriptorium.Tests
 			app = TestProgram.Restart();
 			frm = Open(app, "Poor Richard's Sayings");
 			Click(app, "Digital Book", "Book Marks");
-			note = Find<RichTextBox>(frm, "noteText");
+			note = Named<RichTextBox>(frm, "noteText");
 			Assert.Equal("No Bookmark found.", note.Text);
 			Click(app, "Digital Book", "Next Page");
 			Assert.Equal("Read it twice.", note.Text);

@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows.Forms;
 using script2_0;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 using static Scriptorium.Tests.TextFileTests;
 
 namespace Scriptorium.Tests

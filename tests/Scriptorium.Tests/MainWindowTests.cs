@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using script2_0;
 using scriptLib;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
@@ -104,15 +105,15 @@ namespace Scriptorium.Tests
 				{
 					if (!(dialog is fProperties)) continue;
 					timer.Stop();
-					((ListBox)Find(dialog, "lstFonts")).SelectedIndex = fontType.MAIN_DOC;
-					((ComboBox)Find(dialog, "cboFace")).SelectedItem = face;
-					((NumericUpDown)Find(dialog, "numSize")).Value = 15;
-					((CheckBox)Find(dialog, "chkBold")).Checked = true;
-					Find(dialog, "cboColor").Text = "DarkRed";
-					Find(dialog, "txtParam3").Text = "1";
-					((ComboBox)Find(dialog, "cboHistory")).SelectedItem = "Recent Files";
-					((Button)Find(dialog, "btnClear")).PerformClick();
-					((Button)Find(dialog, "btnOK")).PerformClick();
+					Named<ListBox>(dialog, "lstFonts").SelectedIndex = fontType.MAIN_DOC;
+					Named<ComboBox>(dialog, "cboFace").SelectedItem = face;
+					Named<NumericUpDown>(dialog, "numSize").Value = 15;
+					Named<CheckBox>(dialog, "chkBold").Checked = true;
+					Named<Control>(dialog, "cboColor").Text = "DarkRed";
+					Named<Control>(dialog, "txtParam3").Text = "1";
+					Named<ComboBox>(dialog, "cboHistory").SelectedItem = "Recent Files";
+					Named<Button>(dialog, "btnClear").PerformClick();
+					Named<Button>(dialog, "btnOK").PerformClick();
 					return;
 				}
 			};
@@ -133,21 +134,9 @@ namespace Scriptorium.Tests
 			app.mainWindow.Close();
 		}
 
-		static Control Find(Form dialog, string name)
-		{
-			return dialog.Controls.Find(name, true)[0];
-		}
-
 		static string[] HistoryMenu(CApplication app, string list)
 		{
 			return Texts(Item(Item(app.mainWindow.Menu, "History"), list));
-		}
-
-		static MenuItem Item(Menu menu, string text)
-		{
-			foreach (MenuItem item in menu.MenuItems)
-				if (item.Text == text) return item;
-			return null;
 		}
 
 		static string[] Texts(Menu menu)

@@ -3,19 +3,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using script2_0;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
 	public class ScriptureBookmarkTests
 	{
-		/// <summary>Clicks an item of a context menu, found by its text.</summary>
-		static void Click(ContextMenu menu, string item)
-		{
-			foreach (MenuItem sub in menu.MenuItems)
-				if (sub.Text == item) { sub.PerformClick(); Application.DoEvents(); return; }
-			Assert.True(false, item + " not found");
-		}
-
 		static void Show(TreeView tree, TreeNode node)
 		{
 			tree.SelectedNode = node;
@@ -25,7 +18,7 @@ namespace Scriptorium.Tests
 		static void BookMarkWithNote(CApplication app, frmScripture frm, TreeNode chapter, string note)
 		{
 			Show(frm.ScriptTree, chapter);
-			ScriptureWindowTests.Click(app, "Edit", "Bookmark this Page");
+			Click(app, "Edit", "Bookmark this Page");
 			Assert.Equal("Blank Bookmark.", frm.getNoteText.Text);
 			frm.getNoteText.Text = note;
 			Click(frm.getNoteText.ContextMenu, "Save Bookmark");
@@ -57,7 +50,7 @@ namespace Scriptorium.Tests
 			app = TestProgram.Restart();
 			frm = ScriptureWindowTests.Open(app, 0);
 			books = frm.ScriptTree.Nodes;
-			ScriptureWindowTests.Click(app, "Scripture", "Book Marks");
+			Click(app, "Scripture", "Book Marks");
 			Assert.Equal(2, frm.resultsTree.Nodes.Count);
 			Assert.Equal(Color.Blue, books[0].Nodes[1].ForeColor);
 			Show(frm.resultsTree, frm.resultsTree.Nodes[0]);
@@ -81,7 +74,7 @@ namespace Scriptorium.Tests
 			CApplication app = TestProgram.Start();
 			frmScripture frm = ScriptureWindowTests.Open(app, 0);
 			scriptRTB text = frm.getDisplayText;
-			ScriptureWindowTests.Click(app, "Scripture", "Toggle Select Mode");
+			Click(app, "Scripture", "Toggle Select Mode");
 			Assert.True(frm.SelectMode);
 
 			// A click in the text selects the verse under the caret.
@@ -95,7 +88,7 @@ namespace Scriptorium.Tests
 			Assert.Equal(text.SelectedText + "\rGenesis 1:3", Clipboard.GetText());
 
 			// The chapter navigation selects the first verse in selection mode.
-			ScriptureWindowTests.Click(app, "Scripture", "Next Chapter");
+			Click(app, "Scripture", "Next Chapter");
 			Assert.StartsWith("Genesis: 2 : 1   Thus", text.SelectedText);
 			Assert.EndsWith("the host of them.", text.SelectedText);
 			app.mainWindow.Close();
@@ -106,7 +99,7 @@ namespace Scriptorium.Tests
 		{
 			CApplication app = TestProgram.Start();
 			frmScripture frm = ScriptureWindowTests.Open(app, 0);
-			ScriptureWindowTests.Click(app, "Scripture", "Search");
+			Click(app, "Scripture", "Search");
 			ScriptureSearchTests.Search(frm, "Elimelech", "Search");
 			scriptRTB text = frm.getDisplayText;
 			text.Select(text.Text.IndexOf("kinsman"), 0);

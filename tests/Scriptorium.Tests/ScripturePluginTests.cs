@@ -2,17 +2,12 @@ using System.IO;
 using System.Windows.Forms;
 using script2_0;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
 	public class ScripturePluginTests
 	{
-		static MenuItem Item(Menu menu, string text)
-		{
-			foreach (MenuItem item in menu.MenuItems) if (item.Text == text) return item;
-			return null;
-		}
-
 		static MenuItem References(CApplication app)
 		{
 			return Item(Item(app.mainWindow.Menu, "Scripture"), "References");
@@ -51,15 +46,15 @@ namespace Scriptorium.Tests
 			Assert.Contains("Genesis 1:3 - John 1:4-5", Reference(frm, "Cross References"));
 
 			// The pane toggles, and choosing a plug-in opens it again.
-			ScriptureWindowTests.Click(app, "Scripture", "Toggle References Pane");
+			Click(app, "Scripture", "Toggle References Pane");
 			Assert.False(Pane(frm, "Cross References").Visible);
 			Item(References(app), "Bible Dictionary").PerformClick();
 			Assert.StartsWith("Short entries for names", Reference(frm, "Bible Dictionary"));
 
 			// It turns from beside the text to below it, and back.
-			ScriptureWindowTests.Click(app, "Scripture", "Switch Reference Orientation");
+			Click(app, "Scripture", "Switch Reference Orientation");
 			Assert.Equal(DockStyle.Bottom, Pane(frm, "Bible Dictionary").Dock);
-			ScriptureWindowTests.Click(app, "Scripture", "Switch Reference Orientation");
+			Click(app, "Scripture", "Switch Reference Orientation");
 			Assert.Equal(DockStyle.Right, Pane(frm, "Bible Dictionary").Dock);
 
 			// A word the dictionary holds, and one it lacks.

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using script2_0;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
@@ -31,7 +32,7 @@ namespace Scriptorium.Tests
 		static frmScripture OpenSearch(CApplication app, int volume)
 		{
 			frmScripture frm = ScriptureWindowTests.Open(app, volume);
-			ScriptureWindowTests.Click(app, "Scripture", "Search");
+			Click(app, "Scripture", "Search");
 			return frm;
 		}
 
@@ -48,7 +49,7 @@ namespace Scriptorium.Tests
 			Assert.StartsWith("Genesis: 1 : 3", frm.getDisplayText.Text);
 			Assert.Contains("John: 1 : 5", frm.getDisplayText.Text);
 			Assert.True(frm.isSearchDisplay);
-			Assert.True(Find<MenuItem>(frm.getDisplayText.ContextMenu, "Show Verse Context").Enabled);
+			Assert.True(Item(frm.getDisplayText.ContextMenu, "Show Verse Context").Enabled);
 
 			// Find Next steps through the seven matches and wraps to the first.
 			ArrayList found = frm.getSearch.srchScript.SearchLocations;
@@ -77,15 +78,9 @@ namespace Scriptorium.Tests
 			// Edit > Search looks for the selected text.
 			inBook.Checked = false;
 			frm.getDisplayText.Select(frm.getDisplayText.Text.IndexOf("Boaz"), 4);
-			ScriptureWindowTests.Click(app, "Edit", "Search");
+			Click(app, "Edit", "Search");
 			Assert.Contains("Found 2 verses searching for: 'Boaz'", frm.Text);
 			app.mainWindow.Close();
-		}
-
-		static T Find<T>(Menu menu, string text) where T : MenuItem
-		{
-			foreach (MenuItem item in menu.MenuItems) if (item.Text == text) return (T)item;
-			return null;
 		}
 
 		[Fact]

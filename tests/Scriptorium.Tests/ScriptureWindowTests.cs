@@ -3,21 +3,12 @@ using System.Windows.Forms;
 using script2_0;
 using scriptLib;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
 	public class ScriptureWindowTests
 	{
-		/// <summary>Clicks an item of the main window's menu, found by its menu's and its own text.</summary>
-		public static void Click(CApplication app, string menu, string item)
-		{
-			foreach (MenuItem top in app.mainWindow.Menu.MenuItems)
-				if (top.Text == menu)
-					foreach (MenuItem sub in top.MenuItems)
-						if (sub.Text == item) { sub.PerformClick(); Application.DoEvents(); return; }
-			Assert.True(false, menu + " > " + item + " not found");
-		}
-
 		public static frmScripture Open(CApplication app, int volume)
 		{
 			frmScripture frm = (frmScripture)app.mainWindow.loadScript(volume);

@@ -57,6 +57,38 @@ namespace Scriptorium.Tests
 			return app;
 		}
 
+		/// <summary>The item of this menu with this text, or null.</summary>
+		public static MenuItem Item(Menu menu, string text)
+		{
+			foreach (MenuItem item in menu.MenuItems)
+				if (item.Text == text) return item;
+			return null;
+		}
+
+		/// <summary>Clicks the item found by this path of texts in the main window's current menu, e.g. Click(app, "File", "Save As").</summary>
+		public static void Click(CApplication app, params string[] path)
+		{
+			Click(app.mainWindow.Menu, path);
+		}
+
+		/// <summary>Clicks the item found by this path of texts in this menu.</summary>
+		public static void Click(Menu menu, params string[] path)
+		{
+			foreach (string text in path)
+			{
+				menu = Item(menu, text);
+				Assert.True(menu != null, string.Join(" > ", path) + " not found");
+			}
+			((MenuItem)menu).PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>The control of this name on the form or control.</summary>
+		public static T Named<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+
 		/// <summary>Answers the next modal dialog the program shows, such as a message box, with this button.</summary>
 		public static void Answer(DialogResult answer)
 		{

@@ -5,25 +5,12 @@ using System.Windows.Forms;
 using script2_0;
 using scriptLib;
 using Xunit;
+using static Scriptorium.Tests.TestProgram;
 
 namespace Scriptorium.Tests
 {
 	public class TextFileTests
 	{
-		/// <summary>The item of this menu with this text.</summary>
-		internal static MenuItem Item(Menu menu, string text)
-		{
-			foreach (MenuItem item in menu.MenuItems)
-				if (item.Text == text) return item;
-			throw new Exception("No menu item " + text);
-		}
-
-		/// <summary>Clicks an item of the main menu, e.g. Click(app, "File", "Save As").</summary>
-		internal static void Click(CApplication app, string menu, string item)
-		{
-			Item(Item(app.mainWindow.Menu, menu), item).PerformClick();
-		}
-
 		internal static frmTextFile NewTextFile(CApplication app)
 		{
 			Click(app, "Program", " New Text File ");
