@@ -23,8 +23,14 @@ namespace script2_0
 		/// </summary>
 		protected CApplicationMenu m_appMenu;
 		private StatusBar statusBar;
-		/// <summary>Every search is passed on to the other Scripture windows.</summary>
-		public bool linkAllSearch = false;
+		/// <summary>
+		/// Every search is passed on to the other Scripture windows: "Chain Search", the fourth UI
+		/// parameter, as it stands now (Options may change it).
+		/// </summary>
+		public bool linkAllSearch
+		{
+			get { return m_app.getUiPersist.getItem(3).value.Trim().Equals("1"); }
+		}
 
 		public frmMainWin(CApplication pApp)
 		{
@@ -36,8 +42,6 @@ namespace script2_0
 			this.Text = "Scriptorium";
 			this.ClientSize = new Size(1000, 700);
 			this.StartPosition = FormStartPosition.CenterScreen;
-			// "Chain Search" is the fourth UI parameter.
-			linkAllSearch = m_app.getUiPersist.getItem(3).value.Trim().Equals("1");
 			this.Load += new EventHandler(this.frmMainWin_Load);
 			this.MdiChildActivate += new EventHandler(this.frmMainWin_MdiChildActivate);
 			// A closed window leaves the MDI client; the menu is built again without it.

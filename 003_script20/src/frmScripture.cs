@@ -180,13 +180,16 @@ namespace script2_0
 				loadText(node.Index + 1, 1);
 		}
 
-		/// <summary>Shows a chapter of the volume's book (numbered from 1), in place of a search result.</summary>
+		/// <summary>
+		/// Shows a chapter of the volume's book (numbered from 1), in place of a search result; a
+		/// chapter shown can be bookmarked again after any search.
+		/// </summary>
 		protected void loadText(int bookId, int chapter)
 		{
+			BookMarkEnable = true;
 			if (isSearchDisplay)
 			{
 				isSearchDisplay = false;
-				BookMarkEnable = true;
 				m_search.setInterfaceByBookType(m_scripture.documentType);
 				rebuildContext();
 			}
@@ -424,8 +427,10 @@ namespace script2_0
 				case 2: // Toggle Select Mode
 					SelectMode = !SelectMode;
 					break;
-				case 4: // Collapse Tree
+				case 4: // Collapse Tree: the selection moves up to the book node; the chapter shown stays.
+					isLoadLists = true;
 					ScriptTree.CollapseAll();
+					isLoadLists = false;
 					break;
 				case 6: // Previous Book
 					m_scripture.navlastBook();

@@ -65,6 +65,14 @@ namespace Scriptorium.Tests
 			Assert.Equal("John 2", frm.resultsTree.Nodes[0].Text);
 			Assert.Equal(1, frm.resultsTree.Nodes.Count);
 			Assert.NotEqual(Color.Blue, books[0].Nodes[1].ForeColor);
+
+			// After a "Search in Window" search, a chapter shown again can be bookmarked.
+			Click(app, "Scripture", "Search");
+			ScriptureSearchTests.Find<CheckBox>(frm.getSearch, "Search in Window").Checked = true;
+			ScriptureSearchTests.Search(frm, "light", "Search");
+			BookMarkWithNote(app, frm, books[1].Nodes[1], "Ruth gleans");
+			Assert.Equal("Ruth 2", frm.resultsTree.Nodes[0].Text);
+			Assert.Equal(2, frm.resultsTree.Nodes.Count);
 			app.mainWindow.Close();
 		}
 

@@ -145,6 +145,12 @@ namespace Scriptorium.Tests
 			Assert.False(other.isSearchDisplay);
 			Assert.StartsWith("Genesis: 1 : 1", other.getDisplayText.Text);
 			Assert.True(Find<CheckBox>(other.getSearch, "Search in Current Book").Enabled);
+
+			// "Chain Search" saved from Options passes every search on at once.
+			app.getUiPersist.saveUIDefs(new[] { "1,Show Agent Toolbar,0", "2,Auto Chain,1", "3,Link Type,0", "4,Chain Search,1" });
+			app.getUiPersist.readUiParamsFile();
+			Search(frm, "wine", "Search");
+			Assert.True(unlinked.isSearchDisplay);
 			app.mainWindow.Close();
 		}
 	}

@@ -74,6 +74,10 @@ namespace Scriptorium.Tests
 			Click(app, "Scripture", "Next Chapter");
 			Assert.Equal("John Chapter: 2", frm.ScriptTree.SelectedNode.Text);
 			Assert.StartsWith("John: 2 : 1   And the third day", frm.getDisplayText.Text);
+			// Collapse Tree leaves the chapter shown.
+			Click(app, "Scripture", "Collapse Tree");
+			Assert.False(frm.ScriptTree.Nodes[2].IsExpanded);
+			Assert.StartsWith("John: 2 : 1   And the third day", frm.getDisplayText.Text);
 
 			Click(app, "Scripture", "Previous Book");
 			Assert.Equal("Ruth Chapter: 1", frm.ScriptTree.SelectedNode.Text);
