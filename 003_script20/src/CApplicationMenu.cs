@@ -81,8 +81,8 @@ namespace script2_0
     }
 
     /// <summary>
-    /// Uses displayText, which getAppMenu sets only for Scripture, Grammar, In and ScripturalVerse
-    /// windows.
+    /// Uses displayText, which getAppMenu sets for Scripture, Grammar, In, HyperText and
+    /// ScripturalVerse windows.
     /// </summary>
     public void copy(object sender, System.EventArgs e)
     {
@@ -120,12 +120,17 @@ namespace script2_0
           {
           }
           break;
+        // A text form, and the HTML editor built on it, searches through its replace bar.
+        case WindowType.WINTYPE_TEXT:
+        case WindowType.WINTYPE_HYPERTEXT:
+          ((frmTextFile)m_baseForm).replace();
+          break;
         default:
           break;
       }
     }
     /// <summary>
-    /// The three handled types run the same call. Any other window type is ignored, and exceptions
+    /// The handled types run the same call. Any other window type is ignored, and exceptions
     /// are swallowed.
     /// </summary>
     public void sendTextToDoc(object sender, System.EventArgs e)
@@ -150,6 +155,8 @@ namespace script2_0
           {
           }
           break;
+        case WindowType.WINTYPE_TEXT:
+        case WindowType.WINTYPE_HYPERTEXT:
         case WindowType.WINTYPE_DIGITALBOOK:
           try
           {
@@ -558,6 +565,7 @@ namespace script2_0
             mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.DOCUMENT));
             break;
           case bookType.HYPERTEXT:
+            displayText = ((frmHtmlEdit)m_baseForm).getDisplayText;
             mnuX.MenuItems.Add(makeHyperTextMenu());
             nuItem = new MenuItem();
             nuItem.Text = "Edit";

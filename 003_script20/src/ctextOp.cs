@@ -96,6 +96,11 @@ namespace script2_0 {
                 bndDigitalForm.searchSelected();
             }
             catch { }
+
+            try {
+                bndHtmlForm.replace();
+            }
+            catch { }
         }
 
 	    /// <summary>
@@ -191,6 +196,11 @@ namespace script2_0 {
 
             try { 
                 bndDigitalForm.putTextInDoc(); 
+            }
+            catch { }
+
+            try { 
+                bndHtmlForm.putTextInDoc(); 
             }
             catch { }
         }

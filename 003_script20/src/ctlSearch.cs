@@ -720,6 +720,24 @@ namespace script2_0
 
 		private void button5_Click(object sender, System.EventArgs e)
 		{
+			// A text window clears the highlights of its own matches (from where they start, for the
+			// length findNext selects); linked windows are Scripture windows only.
+			if(docContainerType == docObjectType.DOCTYPE_TEXT)
+			{
+				CObjBase fnd = m_Text.getTextFile;
+				if(fnd.SearchLocations == null)
+					fnd.SearchLocations = new ArrayList();
+				foreach(int at in fnd.SearchLocations)
+				{
+					mRtf.Select(at, cboSearch.Text.Trim().Length);
+					mRtf.SelectionFont = mRtf.Font;
+					mRtf.SelectionColor = mRtf.ForeColor;
+				}
+				mRtf.SelectionLength = 0;
+				fnd.SearchLocations = new ArrayList();
+				clearSearch();
+				return;
+			}
 			// Clear the search now
 			if(m_Script.isSearchDisplay)
 			{

@@ -97,7 +97,22 @@ namespace Scriptorium.Tests
 			SelectVerseText(bible, "Let there be light");
 			Click(app, "Edit", "Copy to HyperText Editor");
 			frmHtmlEdit frm = (frmHtmlEdit)app.mainWindow.ActiveMdiChild;
-			Assert.Equal("Let there be light", frm.getDisplayText.Text);
+			RichTextBox text = frm.getDisplayText;
+			Assert.Equal("Let there be light", text.Text);
+
+			// Its Edit menu copies and selects in the editor.
+			text.Select(13, 5);
+			Click(app, "Edit", "&Copy");
+			Assert.Equal("light", Clipboard.GetText());
+			Click(app, "Edit", "Select All");
+			Assert.Equal(text.Text.Length, text.SelectionLength);
+			// Search opens the find bar on the selected words; Copy to Document puts them in a text window.
+			Click(app, "Edit", "Search");
+			Assert.Equal("Let there be light", frm.Controls.Find("txtFind", true)[0].Text);
+			Click(text.ContextMenu, "Copy to Document");
+			Assert.Equal("Let there be light", ((frmTextFile)app.mainWindow.ActiveMdiChild).getDisplayText.Text);
+			TestProgram.Answer(DialogResult.No);
+			app.mainWindow.ActiveMdiChild.Close();
 			TestProgram.Answer(DialogResult.No);
 			frm.Close();
 			app.mainWindow.Close();

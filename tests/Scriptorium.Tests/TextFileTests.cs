@@ -123,6 +123,13 @@ namespace Scriptorium.Tests
 			findNext.PerformClick();
 			Assert.Equal(4, text.SelectionStart);
 
+			// Clear takes the highlights off the matches.
+			((Button)search.Controls.Find("button5", true)[0]).PerformClick();
+			Assert.Empty(frm.getTextFile.SearchLocations);
+			text.Select(17, 4);
+			Assert.Equal(text.ForeColor, text.SelectionColor);
+			Assert.False(text.SelectionFont.Bold);
+
 			text.Select(4, 4);
 			Click(app, "Edit", " Replace ");
 			frm.Controls.Find("txtReplaceWith", true)[0].Text = "Light";
