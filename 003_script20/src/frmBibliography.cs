@@ -105,6 +105,10 @@ namespace script2_0
 			m_location.Text = m_biblio.Location;
 			m_format.Value = m_biblio.Format;
 			m_catagory.Value = m_biblio.Catagory;
+			// A number typed but not yet taken as the Value stays shown when the Value is set to what
+			// it already was, so the text is set too.
+			m_format.Text = m_biblio.Format.ToString();
+			m_catagory.Text = m_biblio.Catagory.ToString();
 			m_catagories.Text = m_biblio.catagories.TrimEnd(',');
 			m_notes.Text = m_biblio.Notes;
 			m_RefString = m_biblio.Title;

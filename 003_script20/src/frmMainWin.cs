@@ -44,9 +44,14 @@ namespace script2_0
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Load += new EventHandler(this.frmMainWin_Load);
 			this.MdiChildActivate += new EventHandler(this.frmMainWin_MdiChildActivate);
-			// A closed window leaves the MDI client; the menu is built again without it.
+			// A closed window leaves the MDI client; the menu is built again without it. Mono raises
+			// no MdiChildActivate for a window activated by a click, only the window's Activated.
 			foreach (Control c in this.Controls)
-				if (c is MdiClient) c.ControlRemoved += new ControlEventHandler(this.frmMainWin_MdiChildActivate);
+			{
+				if (!(c is MdiClient)) continue;
+				c.ControlRemoved += new ControlEventHandler(this.frmMainWin_MdiChildActivate);
+				c.ControlAdded += new ControlEventHandler(this.mdiClient_ControlAdded);
+			}
 			this.Closed += new EventHandler(this.frmMainWin_Closed);
 		}
 
@@ -59,6 +64,11 @@ namespace script2_0
 		private void frmMainWin_MdiChildActivate(object sender, EventArgs e)
 		{
 			setMainMenu();
+		}
+
+		private void mdiClient_ControlAdded(object sender, ControlEventArgs e)
+		{
+			((Form)e.Control).Activated += new EventHandler(this.frmMainWin_MdiChildActivate);
 		}
 
 		private void frmMainWin_Closed(object sender, EventArgs e)

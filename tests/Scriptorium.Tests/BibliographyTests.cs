@@ -40,13 +40,16 @@ namespace Scriptorium.Tests
 			return Fields(frm).ConvertAll(delegate(Control c) { return c.Text; }).ToArray();
 		}
 
+		/// <summary>Types the values into the fields in order; a number goes into its box's text, as typed.</summary>
 		static void Type(frmBibliography frm, params string[] values)
 		{
 			List<Control> fields = Fields(frm);
 			for (int i = 0; i < values.Length; i++)
 			{
-				if (fields[i] is NumericUpDown) ((NumericUpDown)fields[i]).Value = decimal.Parse(values[i]);
-				else fields[i].Text = values[i];
+				Control box = fields[i];
+				foreach (Control c in fields[i].Controls)
+					if (c is TextBox) box = c;
+				box.Text = values[i];
 			}
 		}
 

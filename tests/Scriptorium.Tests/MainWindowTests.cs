@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using script2_0;
 using scriptLib;
@@ -41,6 +42,10 @@ namespace Scriptorium.Tests
 			Assert.Same(bib, main.ActiveMdiChild);
 			Item(main.Menu, "Windows").MenuItems[1].PerformClick();
 			Assert.Same(doc, main.ActiveMdiChild);
+			// A window clicked comes to the front and is activated; the menu becomes its own.
+			bib.BringToFront();
+			typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bib, new object[] { System.EventArgs.Empty });
+			Assert.NotNull(Item(main.Menu, "Bibliography"));
 
 			Item(Item(main.Menu, "Windows"), "Tile Vertically").PerformClick();
 			Assert.Equal(bib.Top, doc.Top);
