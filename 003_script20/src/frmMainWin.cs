@@ -43,9 +43,9 @@ namespace script2_0
 			this.ClientSize = new Size(1000, 700);
 			this.StartPosition = FormStartPosition.CenterScreen;
 			this.Load += new EventHandler(this.frmMainWin_Load);
-			this.MdiChildActivate += new EventHandler(this.frmMainWin_MdiChildActivate);
-			// A closed window leaves the MDI client; the menu is built again without it. Mono raises
-			// no MdiChildActivate for a window activated by a click, only the window's Activated.
+			// The menu is built again when a window is activated (each window's Activated: Mono raises
+			// no MdiChildActivate for a window activated by a click) and when one closes and leaves
+			// the MDI client.
 			foreach (Control c in this.Controls)
 			{
 				if (!(c is MdiClient)) continue;
