@@ -725,13 +725,15 @@ namespace script2_0
 			if(docContainerType == docObjectType.DOCTYPE_TEXT)
 			{
 				CObjBase fnd = m_Text.getTextFile;
-				if(fnd.SearchLocations == null)
-					fnd.SearchLocations = new ArrayList();
-				foreach(int at in fnd.SearchLocations)
+				int plgt = cboSearch.Text.Trim().Length;
+				if(fnd.SearchLocations != null)
 				{
-					mRtf.Select(at, cboSearch.Text.Trim().Length);
-					mRtf.SelectionFont = mRtf.Font;
-					mRtf.SelectionColor = mRtf.ForeColor;
+					foreach(int at in fnd.SearchLocations)
+					{
+						mRtf.Select(at, plgt);
+						mRtf.SelectionFont = mRtf.Font;
+						mRtf.SelectionColor = mRtf.ForeColor;
+					}
 				}
 				mRtf.SelectionLength = 0;
 				fnd.SearchLocations = new ArrayList();
