@@ -89,6 +89,9 @@ namespace Scriptorium.Tests
 			Type(frm, entry);
 			Click(app, SAVE);
 			Assert.Equal("Bibliography entry 3 of 3", app.mainWindow.statusBarText);
+			entry[3] = "7";
+			Type(frm, entry[0], entry[1], entry[2], entry[3]);
+			Click(app, SAVE);
 			app.mainWindow.Close();
 
 			app = TestProgram.Restart();
