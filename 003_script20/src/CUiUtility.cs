@@ -152,6 +152,17 @@ namespace script2_0
             return value == null ? null : value.Replace("'", "''");
         }
         /// <summary>
+        /// The number the box shows, taken as its Value: on Mono a box that has just taken typed text
+        /// takes its next one-key change as its own update and leaves it out of the Value.
+        /// </summary>
+        public static int numberShown(NumericUpDown box)
+        {
+            decimal shown;
+            if (decimal.TryParse(box.Text, out shown))
+                box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, shown));
+            return (int)box.Value;
+        }
+        /// <summary>
         /// Fonts are written to DefinedFonts but loadFontDefs reads ObjectFonts, and matching uses
         /// OBJECT_KEY, so a changed bind_obj_ID updates nothing.
         /// </summary>

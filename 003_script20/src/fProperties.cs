@@ -122,6 +122,7 @@ namespace script2_0
 			this.numSize.Name = "numSize";
 			this.numSize.Size = new Size(60, 20);
 			this.numSize.ValueChanged += new EventHandler(this.font_Changed);
+			this.numSize.Leave += new EventHandler(this.numSize_Leave);
 			this.chkBold.Location = new Point(330, 50);
 			this.chkBold.Name = "chkBold";
 			this.chkBold.Size = new Size(80, 20);
@@ -212,6 +213,12 @@ namespace script2_0
 			m_fontsChanged = true;
 		}
 
+		/// <summary>Takes the size the box shows, so that a typed size reaches the row shown.</summary>
+		private void numSize_Leave(object sender, EventArgs e)
+		{
+			CUiUtility.numberShown(numSize);
+		}
+
 		private void btnClear_Click(object sender, EventArgs e)
 		{
 			m_app.getHistoryMgr.clearHistory(m_histTypes[cboHistory.SelectedIndex]);
@@ -225,6 +232,7 @@ namespace script2_0
 		/// </summary>
 		private void btnOK_Click(object sender, EventArgs e)
 		{
+			CUiUtility.numberShown(numSize);
 			if (m_fontsChanged)
 			{
 				for (int i = 0; i < m_fonts.Length; i++)

@@ -137,8 +137,8 @@ namespace script2_0
 			m_biblio.Title = m_title.Text;
 			m_biblio.Publisher = m_publisher.Text;
 			m_biblio.Location = m_location.Text;
-			m_biblio.Format = numberShown(m_format);
-			m_biblio.Catagory = numberShown(m_catagory);
+			m_biblio.Format = CUiUtility.numberShown(m_format);
+			m_biblio.Catagory = CUiUtility.numberShown(m_catagory);
 			m_biblio.Notes = m_notes.Text;
 			m_biblio.BiblioCatagorys.Clear();
 			foreach (string code in m_catagories.Text.Split(','))
@@ -153,18 +153,6 @@ namespace script2_0
 			m_biblio.saveRec(isNew, 0);
 			if (isNew) loadIds();
 			showEntry(m_ids.IndexOf(m_biblio.BibliographyEntryID));
-		}
-
-		/// <summary>
-		/// The number the box shows, taken as its Value: on Mono a box that has just taken typed text
-		/// takes its next one-key change as its own update and leaves it out of the Value.
-		/// </summary>
-		private int numberShown(NumericUpDown box)
-		{
-			decimal shown;
-			if (decimal.TryParse(box.Text, out shown))
-				box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, shown));
-			return (int)box.Value;
 		}
 
 		/// <summary>Asks, then deletes the stored entry shown and shows its neighbour.</summary>

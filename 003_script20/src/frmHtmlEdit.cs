@@ -151,7 +151,7 @@ namespace script2_0
 			converter.addTitleAndBody = chkTitleAndBody.Checked;
 			converter.documentTitle = txtTitle.Text;
 			converter.tableSize = txtTableSize.Text;
-			converter.convertToHTML(m_text, converter.getTargetText, !chkNewLines.Checked, (int)numSmallestFont.Value, chkPlus.Checked);
+			converter.convertToHTML(m_text, converter.getTargetText, !chkNewLines.Checked, CUiUtility.numberShown(numSmallestFont), chkPlus.Checked);
 			m_text.Text = converter.getTargetText.Text;
 			TextChangedFlag = true;
 		}

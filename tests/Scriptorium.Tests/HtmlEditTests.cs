@@ -27,7 +27,6 @@ namespace Scriptorium.Tests
 		{
 			Control control = frm.Controls.Find(name, true)[0];
 			if (control is CheckBox) ((CheckBox)control).Checked = (bool)value;
-			else if (control is NumericUpDown) ((NumericUpDown)control).Value = (int)value;
 			else control.Text = (string)value;
 		}
 
@@ -53,7 +52,7 @@ namespace Scriptorium.Tests
 			Set(frm, "chkTitleAndBody", true);
 			Set(frm, "txtTitle", "Blessing");
 			Set(frm, "txtTableSize", "80%");
-			Set(frm, "numSmallestFont", 2);
+			Set(frm, "numSmallestFont", "2");
 			Set(frm, "chkPlus", true);
 			frm.startConversion();
 			html = frm.getDisplayText.Text;

@@ -112,8 +112,10 @@ namespace Scriptorium.Tests
 					timer.Stop();
 					Named<ListBox>(dialog, "lstFonts").SelectedIndex = fontType.MAIN_DOC;
 					Named<ComboBox>(dialog, "cboFace").SelectedItem = face;
-					Named<NumericUpDown>(dialog, "numSize").Value = 15;
+					// A size typed, taken by the next change, then typed again with one key.
+					Named<NumericUpDown>(dialog, "numSize").Text = "16";
 					Named<CheckBox>(dialog, "chkBold").Checked = true;
+					Named<NumericUpDown>(dialog, "numSize").Text = "9";
 					Named<Control>(dialog, "cboColor").Text = "DarkRed";
 					Named<Control>(dialog, "txtParam3").Text = "1";
 					Named<ComboBox>(dialog, "cboHistory").SelectedItem = "Recent Files";
@@ -130,7 +132,7 @@ namespace Scriptorium.Tests
 			app = TestProgram.Restart();
 			objFont font = app.getUi.getFont(fontType.MAIN_DOC);
 			Assert.Equal(face, font.font.Name);
-			Assert.Equal(15, font.font.Size);
+			Assert.Equal(9, font.font.Size);
 			Assert.True(font.font.Bold);
 			Assert.Equal("DarkRed", font.color);
 			// "Chain Search", the fourth parameter, links every search.
