@@ -35,8 +35,7 @@ namespace script2_0
 			Catagory = -1;
 			BiblioCatagorys = new ArrayList();
 			Authors = new ArrayList();
-			// Placeholder text; load() puts "NA" back instead of reading the stored FormatNotes
-			// column.
+			// Placeholder text until load() reads the stored FormatNotes column.
 			FormatNotes = "NA";
 			Notes = "";
 			documentType = bookType.BIBLIOGRAPHY;
@@ -118,7 +117,7 @@ namespace script2_0
 				// bldCatagoryList(), or this line throws.
 				sql += " values('" + sqlText(Title.Trim()) + "','" +
 					sqlText(Publisher.Trim()) + "','" + sqlText(Location.Trim()) + "', "
-					+ Format +" , " + Catagory +" , '" + sqlText(catagories.Trim()) + "','FORMAT','"
+					+ Format +" , " + Catagory +" , '" + sqlText(catagories.Trim()) + "','" + sqlText(FormatNotes.Trim()) + "','"
 					+ sqlText(Notes.Trim()) + "') ";
 
 				m_app.getLocalData.exeCommand(sql);
@@ -143,7 +142,7 @@ namespace script2_0
 				+ "," ;
             
             sql = sql + "	[SecondaryCatagories]='" + sqlText(catagories.Trim())
-				+ "',"  + "[FormatNotes]='nnn', "
+				+ "',"  + "[FormatNotes]='" + sqlText(FormatNotes.Trim()) + "', "
 				+ "[Notes]='" + sqlText(Notes.Trim())
 				+ "'  where BibliographyEntryID=" + id;
 
@@ -172,7 +171,7 @@ namespace script2_0
 					this.Format =(int) row["Format"];
 					this.Catagory =(int) row["Catagory"];
 					this.catagories = row["SecondaryCatagories"].ToString();
-					this.FormatNotes ="NA";
+					this.FormatNotes = row["FormatNotes"].ToString();
 					this.Notes = row["Notes"].ToString();
 					this.BibliographyEntryID =(int) row["BibliographyEntryID"];
 

@@ -178,6 +178,8 @@ namespace script2_0
 			{
 				case 3:
 					m_isNew = true;
+					// The entry's format notes have no field here: a new entry starts with the placeholder.
+					m_biblio.FormatNotes = "NA";
 					clearFields();
 					break;
 				case 4:

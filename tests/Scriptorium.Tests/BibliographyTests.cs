@@ -53,6 +53,12 @@ namespace Scriptorium.Tests
 			}
 		}
 
+		/// <summary>The stored format notes of the entry, which the window does not show.</summary>
+		static object FormatNotes(CApplication app, int id)
+		{
+			return app.getLocalData.getDataSet("select FormatNotes from Bibliography where BibliographyEntryID=" + id).Tables[0].Rows[0][0];
+		}
+
 		[Fact]
 		public void MovesStepThroughTheShippedEntriesStoppingAtTheEnds()
 		{
@@ -89,17 +95,21 @@ namespace Scriptorium.Tests
 			Type(frm, entry);
 			Click(app, SAVE);
 			Assert.Equal("Bibliography entry 3 of 3", app.mainWindow.statusBarText);
+			Assert.Equal("NA", FormatNotes(app, 3));
 			entry[3] = "7";
 			Type(frm, entry[0], entry[1], entry[2], entry[3]);
 			Click(app, SAVE);
 			app.mainWindow.Close();
 
+			// Saving an edit keeps the stored format notes.
 			app = TestProgram.Restart();
+			app.getLocalData.exeCommand("update Bibliography set FormatNotes='Octavo' where BibliographyEntryID=3");
 			frm = Open(app);
 			Click(app, LAST);
 			Assert.Equal(entry, Texts(frm));
 			Type(frm, "Calvin's Institutes, 2nd ed.", "Clarke's");
 			Click(app, SAVE);
+			Assert.Equal("Octavo", FormatNotes(app, 3));
 			Click(app, FIRST);
 			Click(app, LAST);
 			entry[0] = "Calvin's Institutes, 2nd ed.";
