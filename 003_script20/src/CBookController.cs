@@ -50,150 +50,157 @@ public class CBookController:CObjBase
             {
             }
             Book firstBook = default(Book);
-			Book b;
+			Book b = new Book();
 			
 			m_loading = true;
-			// The main window is disabled until the load ends. An exception before the matching
-			// lines leaves it disabled, m_loading set to true, and BeginUpdate left without its
-			// EndUpdate.
+			// The main window is disabled until the load ends; when the query or a row fails, the
+			// user is told, and the window is enabled again with the books read so far.
 			m_app.mainWindow.Enabled = false;	
 			
 			bindTree.BeginUpdate();
-			string chapterLine = "";
+			try
+			{
+				string chapterLine = "";
 			
-			m_loadedVol = m_vol;
+				m_loadedVol = m_vol;
 			
-			// Table names and chapter bounds are joined straight into the SQL text.
-			string sqlstr = "SELECT * from " + m_vol.NameTable;
-			if (m_vol.ListTable.Length > 0)
-			{
-				if (m_vol.NameTable.Equals("bible_books"))
+				// Table names and chapter bounds are joined straight into the SQL text.
+				string sqlstr = "SELECT * from " + m_vol.NameTable;
+				if (m_vol.ListTable.Length > 0)
 				{
-					sqlstr = "SELECT * from " + m_vol.ListTable;
+					if (m_vol.NameTable.Equals("bible_books"))
+					{
+						sqlstr = "SELECT * from " + m_vol.ListTable;
+					}
+					else
+					{
+						sqlstr = "SELECT * from " + m_vol.NameTable;
+					}
 				}
-				else
-				{
-					sqlstr = "SELECT * from " + m_vol.NameTable;
-				}
-			}
-			string wh = "";
-			// A start chapter of 1 adds no lower bound. An end chapter of -1 means no upper bound.
-			if (m_vol.startChapter != 1)
-			{
-				wh += " where ";
-				wh += " id  >=" + m_vol.startChapter.ToString();
-			}
-			if (m_vol.endChapter != - 1)
-			{
-				if (wh.Length > 0)
-				{
-					wh += " and ";
-				}
-				else
+				string wh = "";
+				// A start chapter of 1 adds no lower bound. An end chapter of -1 means no upper bound.
+				if (m_vol.startChapter != 1)
 				{
 					wh += " where ";
+					wh += " id  >=" + m_vol.startChapter.ToString();
 				}
-				wh += " id  <=" + m_vol.endChapter.ToString();
-			}
-			sqlstr += wh;
+				if (m_vol.endChapter != - 1)
+				{
+					if (wh.Length > 0)
+					{
+						wh += " and ";
+					}
+					else
+					{
+						wh += " where ";
+					}
+					wh += " id  <=" + m_vol.endChapter.ToString();
+				}
+				sqlstr += wh;
 			
-			// Single-chapter and non-bible volumes keep the database row order.
-			if (m_vol.BookType == bookType.BIBLE && ! m_vol.isSingleChapter)
-			{
-				sqlstr += " order by id, chapter ";
-			}
+				// Single-chapter and non-bible volumes keep the database row order.
+				if (m_vol.BookType == bookType.BIBLE && ! m_vol.isSingleChapter)
+				{
+					sqlstr += " order by id, chapter ";
+				}
 			
-			DataSet ds;
-			CData db;
-			if (m_vol.isModule)
-			{
-				// Module volumes are read from their own database file. All other volumes are read
-				// from the local database.
-				db = m_app.getMod.getModuleDB(m_vol.ModuleFile);
-				ds = db.getDataSet(sqlstr);
-			}
-			else
-			{
-				ds = m_app.getLocalData.getDataSet(sqlstr);
-			}
+				DataSet ds;
+				CData db;
+				if (m_vol.isModule)
+				{
+					// Module volumes are read from their own database file. All other volumes are read
+					// from the local database.
+					db = m_app.getMod.getModuleDB(m_vol.ModuleFile);
+					ds = db.getDataSet(sqlstr);
+				}
+				else
+				{
+					ds = m_app.getLocalData.getDataSet(sqlstr);
+				}
 			
 			
-			string prevBookInColl = "";
-			// Starts at -1 so that the first book row gives BookId 0 and numBooks becomes 0, the
-			// index of its root tree node.
-			Int32 numBooks =- 1;
-			books.Clear();
-			b = new Book();
-			Int32 chapterId = 0;
-			for (int r = 0;r < ds.Tables[0].Rows.Count;r++)
-			{
-				DataRow drow = ds.Tables[0].Rows[r];
+				string prevBookInColl = "";
+				// Starts at -1 so that the first book row gives BookId 0 and numBooks becomes 0, the
+				// index of its root tree node.
+				Int32 numBooks =- 1;
+				books.Clear();
+				b = new Book();
+				Int32 chapterId = 0;
+				for (int r = 0;r < ds.Tables[0].Rows.Count;r++)
+				{
+					DataRow drow = ds.Tables[0].Rows[r];
 
-                // For a bible volume a new book starts only when the name changes, which relies on
-                // the "order by id, chapter" clause keeping a book's chapter rows together. Any
-                // other volume type makes a node and a Book for every row.
-                if (m_vol.BookType != bookType.BIBLE || !drow["name"].ToString().Equals(prevBookInColl))
-                {
-                    prevBookInColl = drow["name"].ToString();
-                    Int32 nTreeNode = bindTree.Nodes.Add(new TreeNode(prevBookInColl));
-                    b = new Book();
-                    b.init();
-                    // Records where this book's chapter numbering starts. Because chapterId is
-                    // reset to 0 just after, every book's value is 0.
-                    b.nodeStartCount = chapterId;
-                    b.volId = Id;
-                    b.BookId = (numBooks + 1);
-                    b.BookName = prevBookInColl;
-                    b.LongName = prevBookInColl;
-                    b.typeOf = m_vol.BookType;
-                    books.Add(b);
-                    bindTree.Nodes[nTreeNode].ImageIndex = 1;
-                    bindTree.Nodes[nTreeNode].SelectedImageIndex = 1;
-
-                    if (numBooks == - 1)
+                    // For a bible volume a new book starts only when the name changes, which relies on
+                    // the "order by id, chapter" clause keeping a book's chapter rows together. Any
+                    // other volume type makes a node and a Book for every row.
+                    if (m_vol.BookType != bookType.BIBLE || !drow["name"].ToString().Equals(prevBookInColl))
                     {
-                        firstBook = b;
+                        prevBookInColl = drow["name"].ToString();
+                        Int32 nTreeNode = bindTree.Nodes.Add(new TreeNode(prevBookInColl));
+                        b = new Book();
+                        b.init();
+                        // Records where this book's chapter numbering starts. Because chapterId is
+                        // reset to 0 just after, every book's value is 0.
+                        b.nodeStartCount = chapterId;
+                        b.volId = Id;
+                        b.BookId = (numBooks + 1);
+                        b.BookName = prevBookInColl;
+                        b.LongName = prevBookInColl;
+                        b.typeOf = m_vol.BookType;
+                        books.Add(b);
+                        bindTree.Nodes[nTreeNode].ImageIndex = 1;
+                        bindTree.Nodes[nTreeNode].SelectedImageIndex = 1;
+
+                        if (numBooks == - 1)
+                        {
+                            firstBook = b;
+                        }
+
+                        chapterId = 0;
+                        numBooks++;
                     }
 
-                    chapterId = 0;
-                    numBooks++;
-                }
-
-                if (m_vol.BookType == bookType.BIBLE && ! m_vol.isSingleChapter)
-				{
+                    if (m_vol.BookType == bookType.BIBLE && ! m_vol.isSingleChapter)
+					{
 					
-					chapterLine = drow["name"].ToString() + " Chapter: " + drow["chapter"].ToString();
-					chapter ch = new chapter();
-					ch.bookId = Id;
-					ch.nodeID = chapterId;
-					ch.BookName = drow["name"].ToString();
-					// An unboxing cast: it throws if the chapter column is not held as Int32.
-					ch.chapterId = (int)(drow["chapter"]);
-					ch.LongName = chapterLine;
-					ch.typeOf = m_vol.BookType;
-					b.bookChapters.Add(ch);
+						chapterLine = drow["name"].ToString() + " Chapter: " + drow["chapter"].ToString();
+						chapter ch = new chapter();
+						ch.bookId = Id;
+						ch.nodeID = chapterId;
+						ch.BookName = drow["name"].ToString();
+						// An unboxing cast: it throws if the chapter column is not held as Int32.
+						ch.chapterId = (int)(drow["chapter"]);
+						ch.LongName = chapterLine;
+						ch.typeOf = m_vol.BookType;
+						b.bookChapters.Add(ch);
 					
-					Int32 nTreeNode = bindTree.Nodes[numBooks].Nodes.Add(new TreeNode(chapterLine));
+						Int32 nTreeNode = bindTree.Nodes[numBooks].Nodes.Add(new TreeNode(chapterLine));
 					
-					// Chapter nodes go under bindTree.Nodes[numBooks], so tree node index and
-					// BookId stay equal only while loadTree adds nothing else at the root.
-					bindTree.Nodes[numBooks].Nodes[nTreeNode].ImageIndex = 1;
-					bindTree.Nodes[numBooks].Nodes[nTreeNode].SelectedImageIndex = 1;
-					chapterId++;
-				}
+						// Chapter nodes go under bindTree.Nodes[numBooks], so tree node index and
+						// BookId stay equal only while loadTree adds nothing else at the root.
+						bindTree.Nodes[numBooks].Nodes[nTreeNode].ImageIndex = 1;
+						bindTree.Nodes[numBooks].Nodes[nTreeNode].SelectedImageIndex = 1;
+						chapterId++;
+					}
 				
+				}
 			}
-			
-			bindTree.EndUpdate();
+			catch (Exception ex)
+			{
+				MessageBox.Show("The volume " + m_vol.Book + " could not be loaded.\rMessage: " + ex.Message, "Open Volume", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				bindTree.EndUpdate();
+				m_loading = false;
+				m_app.mainWindow.Enabled = true;
+			}
 			
 			// Both calls clear and refill the same results tree and bookmarks list, so the shown
 			// output comes from the last call, with b. On an empty result, firstBook stays null
 			// and b is the blank Book made before the loop.
 			setBookMarksOn(firstBook);
             setBookMarksOn(b);
-			
-			m_loading = false;
-			m_app.mainWindow.Enabled = true;
 			
 			return;
 

@@ -49,6 +49,20 @@ namespace Scriptorium.Tests
 		}
 
 		[Fact]
+		public void AVolumeWhoseTablesAreMissingLeavesTheMainWindowUsable()
+		{
+			CApplication app = TestProgram.Start();
+			app.getLocalData.exeCommand("insert into Texts values (3, 'Lost Volume', 'lost_lines', 'lost_names', 1, -1, 2, 0)");
+			app.mainWindow.Close();
+			app = TestProgram.Restart();
+			TestProgram.Answer(DialogResult.OK);
+			Assert.Empty(Open(app, 2).ScriptTree.Nodes);
+			Assert.True(app.mainWindow.Enabled);
+			Assert.StartsWith("Genesis: 1 : 1", Open(app, 0).getDisplayText.Text);
+			app.mainWindow.Close();
+		}
+
+		[Fact]
 		public void NavigationStopsAtTheEndsOfABookAndOfTheVolume()
 		{
 			CApplication app = TestProgram.Start();
