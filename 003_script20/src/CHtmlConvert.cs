@@ -148,6 +148,9 @@ namespace script2_0
             rtb.SelectionStart = 0;
             rtb.SelectionLength = 0;
             Color tmpColor = Color.Black;
+            // Each conversion starts left aligned with no bold, italic or underline open.
+            isBold = isItalic = isULine = false;
+            m_lastHorizAlign = HorizontalAlignment.Left;
 
             Font tmpFont = rtb.Font;
             string formattedText = getFontTag(tmpFont, tmpColor, isFontChanged);
@@ -186,8 +189,8 @@ namespace script2_0
                         formattedText += getDiv();
                         m_lastHorizAlign = rtb.SelectionAlignment;
                     }
-                    // add the char to the string and go again
-                    formattedText += rtb.SelectedText;
+                    // add the char to the string, its markup characters escaped, and go again
+                    formattedText += rtb.SelectedText.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
                 }
                 catch
                 {
@@ -195,7 +198,11 @@ namespace script2_0
                 }
             }
 
-            // terminaten tag since we have to have one
+            // a centered div still open is closed, then the terminaten tag since we have to have one
+            if(m_lastHorizAlign != HorizontalAlignment.Left)
+            {
+                formattedText += getDiv();
+            }
             formattedText += "</FONT>";
             return formattedText;
         }

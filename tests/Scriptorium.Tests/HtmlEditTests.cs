@@ -54,12 +54,25 @@ namespace Scriptorium.Tests
 			Set(frm, "txtTableSize", "80%");
 			Set(frm, "numSmallestFont", "2");
 			Set(frm, "chkPlus", true);
+			// The last line, centered, ends with markup characters in bold.
+			RichTextBox text = frm.getDisplayText;
+			text.AppendText(" & <all>");
+			text.Select(16, text.TextLength - 16);
+			text.SelectionAlignment = HorizontalAlignment.Center;
+			text.Select(text.TextLength - 8, 8);
+			Item(text.ContextMenu, "Bold").PerformClick();
 			frm.startConversion();
 			html = frm.getDisplayText.Text;
 			Assert.StartsWith("<html>\r\r<head>\r\r<title>Blessing", html);
 			Assert.Contains("<TABLE width=80%>", html);
 			Assert.Contains("size='+6'", html);
 			Assert.DoesNotContain("<BR>", html);
+			Assert.Contains("<B> &amp; &lt;all&gt;</div></FONT>", html);
+			// Converted again, the HTML is plain left-aligned text: no bold or div is closed.
+			frm.startConversion();
+			html = frm.getDisplayText.Text;
+			Assert.DoesNotContain("</B>", html);
+			Assert.DoesNotContain("</div>", html);
 			TestProgram.Answer(DialogResult.No);
 			app.mainWindow.Close();
 		}
