@@ -30,8 +30,7 @@ namespace script2_0
 			System.IO.FileInfo[] fiDir = myDir.GetFiles("*.spi");
 			DataSet ds1;
 			plugIn p;
-			// A file whose read throws an OLE DB error still adds p, which is then the entry from
-			// the previous file or a blank plugIn for the first file.
+			// A file whose read throws an OLE DB error is skipped.
 			p = new plugIn();
 
 			foreach (System.IO.FileInfo fFile in fiDir)
@@ -61,6 +60,7 @@ namespace script2_0
 				catch(System.Data.OleDb.OleDbException oleEx)
 				{
                     string oleMess = oleEx.Message;					
+                    continue;
 				}
                 
                 m_loadedPlugins.Add(p);

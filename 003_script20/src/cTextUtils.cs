@@ -69,6 +69,7 @@ namespace script2_0
                 catch (OleDbException er)
                 {
                     string str = er.Message;
+                    continue;
                 }
 
                 // LOADMODULE_NONE (-1) registers the module in m_loadedModules without reading its

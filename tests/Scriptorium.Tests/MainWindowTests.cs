@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using script2_0;
@@ -22,6 +24,24 @@ namespace Scriptorium.Tests
 			MenuItem books = program.MenuItems[1];
 			Assert.Equal(new[] { "Poor Richard's Sayings", "The Imitation of Christ" }, Texts(books));
 			app.mainWindow.Close();
+
+			// A module file that holds no module is passed over, whichever file is read first.
+			string broken = Path.Combine(Application.StartupPath, "broken.smd");
+			File.WriteAllText(broken, "");
+			try
+			{
+				app = TestProgram.Restart();
+				Assert.Equal(new[] { "King James Bible", "Aesop's Fables", "Prayers" }, Texts(app.mainWindow.Menu.MenuItems[0].MenuItems[0]));
+				CModules modules = new CModules(app);
+				ArrayList texts = new ArrayList();
+				Assert.Equal(1, modules.loadModules(ref texts));
+				Assert.Equal("Prayers", ((module)Assert.Single(modules.m_loadedModules)).ModuleTitle);
+				app.mainWindow.Close();
+			}
+			finally
+			{
+				File.Delete(broken);
+			}
 		}
 
 		[Fact]
