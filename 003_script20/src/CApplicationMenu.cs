@@ -347,8 +347,9 @@ namespace script2_0
       {
         ((frmBrowser)m_baseForm).saveInnerText();
       }
-      catch
+      catch (Exception ex)
       {
+        MessageBox.Show("The page text could not be saved.\rMessage: " + ex.Message, "Save Page Text", MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
     /// <summary>
@@ -366,6 +367,7 @@ namespace script2_0
       m_app.mainWindow.findDictionary();
       frmAboutBox abser = new frmAboutBox();
       abser.ShowDialog();
+      abser.Dispose();
     }
      public void convertHtml(object sender, System.EventArgs e)
      {
@@ -1256,20 +1258,20 @@ namespace script2_0
 
       mtmp = new MenuItem();
       eMenu.MenuItems.AddRange(new MenuItem[] {mtmp});
-      mtmp.Index = 9;
+      mtmp.Index = 10;
       mtmp.Text = "-";
 
       mtmp = new MenuItem();
       eMenu.MenuItems.AddRange(new MenuItem[] {mtmp});
       mtmp.Click += new System.EventHandler(this.pushDocText);
-      mtmp.Index = 9;
+      mtmp.Index = 11;
       mtmp.Text = "Save Page Text";
 
 
       mtmp = new MenuItem();
       eMenu.MenuItems.AddRange(new MenuItem[] {mtmp});
       mtmp.Click += new System.EventHandler(this.pushToTextDoc);
-      mtmp.Index = 10;
+      mtmp.Index = 12;
       mtmp.Text = "Copy Page to Text Document";
       return eMenu;
       

@@ -368,8 +368,9 @@ namespace script2_0 {
 		    menu_btns[1].Text = "&Copy with Reference";
 		    menu_btns[1].Click += new System.EventHandler(copyRef);
             // A reference is available only when the view knows the source of its text. Here the
-            // option is turned off for htmlStd and iText views.
-            if (m_typeOf == bookType.WWW || m_typeOf == bookType.DOCUMENT) { menu_btns[1].Enabled = false; }
+            // option is turned off for the views copyRef has no reference for: browser and
+            // hypertext editor views.
+            if (m_typeOf == bookType.WWW || m_typeOf == bookType.HYPERTEXT) { menu_btns[1].Enabled = false; }
 
 		    menu_btns[2].Index = 2;
 		    menu_btns[2].Text = "&Paste";
@@ -465,11 +466,11 @@ namespace script2_0 {
 
             if (type == bookType.DIGITAL) {
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
-                workerItem.Index = 15;
+                workerItem.Index = 16;
                 workerItem.Text = "-";
 
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
-                workerItem.Index = 16;
+                workerItem.Index = 17;
                 workerItem.Text = "Bookmark this Item";
                 workerItem.Click += new System.EventHandler(bookMark); 
             }

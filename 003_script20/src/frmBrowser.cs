@@ -114,11 +114,9 @@ namespace script2_0
 		}
 
 		/// <summary>
-		/// The Browser menu, by the Index of the clicked item at click time. Toggle Navigation Pane
-		/// is added at 9, and the menu builder then sets the Index of the three items after it to 9,
-		/// 9 and 10: where setting an Index moves the item (.NET), Toggle Navigation Pane ends at 12;
-		/// where it only relabels it (Mono), it stays at 9. Save Page Text and Copy Page to Text
-		/// Document have handlers of their own.
+		/// The Browser menu, by the Index of the clicked item: its position (makeBrowserMenu), 9 for
+		/// Toggle Navigation Pane. Save Page Text and Copy Page to Text Document have handlers of
+		/// their own.
 		/// </summary>
 		public override void formOps(int rq)
 		{
@@ -150,7 +148,6 @@ namespace script2_0
 					m_bookmarks.bindList(lstBookmarks);
 					break;
 				case 9:
-				case 12:
 					lstBookmarks.Visible = !lstBookmarks.Visible;
 					splitter1.Visible = lstBookmarks.Visible;
 					break;
