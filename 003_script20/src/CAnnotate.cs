@@ -133,10 +133,7 @@ namespace script2_0
         public void saveBookMark(Book pBook, chapter pChapter)
         {
             string chapterDesc = pBook.LongName;
-            // This tree-index value is always replaced below, because both branches assign
-            // chapNum; the line still requires a selected node, or it throws before anything is
-            // saved.
-            int chapNum = mBindScript.ScriptTree.SelectedNode.Index;
+            int chapNum;
             if(pChapter.chapterId != -1)
             {
                 chapterDesc = pChapter.LongName;

@@ -82,8 +82,7 @@ namespace script2_0
 		{
 			HypertextInclude h = new HypertextInclude();
 			h.id = -1;
-			// Only the upper bound is checked, so a negative index throws.
-			if (indexPos < List.Count) 
+			if (indexPos >= 0 && indexPos < List.Count) 
 			{
 				h = (HypertextInclude)List[indexPos];
 			}

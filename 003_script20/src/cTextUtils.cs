@@ -108,6 +108,9 @@ namespace script2_0
                     // Later rows keep 0 and null.
                     loaded.nodeIDs = new int[dsEntries.Tables[0].Rows.Count];
                     loaded.BookNames = new string[dsEntries.Tables[0].Rows.Count];
+                    // Set before any Add, so it is the index the module's first loaded volume takes
+                    // in pTextList. Example: with 10 texts already listed, bookId becomes 10.
+                    loaded.bookId = pTextList.Count;
                     for (int i = 0; i < dsEntries.Tables[0].Rows.Count; i++)
                     {
                         // At most three books per module are considered, matching the three flags
@@ -132,10 +135,6 @@ namespace script2_0
                             scriptLib.Volume txtOb1 = new scriptLib.Volume((int)dr["id"]);
                             loaded.nodeIDs[i] = txtOb1.getId();
                             loaded.BookNames[i] = txtOb1.Book;
-                            // Set before any Add, so it is the index the next appended volume
-                            // would take in pTextList. Example: with 10 texts already listed,
-                            // bookId becomes 10.
-                            loaded.bookId = pTextList.Count;
 
                             // Ids and names are recorded for every one of the first three rows.
                             // Only rows whose flag is set are filled from the row and appended to
@@ -320,6 +319,7 @@ namespace script2_0
             startFont = m_app.getUi.getFont(scriptLib.fontType.MAIN_DOC).font;
             documentType = scriptLib.bookType.HYPERTEXT;
             startFont = m_app.getUi.getFont(scriptLib.fontType.MAIN_DOC).font;
+            m_PrintDocument.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(PrintPage);
         }
 
         #region "Methods"
@@ -332,7 +332,6 @@ namespace script2_0
             // readFile reports a cancelled or failed read through the name "Failed". In that case
             // the bound form is closed and none of the document state changes.
             fileDat t_file = m_fileIO.readFile(m_boundText, ref m_richText, ref state);
-            m_fileData = t_file;
             if (t_file.name.Equals("Failed"))
             {
                 m_bindToForm.Close();
@@ -599,10 +598,16 @@ namespace script2_0
             fileToPrint = savePrintDocToTemp("txt");
             if (fileToPrint == null)
                 return;
-            m_PrintDocument.Print();
             // Print runs its pages before returning here, so the reader is closed only after the
-            // last page has been read.
-            fileToPrint.Close();
+            // last page has been read, or after Print fails.
+            try
+            {
+                m_PrintDocument.Print();
+            }
+            finally
+            {
+                fileToPrint.Close();
+            }
         }
         //payback to the print dialog.
         public void showPrintDialog()

@@ -416,9 +416,7 @@ namespace script2_0
 				// Painting is toggled off here and toggled back after the loop, so both toggles
 				// must stay paired.
 				m_Script.getDisplayText.setPaintOff = !m_Script.getDisplayText.setPaintOff;
-				// The test is "> 0", not "!= -1", so a match at position 0 ends the loop before
-				// any highlighting.
-				while(m_Script.getDisplayText.Find(this.lastCodexSearchValue,(m_Script.getDisplayText.SelectionStart+m_Script.getDisplayText.SelectionLength),mOptions) > 0)
+				while(m_Script.getDisplayText.Find(this.lastCodexSearchValue,(m_Script.getDisplayText.SelectionStart+m_Script.getDisplayText.SelectionLength),mOptions) != -1)
 				{	
 					m_Script.getDisplayText.SelectionFont = new System.Drawing.Font(
 						m_Script.getDisplayText.SelectionFont.Name,
@@ -612,7 +610,7 @@ namespace script2_0
 				if(chkExact.Checked) 
 				{ sText = searchString; mOptions = RichTextBoxFinds.WholeWord; }
 				if(chkCase.Checked) 
-				{sText = searchString.Trim();	mOptions = RichTextBoxFinds.MatchCase; }
+				{mOptions |= RichTextBoxFinds.MatchCase; }
 
 				while(mRtf.Find(sText,(mRtf.SelectionStart+mRtf.SelectionLength),mOptions) != -1)
 				{	
