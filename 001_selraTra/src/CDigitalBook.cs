@@ -160,7 +160,8 @@ namespace selraTra {
 		public void savePage(DigitalBook book, RichTextBox rtf, int pageIDX)
 		{
 			CData thisData = m_mainForm.controller.data;
-			thisData.exeCommand("update "+book.tablename + " set [text]=? where num="+pageIDX.ToString(), rtf.Text);
+			if (thisData.exeCommand("update "+book.tablename + " set [text]=? where num="+pageIDX.ToString(), rtf.Text) == -1)
+				MessageBox.Show("This page could not be saved. Check that the book's table exists and the database can be written to.","Save Page",MessageBoxButtons.OK,MessageBoxIcon.Error);
 		}
 		/// <summary>
 		/// Move to next page

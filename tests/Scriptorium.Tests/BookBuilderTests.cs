@@ -98,11 +98,17 @@ namespace Scriptorium.Tests
 			Click(win, "btnSave");
 			AssertNav(win, "btnNext", 4, "Early morning hath gold in its mouth.");
 			AssertNav(win, "btnPrev", 3, "Edited page");
-			win.Close();
 
 			script2_0.CApplication app = TestProgram.Restart();
 			Assert.Equal("Edited page", app.getLocalData.getDataSet("select [text] from dbook_richard where num=3").Tables[0].Rows[0][0]);
 			app.mainWindow.Close();
+
+			// Save Page says so when the page is not stored, here because its table was dropped meanwhile.
+			Assert.Equal(0, new CData(win.connString).exeCommand("drop table dbook_richard"));
+			TestProgram.Answer(DialogResult.OK);
+			Click(win, "btnSave");
+			Assert.Equal("Save Page", TestProgram.Answered);
+			win.Close();
 		}
 
 		static frmBookBuilder Open()

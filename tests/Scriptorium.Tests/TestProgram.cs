@@ -110,9 +110,13 @@ namespace Scriptorium.Tests
 		/// <summary>The answer still waiting for its dialog; a new answer or a new start drops it.</summary>
 		static Timer pending;
 
+		/// <summary>The title of the dialog the last answer went to; null while the answer waits.</summary>
+		public static string Answered;
+
 		static void OnNextDialog(Action<Form> answer)
 		{
 			if (pending != null) pending.Stop();
+			Answered = null;
 			Timer timer = pending = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
@@ -122,6 +126,7 @@ namespace Scriptorium.Tests
 					if (form.Modal)
 					{
 						timer.Stop();
+						Answered = form.Text;
 						answer(form);
 						return;
 					}
