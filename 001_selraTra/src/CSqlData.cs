@@ -70,7 +70,7 @@ public sealed class CSqlData
 
 		public string conn_str 
 		{
-			get{ return  @"server=dbhost.example;UID=sa;pwd=;database=Scriptorium";}
+			get{ return  @"server=dbhost.example;Integrated Security=SSPI;database=Scriptorium";}
 		}
 
 		public int currentRowCount
