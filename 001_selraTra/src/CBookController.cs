@@ -21,6 +21,7 @@ public class CBookController
 
 		public void rebind(string pConnStr)
 		{
+			m_data.conn.Close();
 			m_data = new CData(pConnStr);
 		}
 

@@ -17,6 +17,7 @@ namespace selraTra
 
         public void rebind(string pConnStr)
         {
+            data.conn.Close();
             data = new CData(pConnStr);
         }
 
