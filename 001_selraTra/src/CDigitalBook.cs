@@ -150,6 +150,7 @@ namespace selraTra {
 			catch(Exception e)
 			{
 				string mymessage = e.Message;
+				MessageBox.Show("The pages of this book could not be loaded. Check that its table exists.","Digital Book",MessageBoxButtons.OK,MessageBoxIcon.Error);
 				return retVal;
 			}
 			return retVal;
