@@ -33,6 +33,7 @@ public sealed class CSqlData
 			catch(Exception Xx)
 			{
 				string save = Xx.Message;
+				throw;
 			}
 
 			return ds;
@@ -50,7 +51,7 @@ public sealed class CSqlData
 			catch(Exception Xx)
 			{
 				string save = Xx.Message;
-				return -1;
+				throw;
 			}
 		}
 
