@@ -33,6 +33,7 @@ public sealed class CSqlData
 			catch(Exception Xx)
 			{
 				string save = Xx.Message;
+				throw;
 			}
 
 			return ds;
@@ -50,7 +51,7 @@ public sealed class CSqlData
 			catch(Exception Xx)
 			{
 				string save = Xx.Message;
-				return -1;
+				throw;
 			}
 		}
 
@@ -70,7 +71,7 @@ public sealed class CSqlData
 
 		public string conn_str 
 		{
-			get{ return  @"server=dbhost.example;UID=sa;pwd=;database=Scriptorium";}
+			get{ return  @"server=dbhost.example;Integrated Security=SSPI;database=Scriptorium";}
 		}
 
 		public int currentRowCount
