@@ -127,6 +127,8 @@ namespace FileDataLib
 			catch (Exception e)
 			{
 				string s = e.Message;				
+				MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				filedata.name = "Failed";
 			}			
 			return filedata;
 		}
@@ -158,6 +160,8 @@ namespace FileDataLib
 			catch (Exception e)
 			{
 				string s=e.Message;				
+				MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				fileData.name = "Failed";
 			}
 			return fileData;
 		}
@@ -170,8 +174,16 @@ namespace FileDataLib
 				RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 				fd.isRichText = false;
 				// The HTML save writes the box's plain text, with no markup conversion, to
-				// whatever path the dialog returned.
-				saveBox(rtb, fd.path, t);
+				// whatever path the dialog returned; a write that fails is told and named "Failed".
+				try
+				{
+					saveBox(rtb, fd.path, t);
+				}
+				catch (Exception e)
+				{
+					MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					fd.name = "Failed";
+				}
 			}	
 			return fd;
 		}
@@ -235,6 +247,7 @@ namespace FileDataLib
 			
 			try
 			{
+				dlgSave.FileName = pOldName;
 				if(dlgSave.ShowDialog()==DialogResult.OK)
 				{
 					fData.path=dlgSave.FileName;

@@ -89,6 +89,30 @@ namespace Scriptorium.Tests
 		}
 
 		[Fact]
+		public void SaveOffersTheSavedFileAndTellsTheUserWhenItCannotWrite()
+		{
+			CApplication app = TestProgram.Start();
+			string page = Path.GetFullPath("docs/grace.htm");
+			frmHtmlEdit frm = TypeGraceAndPeace(app);
+			TestProgram.AnswerFile(page);
+			Click(app, "Hypertext", "Save");
+			frm.getDisplayText.Select(0, 0);
+			frm.getDisplayText.SelectedText = "Amen ";
+			// Saving again, the dialog offers the saved file, and asks before writing over it.
+			TestProgram.AnswerFile(null, DialogResult.OK);
+			Click(app, "Hypertext", "Save");
+			Assert.StartsWith("Amen Grace", File.ReadAllText(page));
+
+			frm.getDisplayText.SelectedText = "<P>";
+			TestProgram.AnswerFile(Path.GetFullPath("docs/missing/grace.htm"), DialogResult.OK);
+			Click(app, "Hypertext", "Save As");
+			Assert.Equal("Save", TestProgram.Answered);
+			Assert.True(frm.TextChangedFlag);
+			TestProgram.Answer(DialogResult.No);
+			app.mainWindow.Close();
+		}
+
+		[Fact]
 		public void CopyToHyperTextEditorBringsTheSelectedVerseText()
 		{
 			CApplication app = TestProgram.Start();

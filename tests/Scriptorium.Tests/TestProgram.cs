@@ -95,17 +95,25 @@ namespace Scriptorium.Tests
 			OnNextDialog(delegate(Form dialog) { dialog.DialogResult = answer; });
 		}
 
-		/// <summary>Answers the next file dialog the program shows with this path, as typed and confirmed.</summary>
-		public static void AnswerFile(string path)
+		/// <summary>
+		/// Answers the next file dialog the program shows with this path, as typed and confirmed (null
+		/// confirms the name it offers), and then the message box it brings, if a button is given.
+		/// </summary>
+		public static void AnswerFile(string path, DialogResult? then = null)
 		{
 			OnNextDialog(delegate(Form dialog)
 			{
 				BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
 				object fileDialog = dialog.GetType().GetField("owner", field).GetValue(dialog);
-				((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", field).GetValue(fileDialog)).Text = path;
+				if (path != null)
+					((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", field).GetValue(fileDialog)).Text = path;
+				if (then != null) Answer(then.Value);
 				((Button)typeof(FileDialog).GetField("openSaveButton", field).GetValue(fileDialog)).PerformClick();
 			});
 		}
+
+		/// <summary>The title of the dialog the last answer went to; null while that answer waits.</summary>
+		public static string Answered;
 
 		/// <summary>The answer still waiting for its dialog; a new answer or a new start drops it.</summary>
 		static Timer pending;
@@ -113,19 +121,19 @@ namespace Scriptorium.Tests
 		static void OnNextDialog(Action<Form> answer)
 		{
 			if (pending != null) pending.Stop();
+			Answered = null;
 			Timer timer = pending = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
+				// The newest modal form, such as a message box over a file dialog.
+				Form modal = null;
 				foreach (Form form in Application.OpenForms)
-				{
-					if (form.Modal)
-					{
-						timer.Stop();
-						answer(form);
-						return;
-					}
-				}
+					if (form.Modal) modal = form;
+				if (modal == null) return;
+				timer.Stop();
+				Answered = modal.Text;
+				answer(modal);
 			};
 			timer.Start();
 		}

@@ -104,6 +104,34 @@ namespace Scriptorium.Tests
 		}
 
 		[Fact]
+		public void SaveAndSaveAsThatCannotWriteTellTheUserAndLeaveTheDocumentChanged()
+		{
+			CApplication app = TestProgram.Start();
+			string notes = Path.GetFullPath("docs/notes.txt");
+			File.WriteAllText(notes, "Grace");
+			frmTextFile frm = (frmTextFile)app.mainWindow.opFormFactory(bookType.DOCUMENT, 0);
+			frm.loadDocOnOpen(notes);
+			frm.getDisplayText.SelectedText = "Amen. ";
+
+			// Save As into a folder that does not exist.
+			TestProgram.AnswerFile(Path.GetFullPath("docs/missing/notes.txt"), DialogResult.OK);
+			Click(app, "File", "Save As");
+			Assert.Equal("Save", TestProgram.Answered);
+			Assert.True(frm.TextChangedFlag);
+			Assert.Equal(notes, frm.getTextFile.docLoaded.path);
+
+			// Save onto the document's path, where a folder now stands.
+			File.Delete(notes);
+			Directory.CreateDirectory(notes);
+			TestProgram.Answer(DialogResult.OK);
+			Click(app, "File", "&Save");
+			Assert.Equal("Save", TestProgram.Answered);
+			Assert.True(frm.TextChangedFlag);
+			TestProgram.Answer(DialogResult.No);
+			app.mainWindow.Close();
+		}
+
+		[Fact]
 		public void SearchHighlightsAndStepsThroughMatchesAndReplaceChangesThem()
 		{
 			CApplication app = TestProgram.Start();
