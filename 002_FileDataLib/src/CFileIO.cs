@@ -32,9 +32,9 @@ namespace FileDataLib
 				return fData;//cancelled i/o op
 			}
 			
-			// Takes the last three characters of the file name as the extension, so "notes.rtf"
-			// gives "rtf". A name shorter than three characters makes Substring throw.
-			string ext = fData.name.Substring(fData.name.Length -3,3);
+			// Takes the last three characters of the file name, in lower case, as the extension, so
+			// "notes.RTF" gives "rtf"; a name shorter than three characters is taken whole.
+			string ext = fData.name.Substring(Math.Max(0, fData.name.Length -3)).ToLower();
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			if (ext.Equals("rtf") || ext.Equals("srt"))
@@ -73,7 +73,7 @@ namespace FileDataLib
 
 			// Everything after the last dot is the extension, so "a.b.rtf" gives "rtf". A name
 			// with no dot yields the whole name, and the rtf test fails.
-			string ext = name.Substring(name.LastIndexOf(".")+1);
+			string ext = name.Substring(name.LastIndexOf(".")+1).ToLower();
 			
 
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
@@ -94,6 +94,7 @@ namespace FileDataLib
 				state=-1;
 				fData.name="Failed";
 			}
+			fData.isRichText = bRichText;
 			return fData;
 		}
 			
@@ -109,7 +110,7 @@ namespace FileDataLib
 
 			// The name here is the full path from the dialog, so the last three characters are
 			// still the extension, for example "C:\\doc\\a.rtf" gives "rtf".
-			string ext = filedata.name.Substring (filedata.name.Length -3,3);
+			string ext = filedata.name.Substring (filedata.name.Length -3,3).ToLower();
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			filedata.isRichText = false;
@@ -144,7 +145,7 @@ namespace FileDataLib
 				MessageBox.Show("Unable to save file. Use 'Save as' from the toolbar", "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return fileData;
 			}
-			string ext = fileData.name.Substring(fileData.name.Length -3,3);
+			string ext = fileData.name.Substring(Math.Max(0, fileData.name.Length -3)).ToLower();
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			fileData.isRichText = false;
