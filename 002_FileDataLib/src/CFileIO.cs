@@ -32,9 +32,9 @@ namespace FileDataLib
 				return fData;//cancelled i/o op
 			}
 			
-			// Takes the last three characters of the file name as the extension, so "notes.rtf"
-			// gives "rtf". A name shorter than three characters makes Substring throw.
-			string ext = fData.name.Substring(fData.name.Length -3,3);
+			// Takes the last three characters of the file name, in lower case, as the extension, so
+			// "notes.RTF" gives "rtf"; a name shorter than three characters is taken whole.
+			string ext = fData.name.Substring(Math.Max(0, fData.name.Length -3)).ToLower();
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			if (ext.Equals("rtf") || ext.Equals("srt"))
@@ -73,7 +73,7 @@ namespace FileDataLib
 
 			// Everything after the last dot is the extension, so "a.b.rtf" gives "rtf". A name
 			// with no dot yields the whole name, and the rtf test fails.
-			string ext = name.Substring(name.LastIndexOf(".")+1);
+			string ext = name.Substring(name.LastIndexOf(".")+1).ToLower();
 			
 
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
@@ -94,6 +94,7 @@ namespace FileDataLib
 				state=-1;
 				fData.name="Failed";
 			}
+			fData.isRichText = bRichText;
 			return fData;
 		}
 			
@@ -109,7 +110,7 @@ namespace FileDataLib
 
 			// The name here is the full path from the dialog, so the last three characters are
 			// still the extension, for example "C:\\doc\\a.rtf" gives "rtf".
-			string ext = filedata.name.Substring (filedata.name.Length -3,3);
+			string ext = filedata.name.Substring (filedata.name.Length -3,3).ToLower();
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			filedata.isRichText = false;
@@ -127,6 +128,8 @@ namespace FileDataLib
 			catch (Exception e)
 			{
 				string s = e.Message;				
+				MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				filedata.name = "Failed";
 			}			
 			return filedata;
 		}
@@ -142,7 +145,7 @@ namespace FileDataLib
 				MessageBox.Show("Unable to save file. Use 'Save as' from the toolbar", "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return fileData;
 			}
-			string ext = fileData.name.Substring(fileData.name.Length -3,3);
+			string ext = fileData.name.Substring(Math.Max(0, fileData.name.Length -3)).ToLower();
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			fileData.isRichText = false;
@@ -158,6 +161,8 @@ namespace FileDataLib
 			catch (Exception e)
 			{
 				string s=e.Message;				
+				MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				fileData.name = "Failed";
 			}
 			return fileData;
 		}
@@ -170,8 +175,16 @@ namespace FileDataLib
 				RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 				fd.isRichText = false;
 				// The HTML save writes the box's plain text, with no markup conversion, to
-				// whatever path the dialog returned.
-				saveBox(rtb, fd.path, t);
+				// whatever path the dialog returned; a write that fails is told and named "Failed".
+				try
+				{
+					saveBox(rtb, fd.path, t);
+				}
+				catch (Exception e)
+				{
+					MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					fd.name = "Failed";
+				}
 			}	
 			return fd;
 		}
@@ -235,6 +248,7 @@ namespace FileDataLib
 			
 			try
 			{
+				dlgSave.FileName = pOldName;
 				if(dlgSave.ShowDialog()==DialogResult.OK)
 				{
 					fData.path=dlgSave.FileName;
