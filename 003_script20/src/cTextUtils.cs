@@ -485,9 +485,9 @@ namespace script2_0
         }
 
         /// <summary>
-        /// Returns true only when the user picks Cancel, meaning the caller should stop its close
-        /// or replace step. Without allowCancel only Yes/No is offered, so the result is always
-        /// false.
+        /// Returns true when the user picks Cancel, or Yes and the save fails, meaning the caller
+        /// should stop its close or replace step. Without allowCancel only Yes/No is offered, so the
+        /// result is always false.
         /// </summary>
         public bool flagDocumentStateChange(bool allowCancel)
         {
@@ -507,7 +507,9 @@ namespace script2_0
                 {
                     case DialogResult.Yes:
                         // An already saved or opened document is written back to its own file
-                        // data. A new one goes through the name-based save.
+                        // data. A new one goes through the name-based save. A save that fails or
+                        // is cancelled sets no taskBarHist, and the caller stops where it may.
+                        taskBarHist = "";
                         if (!docIsNew)
                         {
                             saveFile(docLoaded);
@@ -516,7 +518,7 @@ namespace script2_0
                         {
                             saveFile();
                         }
-                        return false;
+                        return allowCancel && taskBarHist.Length == 0;
                     case DialogResult.No:
                         return false;
                     case DialogResult.Cancel:

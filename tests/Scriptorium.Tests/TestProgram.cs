@@ -89,10 +89,17 @@ namespace Scriptorium.Tests
 			return (T)parent.Controls.Find(name, true)[0];
 		}
 
-		/// <summary>Answers the next modal dialog the program shows, such as a message box, with this button.</summary>
-		public static void Answer(DialogResult answer)
+		/// <summary>
+		/// Answers the next modal dialog the program shows, such as a message box, with this button,
+		/// and then the one it brings, if a button is given.
+		/// </summary>
+		public static void Answer(DialogResult answer, DialogResult? then = null)
 		{
-			OnNextDialog(delegate(Form dialog) { dialog.DialogResult = answer; });
+			OnNextDialog(delegate(Form dialog)
+			{
+				if (then != null) Answer(then.Value);
+				dialog.DialogResult = answer;
+			});
 		}
 
 		/// <summary>

@@ -127,6 +127,12 @@ namespace Scriptorium.Tests
 			Click(app, "File", "&Save");
 			Assert.Equal("Save", TestProgram.Answered);
 			Assert.True(frm.TextChangedFlag);
+
+			// Closing, Yes to saving: the save fails again and the window stays open.
+			TestProgram.Answer(DialogResult.Yes, DialogResult.OK);
+			frm.Close();
+			Assert.Equal("Save", TestProgram.Answered);
+			Assert.False(frm.IsDisposed);
 			TestProgram.Answer(DialogResult.No);
 			app.mainWindow.Close();
 		}
