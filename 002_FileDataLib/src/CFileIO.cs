@@ -128,7 +128,7 @@ namespace FileDataLib
 			catch (Exception e)
 			{
 				string s = e.Message;				
-				MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				tellSaveFailed(e);
 				filedata.name = "Failed";
 			}			
 			return filedata;
@@ -161,7 +161,7 @@ namespace FileDataLib
 			catch (Exception e)
 			{
 				string s=e.Message;				
-				MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				tellSaveFailed(e);
 				fileData.name = "Failed";
 			}
 			return fileData;
@@ -182,7 +182,7 @@ namespace FileDataLib
 				}
 				catch (Exception e)
 				{
-					MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					tellSaveFailed(e);
 					fd.name = "Failed";
 				}
 			}	
@@ -190,6 +190,12 @@ namespace FileDataLib
 		}
 
 
+
+		/// <summary>Tells the user that a save failed, with the reason.</summary>
+		private static void tellSaveFailed(Exception e)
+		{
+			MessageBox.Show("This document could not be saved.\rCheck that the folder exists and you have permission to write to it.\rMessage: " + e.Message, "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+		}
 
 		/// <summary>
 		/// Saves the box as rich text, or writes its text for plain text: the box's own plain text
