@@ -46,7 +46,7 @@ namespace script2_0
     //
     public CApplicationMenu(CApplication pApp,frmBase pBase)
     {
-      // History watchers are registered for the In and ViewBrowse lists. The combo boxes passed in
+      // History watchers are registered for the DOCUMENT_OPEN and BROWSER_NAV lists. The combo boxes passed in
       // are not kept by this class.
       m_app = pApp;
       winIds = new ArrayList();
@@ -81,8 +81,8 @@ namespace script2_0
     }
 
     /// <summary>
-    /// Uses displayText, which getAppMenu sets for Scripture, Grammar, In, HyperText and
-    /// ScripturalVerse windows.
+    /// Uses displayText, which getAppMenu sets for BIBLE, BOOK, DOCUMENT, HYPERTEXT and
+    /// DIGITAL documents.
     /// </summary>
     public void copy(object sender, System.EventArgs e)
     {
@@ -94,7 +94,8 @@ namespace script2_0
     }
     /// <summary>
     /// Search is dispatched on activeType, which the first constructor copies from the form.
-    /// Commentary and all other types do nothing, and failures in the form's search are swallowed.
+    /// Bibliography and the unlisted types do nothing; failures in the Scripture and digital book
+    /// searches are swallowed.
     /// </summary>
     public void searchTextFromMenu(object sender, System.EventArgs e)
     {
@@ -541,7 +542,7 @@ namespace script2_0
             nuItem.Text = "Edit";
             mnuX.MenuItems.Add(getOpMenuItems(nuItem,bookType.BIBLE));
             break;
-          // Grammar documents reuse the scripture menus and are cast to frmScripture.
+          // BOOK documents reuse the scripture menus and are cast to frmScripture.
           case bookType.BOOK:
             displayText = ((frmScripture)m_baseForm).getDisplayText;
             mnuX.MenuItems.Add(makeScriptMenu());
@@ -1453,12 +1454,12 @@ namespace script2_0
     }
     /// <summary>
     /// Builds the Edit menu: eight shared items, "Copy to Document" and "Copy to HyperText Editor",
-    /// then extras for the type. ScripturalVerse gets "Bookmark this Item", In gets "Replace", and
-    /// Scripture gets bookmark, selection mode and, if a form is set, verse context.
+    /// then extras for the type. DIGITAL gets "Bookmark this Item", DOCUMENT gets "Replace", and
+    /// BIBLE gets bookmark, selection mode and, if a form is set, verse context.
     /// </summary>
     public MenuItem getOpMenuItems(MenuItem top,bookType type)
     {
-      // Operations for Scripture, Book, In File, Cross Reference
+      // Operations for Scripture, Book, Document, Cross Reference
       MenuItem[] itemsY;
       if(type == bookType.BIBLE) 
       {
@@ -1684,7 +1685,7 @@ namespace script2_0
       return itemsZ;
     }
     /// <summary>
-    /// Builds a "Recent Files" menu from the In history only. Every entry opens as a text file.
+    /// Builds a "Recent Files" menu from the DOCUMENT_OPEN history only. Every entry opens as a text file.
     /// </summary>
     public MenuItem getHistMenu()
     {

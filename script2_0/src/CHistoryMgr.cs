@@ -176,7 +176,7 @@ namespace script2_0
 					return d;
 				}
 			}
-			// A fresh Unshown entry stands for "not found" instead of null.
+			// A fresh NO_HISTORY entry stands for "not found" instead of null.
 			return new History(historyType.NO_HISTORY);
 
 		}

@@ -174,7 +174,7 @@ namespace script2_0
 
 		/// <summary>
 		/// Bolds and colours each verse tag by finding it in the display text, then turns painting
-		/// back on. Only Hebrew book types get tags, so other types are left alone and painting
+		/// back on. Only Bible book types get tags, so other types are left alone and painting
 		/// stays as it was.
 		/// </summary>
 		public void setVerseTags()
@@ -365,7 +365,7 @@ namespace script2_0
 							}
 							else
 							{
-								// Non Hebrew results get the book name as tag so each hit still
+								// Non Bible results get the book name as tag so each hit still
 								// shows where it came from.
 								tag = tag + vDataRow["name"].ToString() + "\n\n";
 							}

@@ -158,7 +158,7 @@ namespace script2_0
                                 txtOb1.isModule = true;
                                 txtOb1.ModuleFile = fileName.Name;
                                 // Type 1 means a Bible. Every other type is treated as an
-                                // intro, which is single-chapter exactly when useView is false.
+                                // book, which is single-chapter exactly when useView is false.
                                 if (type == 1)
                                 {
                                     txtOb1.BookType = bookType.BIBLE;

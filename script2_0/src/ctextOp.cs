@@ -20,7 +20,7 @@ namespace script2_0 {
         public  frmBook bndDigitalForm = null;
         /// <summary>
         /// Decides which reference source copyRef uses and whether "Copy with Reference" is
-        /// enabled. It stays htmlStd when a constructor without a form is used.
+        /// enabled. It stays WWW when a constructor without a form is used.
         /// </summary>
         protected scriptLib.bookType m_typeOf = scriptLib.bookType.WWW;
         private CApplication m_app;
@@ -38,7 +38,7 @@ namespace script2_0 {
             bndScriptForm = pForm;
             displayText = pDisplayText;
             // Scripture views take their type from the loaded document rather than a fixed value.
-            // The type can therefore be intAnks or another type, depending on the scripture shown.
+            // The type can therefore be BIBLE or another type, depending on the scripture shown.
             m_typeOf = pForm.getScripture.documentType;           
         }
 
@@ -293,7 +293,7 @@ namespace script2_0 {
 
         /// <summary>
         /// Appends a carriage return and the bound form's reference description to the selected
-        /// text. Only the intAnks, digital and iText types take a reference, each from its own form
+        /// text. Only the BIBLE, DIGITAL and DOCUMENT types take a reference, each from its own form
         /// field.
         /// </summary>
         public void copyRef(object sender, System.EventArgs e) {
@@ -522,7 +522,7 @@ namespace script2_0 {
                 workerItem = new MenuItem(); mnu.MenuItems.AddRange(new MenuItem[] { workerItem });
                 workerItem.Index = 18;
                 workerItem.Text = "Switch Selection Mode";
-                // Selection mode can be switched only when the loaded document itself is intAnks.
+                // Selection mode can be switched only when the loaded document itself is BIBLE.
                 // The menu type alone is not enough.
                 workerItem.Enabled = bndScriptForm.getScripture.documentType == bookType.BIBLE;
                 workerItem.Click += new System.EventHandler(switch_select);
@@ -535,7 +535,7 @@ namespace script2_0 {
                 workerItem.Index = 20;
                 workerItem.Text = "Show Verse Context";
                 workerItem.Enabled = bndScriptForm.getScripture.documentType == bookType.BIBLE;
-                // Verse context needs both an intAnks document and a search results display. This
+                // Verse context needs both a BIBLE document and a search results display. This
                 // matches the check in context().
                 if (!bndScriptForm.isSearchDisplay) { workerItem.Enabled = false; }
                 workerItem.Click += new System.EventHandler(context);

@@ -12,7 +12,7 @@ namespace script2_0
 {
 	/// <summary>
 	/// Search panel bound to one display window; a frmScripture form uses the scripture engine and
-	/// the MSWord path, a frmTextFile form uses the text engine and the MSRichText path.
+	/// the DOCTYPE_SCRIPTURE path, a frmTextFile form uses the text engine and the DOCTYPE_TEXT path.
 	/// </summary>
 	public class ctlSearch : System.Windows.Forms.UserControl
 	{
@@ -70,7 +70,7 @@ namespace script2_0
 
 		/// <summary>
 		/// Text documents leave m_Script null, so every path that reads m_Script must be reached
-		/// only for the MSWord container.
+		/// only for the DOCTYPE_SCRIPTURE container.
 		/// </summary>
 		public ctlSearch(CApplication papp, frmTextFile pForm, scriptLib.bookType typeOf)
 		{
@@ -572,7 +572,7 @@ namespace script2_0
 				{
 					srchString = cboSearch.Text;
 				}
-				// typeOf is always none here, so writeResult is always true.
+				// typeOf is always NULL here, so writeResult is always true.
 				SearchAll(srchString, (typeOf!= bookType.BIBLE));
 
 				string test =cboSearch.Items[0].ToString();

@@ -60,7 +60,7 @@ namespace script2_0
 			wt = pType;
 			if(wt != WindowType.WINTYPE_NULL)
 			{
-				// Every window type other than XT_APP opens as an MDI child of the main window, so
+				// Every window type other than WINTYPE_NULL opens as an MDI child of the main window, so
 				// mainWindow must already be set.
 				this.MdiParent = papp.mainWindow;
 			}
