@@ -271,8 +271,8 @@ namespace script2_0
           }
     }
     /// <summary>
-    /// nId is the item's position in the "Program" menu built by makeExegesisMenu. Positions 4, 6
-    /// and 9 are separators, and 10 to 12 have their own handlers, so they fall to the default.
+    /// nId is the item's position in the "Program" menu built by makeExegesisMenu. Positions 4, 6,
+    /// 9 and 11 are separators, and 10 and 12 have their own handlers, so none of them reach it.
     /// Adding or moving items there shifts these cases.
     /// </summary>
     public void createPanel(object sender, System.EventArgs e)

@@ -139,8 +139,8 @@ public class CBookController:CObjBase
                         Int32 nTreeNode = bindTree.Nodes.Add(new TreeNode(prevBookInColl));
                         b = new Book();
                         b.init();
-                        // Records where this book's chapter numbering starts. Because chapterId is
-                        // reset to 0 just after, every book's value is 0.
+                        // Records how many chapter nodes the previous book got (0 for the first);
+                        // chapterId is reset to 0 just after.
                         b.nodeStartCount = chapterId;
                         b.volId = Id;
                         b.BookId = (numBooks + 1);
@@ -197,7 +197,7 @@ public class CBookController:CObjBase
 			}
 			
 			// Both calls clear and refill the same results tree and bookmarks list, so the shown
-			// output comes from the last call, with b. On an empty result, firstBook stays null
+			// output comes from the last call, with b. On an empty result, firstBook stays blank
 			// and b is the blank Book made before the loop.
 			setBookMarksOn(firstBook);
             setBookMarksOn(b);

@@ -195,7 +195,7 @@ namespace script2_0
         }
         public void loadAppParameters()
         {
-            // Load font form the DB
+            // Load the app parameters from the DB
             DataSet  ds = m_app.getLocalData.getDataSet("Select * from APP_PARAMS");
             
             for(int i=0; i<ds.Tables[0].Rows.Count; i++)

@@ -770,7 +770,7 @@ namespace script2_0
         /// <summary>
         /// This hides the base method rather than overriding it and reads the change flag from the
         /// HTML form. A call through a CTextFile reference runs the base version. It returns true
-        /// only on Cancel, like the base method.
+        /// only on Cancel; unlike the base method, a Yes whose save fails still returns false.
         /// </summary>
         public bool flagDocumentStateChange(bool allowCancel)
         {

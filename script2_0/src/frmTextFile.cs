@@ -141,8 +141,8 @@ namespace script2_0
 		#endregion
 
 		/// <summary>
-		/// A changed document asks to be saved first; Cancel keeps the window open (and not
-		/// closing, which frmBase's handler has just set).
+		/// A changed document asks to be saved first; Cancel, or Yes with a save that fails or is
+		/// cancelled, keeps the window open (and not closing, which frmBase's handler has just set).
 		/// </summary>
 		private void frmTextFile_Closing(object sender, CancelEventArgs e)
 		{
