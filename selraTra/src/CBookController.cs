@@ -40,7 +40,7 @@ public class CBookController
 			bool isdisplay = false;
 			DataSet dataSet= this.data.getDataSet(sSQL);
 			texts.Clear();
-			string vb_type = "ChapterHeader";
+			string listTableName = "ChapterHeader";
 			string[] retVal= new string[dataSet.Tables[0].Rows.Count];
 			for (int ptr=0;ptr < dataSet.Tables[0].Rows.Count;ptr++)
 			{
@@ -53,12 +53,12 @@ public class CBookController
 				t.endChapter   = (int)row["book_id_end"];
 				retVal[ptr] = t.Book;
 
-				int vol = (int)row["type"];
+				int typ = (int)row["type"];
 
 				isdisplay  = (bool)row["useView"];
-				if (isdisplay) t.ListTable = vb_type;
+				if (isdisplay) t.ListTable = listTableName;
 
-				if (vol == 1)
+				if (typ == 1)
 				{
 					t.BookType      = bookType.BIBLE;
 					t.isSingleChapter = isdisplay == false;

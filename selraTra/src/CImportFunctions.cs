@@ -254,9 +254,9 @@ public class CImportFunctions
 			{
 				RichTextBox rtxtBox = BookForm.richTextBox1;
 				FileInfo info = new System.IO.FileInfo(dlg.FileName);
-				string ptr = dlg.FileName.Substring(dlg.FileName.Length-3,3);
+				string ext = dlg.FileName.Substring(dlg.FileName.Length-3,3);
 				RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
-				if (ptr.Equals("rtf") || ptr.Equals("srt"))
+				if (ext.Equals("rtf") || ext.Equals("srt"))
 					t = RichTextBoxStreamType.RichText;
 
 				try
