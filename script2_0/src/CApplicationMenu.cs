@@ -366,9 +366,9 @@ namespace script2_0
     public void OpenAbout(object sender, System.EventArgs e)
     {
       m_app.mainWindow.findDictionary();
-      frmAboutBox abser = new frmAboutBox();
-      abser.ShowDialog();
-      abser.Dispose();
+      frmAboutBox aboutBox = new frmAboutBox();
+      aboutBox.ShowDialog();
+      aboutBox.Dispose();
     }
      public void convertHtml(object sender, System.EventArgs e)
      {
@@ -1634,9 +1634,9 @@ namespace script2_0
       {
         mnu.MenuItems.AddRange(itemsZ);
       }
-      catch(Exception g66)
+      catch(Exception ex)
       {
-        string xz7 = g66.Message;
+        string msg = ex.Message;
       }
 
       return mnu;

@@ -225,8 +225,8 @@ namespace script2_0
 		{
 			for (int i=0; i<BiblioCatagorys.Count; i++)
 			{
-				BiblioCatagory auth = (BiblioCatagory) BiblioCatagorys[i];
-				if (auth.CatID == id) return auth;
+				BiblioCatagory cat = (BiblioCatagory) BiblioCatagorys[i];
+				if (cat.CatID == id) return cat;
 			}
 			return new BiblioCatagory();
 		}
@@ -246,8 +246,8 @@ namespace script2_0
 		{
 			for (int i=0; i<BiblioCatagorys.Count; i++)
 			{
-				BiblioCatagory auth = (BiblioCatagory) BiblioCatagorys[i];
-				if (auth.Catagory.Equals(catagory)) return auth;
+				BiblioCatagory cat = (BiblioCatagory) BiblioCatagorys[i];
+				if (cat.Catagory.Equals(catagory)) return cat;
 			}
 			return new BiblioCatagory();
 		}
@@ -255,8 +255,8 @@ namespace script2_0
 		{
 			for (int i=0; i<BiblioCatagorys.Count; i++)
 			{
-				BiblioCatagory auth = (BiblioCatagory) BiblioCatagorys[i];
-				if (auth.CatagoryCode.Equals(catagory)) return auth;
+				BiblioCatagory cat = (BiblioCatagory) BiblioCatagorys[i];
+				if (cat.CatagoryCode.Equals(catagory)) return cat;
 			}
 			return new BiblioCatagory();
 		}
@@ -264,24 +264,24 @@ namespace script2_0
 		{
 			for (int i=0; i<BiblioCatagorys.Count; i++)
 			{
-				BiblioCatagory auth = (BiblioCatagory) BiblioCatagorys[i];
-				if (auth.CatID == id) { BiblioCatagorys.Remove(auth); return;}
+				BiblioCatagory cat = (BiblioCatagory) BiblioCatagorys[i];
+				if (cat.CatID == id) { BiblioCatagorys.Remove(cat); return;}
 			}
 		}
 		public void deleteBiblioCatagory(BiblioCatagory catagory)
 		{
 			for (int i=0; i<BiblioCatagorys.Count; i++)
 			{
-				BiblioCatagory auth = (BiblioCatagory) BiblioCatagorys[i];
-				if (auth.Equals(catagory)) { BiblioCatagorys.Remove(auth); return;}
+				BiblioCatagory cat = (BiblioCatagory) BiblioCatagorys[i];
+				if (cat.Equals(catagory)) { BiblioCatagorys.Remove(cat); return;}
 			}
 		}
 		public void deleteBiblioCatagory(string catagory)
 		{
 			for (int i=0; i<BiblioCatagorys.Count; i++)
 			{
-				BiblioCatagory auth = (BiblioCatagory) BiblioCatagorys[i];
-				if (auth.Catagory.Equals(catagory)) { BiblioCatagorys.Remove(auth); return;}
+				BiblioCatagory cat = (BiblioCatagory) BiblioCatagorys[i];
+				if (cat.Catagory.Equals(catagory)) { BiblioCatagorys.Remove(cat); return;}
 			}
 		}
 	}

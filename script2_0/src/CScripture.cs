@@ -41,7 +41,7 @@ namespace script2_0
 
 			// Painting is switched off while the text is rebuilt; the catch below or setVerseTags
 			// turns it back on.
-			if (pVol.BookType == bookType.BIBLE) m_docForm.getDisplayText.setPaintOff = false;
+			if (pVol.BookType == bookType.BIBLE) m_docForm.getDisplayText.setPaintOn = false;
 
 			bookName = pVol.Book;
 			m_verses = new ArrayList();
@@ -162,7 +162,7 @@ namespace script2_0
 			}
 			catch
 			{
-				m_docForm.getDisplayText.setPaintOff = true;
+				m_docForm.getDisplayText.setPaintOn = true;
 				return "";
 			}
 
@@ -201,7 +201,7 @@ namespace script2_0
 				// bold red.
 				m_docForm.getDisplayText.SelectionStart = 1;
 				m_docForm.getDisplayText.SelectionLength = 0;
-				m_docForm.getDisplayText.setPaintOff = true;
+				m_docForm.getDisplayText.setPaintOn = true;
 
 			}
 		}
@@ -228,7 +228,7 @@ namespace script2_0
 
 				m_docForm.getDisplayText.SelectionStart = 1;
 				m_docForm.getDisplayText.SelectionLength = 0;
-				m_docForm.getDisplayText.setPaintOff = true;
+				m_docForm.getDisplayText.setPaintOn = true;
 
 			}
 		}
@@ -241,7 +241,7 @@ namespace script2_0
 		{
 			string h;
 			h = "";
-			if (pVol.BookType == bookType.BIBLE) m_docForm.getDisplayText.setPaintOff = false;
+			if (pVol.BookType == bookType.BIBLE) m_docForm.getDisplayText.setPaintOn = false;
 			m_verses = new ArrayList();
 			string nameTable = pVol.NameTable;
 			string tableName = pVol.BookTable;

@@ -12,7 +12,7 @@ namespace script2_0
 		/// Copies rich text into the target box as HTML; minFont and deleteBreaks control the
 		/// output.
 		/// </summary>
-		void convertToHTML( RichTextBox ptrRTB,  RichTextBox ptrTargrt, bool deleteBreaks,int minFont,bool isPlus);
+		void convertToHTML( RichTextBox ptrRTB,  RichTextBox ptrTarget, bool deleteBreaks,int minFont,bool isPlus);
 		//override to prep for publishing
 		string prepText(string textIn, string replVal, string replWithVal);
 

@@ -732,9 +732,9 @@ namespace script2_0
 
         #region "IRichTextToHTML Members"
 
-        public void convertToHTML(RichTextBox ptrRTB, RichTextBox ptrTargrt, bool deleteBreaks, int minFontSize, bool isPlus)
+        public void convertToHTML(RichTextBox ptrRTB, RichTextBox ptrTarget, bool deleteBreaks, int minFontSize, bool isPlus)
         {
-            m_htmlOp.convertToHTML(ptrRTB, ptrTargrt, deleteBreaks, minFontSize, isPlus);
+            m_htmlOp.convertToHTML(ptrRTB, ptrTarget, deleteBreaks, minFontSize, isPlus);
         }
 
         public string prepText(string textIn, string replVal, string replWithVal)

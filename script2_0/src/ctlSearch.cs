@@ -415,7 +415,7 @@ namespace script2_0
 			
 				// Painting is toggled off here and toggled back after the loop, so both toggles
 				// must stay paired.
-				m_Script.getDisplayText.setPaintOff = !m_Script.getDisplayText.setPaintOff;
+				m_Script.getDisplayText.setPaintOn = !m_Script.getDisplayText.setPaintOn;
 				while(m_Script.getDisplayText.Find(this.lastCodexSearchValue,(m_Script.getDisplayText.SelectionStart+m_Script.getDisplayText.SelectionLength),mOptions) != -1)
 				{	
 					m_Script.getDisplayText.SelectionFont = new System.Drawing.Font(
@@ -430,7 +430,7 @@ namespace script2_0
 				m_Script.getDisplayText.SelectionLength =0;
 				m_Script.getDisplayText.Find(this.lastCodexSearchValue,
 					(m_Script.getDisplayText.SelectionStart+m_Script.getDisplayText.SelectionLength),mOptions);
-				m_Script.getDisplayText.setPaintOff = !m_Script.getDisplayText.setPaintOff;
+				m_Script.getDisplayText.setPaintOn = !m_Script.getDisplayText.setPaintOn;
 
 			}
 			catch(Exception ex)
@@ -597,7 +597,7 @@ namespace script2_0
 		/// </summary>
 		public int SearchAll( string searchString,bool writeResult)
 		{
-			mRtf.setPaintOff = false;
+			mRtf.setPaintOn = false;
 			ArrayList searchList = new ArrayList();
 			mRtf.SelectionStart = 0;
 
@@ -656,7 +656,7 @@ namespace script2_0
 				m_app.mainWindow.statusBarText = "Ready";
 			}
 			// Not reached for a blank string, so painting is left off after that early return.
-			mRtf.setPaintOff = true;
+			mRtf.setPaintOn = true;
 			return i;
 		}
 		private void button3_Click(object sender, System.EventArgs e)
@@ -673,7 +673,7 @@ namespace script2_0
 		{
 			// The selection length comes from the trimmed box text, which can differ from the text
 			// searched in exact mode.
-			int plgt = cboSearch.Text.Trim().Length;
+			int searchLength = cboSearch.Text.Trim().Length;
 			CObjBase fnd;
 			bool isDisplay = false;
 			if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
@@ -711,7 +711,7 @@ namespace script2_0
 			// The empty check comes after dPtr is set, so an empty list returns without indexing.
 			if(fnd.SearchLocations.Count == 0) return;
 			mRtf.SelectionStart = (int)fnd.SearchLocations[dPtr];
-			mRtf.SelectionLength = plgt;
+			mRtf.SelectionLength = searchLength;
 			fnd.SearchPointer = dPtr;
 			mRtf.Focus(); 
 		}
@@ -723,12 +723,12 @@ namespace script2_0
 			if(docContainerType == docObjectType.DOCTYPE_TEXT)
 			{
 				CObjBase fnd = m_Text.getTextFile;
-				int plgt = cboSearch.Text.Trim().Length;
+				int searchLength = cboSearch.Text.Trim().Length;
 				if(fnd.SearchLocations != null)
 				{
 					foreach(int at in fnd.SearchLocations)
 					{
-						mRtf.Select(at, plgt);
+						mRtf.Select(at, searchLength);
 						mRtf.SelectionFont = mRtf.Font;
 						mRtf.SelectionColor = mRtf.ForeColor;
 					}
@@ -796,7 +796,7 @@ namespace script2_0
 			}
 		}
 		#region Property getter/setter methods
-		public RichTextBox getgetDisplayText
+		public RichTextBox getDisplayText
 		{
 			get 
 			{ return mRtf;}

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace script2_0
 {
 	/// <summary>
-	/// The rich text box of the document windows. setPaintOff false stops its painting while the
+	/// The rich text box of the document windows. setPaintOn false stops its painting while the
 	/// text is rebuilt; true paints it again.
 	/// </summary>
 	public class scriptRTB : RichTextBox
@@ -11,7 +11,7 @@ namespace script2_0
 		private const int WM_PAINT = 0x000F;
 		private bool m_paint = true;
 
-		public bool setPaintOff
+		public bool setPaintOn
 		{
 			get { return m_paint; }
 			set
