@@ -96,8 +96,7 @@ namespace scriptLib
                     return curChapter;
                 }
             }
-            chapter emptyChapter = new chapter();
-            return emptyChapter;
+            return new chapter();
         }
     };
 

@@ -44,8 +44,7 @@ namespace selraTra {
             try
             {
                 OleDbCommand cmd = new OleDbCommand(sSQL, this.m_connection.conn());
-                int retVal = cmd.ExecuteNonQuery();
-                return retVal;
+                return cmd.ExecuteNonQuery();
             }
             catch(OleDbException ayy)
             {
@@ -60,9 +59,8 @@ namespace selraTra {
             {
                 OleDbCommand cmd = new OleDbCommand(sSQL, this.m_connection.conn());
                 foreach (object value in values)
-                    cmd.Parameters.AddWithValue("?", value ?? (object)DBNull.Value);
-                int retVal = cmd.ExecuteNonQuery();
-                return retVal;
+                    cmd.Parameters.AddWithValue("?", value ?? DBNull.Value);
+                return cmd.ExecuteNonQuery();
             }
             catch(OleDbException ayy)
             {

@@ -56,8 +56,7 @@ namespace selraTra {
 				dBook.pageIndex  = (int)row["displayOrder"];
 				dBook.active     = System.Convert.ToBoolean(row["active"]);
 				m_books.Add(dBook);
-				TreeNode bookTreenode = new TreeNode(dBook.name);
-				booktree.Nodes.Add(bookTreenode);
+				booktree.Nodes.Add(new TreeNode(dBook.name));
 			}
 			return retVal;
 		}

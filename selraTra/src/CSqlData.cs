@@ -45,8 +45,7 @@ public sealed class CSqlData
 			try
 			{
 				SqlCommand cmd = new SqlCommand(sSQL, this.conn);
-				int RetVal = cmd.ExecuteNonQuery();
-				return RetVal;
+				return cmd.ExecuteNonQuery();
 			}
 			catch(Exception Xx)
 			{
