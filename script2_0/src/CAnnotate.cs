@@ -58,8 +58,7 @@ namespace script2_0
         {
             m_opType = TYPE_CHAPTER;
             m_book = pBook;
-            Volume pVol = mBindScript.getController.getVolume(0);
-            m_parentTable = pVol.getId();
+            m_parentTable = mBindScript.getController.getVolume(0).getId();
             m_ParentName = m_book.LongName;;
             if(pChapter.chapterId != -1)
             {

@@ -1087,7 +1087,7 @@ namespace script2_0
       MenuItem eMenu = new MenuItem("Scripture");
       // The chapter navigation, tree and orientation commands are enabled only when volume 0 of
       // the controller is a Scripture book.
-      bool bookavailable = ((frmScripture)m_baseForm).getController.getVolume(byte.MinValue).BookType==bookType.BIBLE;
+      bool bookavailable = ((frmScripture)m_baseForm).getController.getVolume(0).BookType==bookType.BIBLE;
 
       MenuItem mtmp = new MenuItem();
       mtmp = new MenuItem();
@@ -1657,8 +1657,7 @@ namespace script2_0
         // content to show.
         if(hl.GetUpperBound(0)==-1)
         {
-          string[] foo = {"There are no items in History"};
-          hl = foo;
+          hl = new string[] {"There are no items in History"};
         }
         itemsZ = new MenuItem[hl.Length];
         for(int i=0;i<hl.Length;i++) 
@@ -1696,8 +1695,7 @@ namespace script2_0
             string[] hl = m_app.getHistoryMgr.getHistoryList(historyType.DOCUMENT_OPEN);
             if (hl.GetUpperBound(0) == -1)
             {
-                string[] foo = { "There are no items in History" };
-                hl = foo;
+                hl = new string[] {"There are no items in History"};
             }
             itemsZ = new MenuItem[hl.Length];
             for (int i = 0; i < hl.Length; i++)

@@ -103,8 +103,7 @@ namespace script2_0
 			{
 				// An empty list still yields one placeholder line, so callers never get an empty
 				// array.
-				string[] tmp = new string[]{"There are no items in History"};
-				str = tmp;
+				str = new string[]{"There are no items in History"};
 			}
 			return str;
 		}
@@ -125,8 +124,7 @@ namespace script2_0
 			}
 			else
 			{
-				string[] tmp = new string[]{"There are no items in History"};
-				str = tmp;
+				str = new string[]{"There are no items in History"};
 			}
 			return str;
 		}
@@ -236,26 +234,22 @@ namespace script2_0
 			{
 				// Written oldest first, so reading back through addItemToList keeps the same
 				// order.
-				string str = "<1>" + g_Search.m_history[io].ToString();
-				sw.WriteLine(str);
+				sw.WriteLine("<1>" + g_Search.m_history[io].ToString());
 			}
 			n = g_SearchBook.m_history.Count;
 			for(int io=0;io<n;io++)
 			{
-				string str = "<4>" + g_SearchBook.m_history[io].ToString();
-				sw.WriteLine(str);
+				sw.WriteLine("<4>" + g_SearchBook.m_history[io].ToString());
 			}
 			n = g_Files.m_history.Count;
 			for(int io=0;io<n;io++)
 			{
-				string str = "<2>" + g_Files.m_history[io].ToString();
-				sw.WriteLine(str);
+				sw.WriteLine("<2>" + g_Files.m_history[io].ToString());
 			}
 			n = g_url.m_history.Count;
 			for(int io=0;io<n;io++)
 			{
-				string str = "<3>" + g_url.m_history[io].ToString();
-				sw.WriteLine(str);
+				sw.WriteLine("<3>" + g_url.m_history[io].ToString());
 			}
 			sw.Close();
 			fs.Close();

@@ -92,8 +92,7 @@ namespace script2_0
             {
                 mProc = prepText(mProc, "\r", tmpSpace);
             }
-            string cleanChar = @"""";
-            mProc = prepText(mProc, cleanChar, "&quot;");
+            mProc = prepText(mProc, @"""", "&quot;");
             if(replaceNewLines)
             {
    			    mProc = prepText(mProc, "\n", "<BR>");
@@ -128,8 +127,7 @@ namespace script2_0
         {
             // The search text is treated as a regular expression, so callers passing characters
             // like "." or "(" get pattern matching rather than a literal replace.
-            Regex expFind = new Regex(pReplace);
-            return expFind.Replace(textIn, pReplWith);
+            return new Regex(pReplace).Replace(textIn, pReplWith);
         }
 
         // ***********************************************************
@@ -248,8 +246,7 @@ namespace script2_0
             {
                 tmp2 = "+";   // bug in HTML need a plus or it wont take the tag font size
             }
-            int fs = tmpFsize + m_fontSz;
-            fontTag +=  " size='" + tmp2 + fs.ToString() + "'";
+            fontTag +=  " size='" + tmp2 + (tmpFsize + m_fontSz).ToString() + "'";
             fontTag += ">";
             // check our bold, ital and underline status
             if(!font.Bold && isBold)

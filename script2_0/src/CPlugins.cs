@@ -103,9 +103,7 @@ namespace script2_0
         {
             // The plugin file name is appended to the program folder, so it must be a bare file
             // name.
-            string connString;
-            connString = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + modFile + ";";
-            return connString;
+            return "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + modFile + ";";
         }
 
         /// <summary>
@@ -115,9 +113,7 @@ namespace script2_0
         /// <returns>The open CData object</returns>
         public CData getPluginsDB(string modFile)
         {
-            string connString;
-            connString = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + modFile + ";";
-            return new CData(connString);
+            return new CData("Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + modFile + ";");
         }
 
         /// <summary>
@@ -129,9 +125,7 @@ namespace script2_0
         {
             string connString;
             connString = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + fileName + ";";
-            CConn mainConn;
-            mainConn = new CConn(connString);
-            return mainConn.conn();
+            return new CConn(connString).conn();
         }
 
         /// <summary>

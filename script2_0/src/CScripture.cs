@@ -71,8 +71,7 @@ namespace script2_0
 				DataSet vDataSet;
 				if (pVol.isModule)
 				{
-					CData ms = m_app.getMod.getModuleDB(pVol.ModuleFile);
-					vDataSet = ms.getDataSet(sql);
+					vDataSet = m_app.getMod.getModuleDB(pVol.ModuleFile).getDataSet(sql);
 
 				}
 				else
@@ -319,8 +318,7 @@ namespace script2_0
 
 				if (pVol.isModule)
 				{
-					CData ms = m_app.getMod.getModuleDB(pVol.ModuleFile);
-					vDataSet = ms.getDataSet(sql);
+					vDataSet = m_app.getMod.getModuleDB(pVol.ModuleFile).getDataSet(sql);
 				}
 				else
 				{
@@ -509,9 +507,7 @@ namespace script2_0
 					return v;
 				}
 			}
-			Verse v2;
-			v2 = new Verse();
-			return v2;
+			return new Verse();
 
 		}
 
@@ -532,9 +528,7 @@ namespace script2_0
 					return v;
 				}
 			}
-			    Verse v2;
-			v2 = new Verse();
-			return v2;
+			return new Verse();
 
 		}
 

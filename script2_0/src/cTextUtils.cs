@@ -189,7 +189,7 @@ namespace script2_0
         /// </summary>
         private void verifyLoader(int loadState, ref bool pOne, ref bool pTwo, ref bool pThree)
         {
-            switch ((int)loadState)
+            switch (loadState)
             {
                 case CModules.LOADMODULE_NONE:
                     break;
@@ -238,16 +238,13 @@ namespace script2_0
         /// </summary>
         public string getModuleConnStr(string modFile)
         {
-            string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + @"\" + modFile + ";";
-            return connStr;
+            return "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + @"\" + modFile + ";";
         }
         //this function returns modules database classes.
         public CData getModuleDB(string modFile)
         {
             string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + @"\" + modFile + ";";
-            CData mCon = new CData(connStr);
-
-            return mCon;
+            return new CData(connStr);
         }
 
         /// <summary>
@@ -257,9 +254,7 @@ namespace script2_0
         public OleDbConnection getConn(string fileName)
         {
             string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + @"\" + fileName + ";";
-            CConn mCon = new CConn(connStr);
-
-            return mCon.conn();
+            return new CConn(connStr).conn();
         }
 
     }

@@ -457,8 +457,7 @@ namespace script2_0
 
                 if (ptmpVol.isModule)
                 {
-                    CData filt = m_app.getMod.getModuleDB(ptmpVol.ModuleFile);
-                    sDS = filt.getDataSet("Select * from texts where id=" + ptmpVol.getId().ToString());
+                    sDS = m_app.getMod.getModuleDB(ptmpVol.ModuleFile).getDataSet("Select * from texts where id=" + ptmpVol.getId().ToString());
                 }
                 else
                     sDS = m_app.getLocalData.getDataSet("Select * from texts where id=" +
@@ -481,8 +480,7 @@ namespace script2_0
 		
                     if (ptmpVol.isModule)
                     {
-                        CData filt = m_app.getMod.getModuleDB(ptmpVol.ModuleFile);
-                        sDS = filt.getDataSet(searchTx);
+                        sDS = m_app.getMod.getModuleDB(ptmpVol.ModuleFile).getDataSet(searchTx);
                     }
                     else
                         sDS = m_app.getLocalData.getDataSet(searchTx);
@@ -859,8 +857,8 @@ namespace script2_0
 			get 
 			{ 
 				if(docContainerType == docObjectType.DOCTYPE_SCRIPTURE) 
-					return (Form)m_Script;
-				else return (Form)m_Text;
+					return m_Script;
+				else return m_Text;
 			}
 		}
 		#endregion
