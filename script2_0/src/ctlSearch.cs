@@ -47,7 +47,6 @@ namespace script2_0
 
 		protected bool slaved=false;
 
-		#region refactor
 		/// <summary>
 		/// Only builds the controls; m_app, m_Script and mRtf stay null, so the Load handler and
 		/// the search methods need one of the other constructors.
@@ -56,7 +55,6 @@ namespace script2_0
 		{
 			InitializeComponent();
 		}
-		#endregion
 		public ctlSearch(CApplication papp, frmScripture pForm, scriptLib.bookType typeOf)
 		{
 			InitializeComponent();
