@@ -113,7 +113,7 @@ namespace script2_0
         /// <returns>The open CData object</returns>
         public CData getPluginsDB(string modFile)
         {
-            return new CData("Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + modFile + ";");
+            return new CData(getPluginsConnStr(modFile));
         }
 
         /// <summary>
@@ -123,9 +123,7 @@ namespace script2_0
         /// <returns>the connection to the plugin database</returns>
         public System.Data.OleDb.OleDbConnection getConn(string fileName)
         {
-            string connString;
-            connString = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + "\\" + fileName + ";";
-            return new CConn(connString).conn();
+            return new CConn(getPluginsConnStr(fileName)).conn();
         }
 
         /// <summary>

@@ -233,8 +233,8 @@ namespace script2_0
         }
 
         /// <summary>
-        /// All three helpers build the same Jet 4.0 connection string for a file name relative to
-        /// the root path. Changing one without the others makes them disagree.
+        /// The Jet 4.0 connection string for a file name relative to the root path, which the two
+        /// helpers below open too.
         /// </summary>
         public string getModuleConnStr(string modFile)
         {
@@ -243,8 +243,7 @@ namespace script2_0
         //this function returns modules database classes.
         public CData getModuleDB(string modFile)
         {
-            string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + @"\" + modFile + ";";
-            return new CData(connStr);
+            return new CData(getModuleConnStr(modFile));
         }
 
         /// <summary>
@@ -253,8 +252,7 @@ namespace script2_0
         /// </summary>
         public OleDbConnection getConn(string fileName)
         {
-            string connStr = "Provider=Microsoft.Jet.OLEDB.4.0;User ID=;Data Source=" + m_app.getRootPath + @"\" + fileName + ";";
-            return new CConn(connStr).conn();
+            return new CConn(getModuleConnStr(fileName)).conn();
         }
 
     }
