@@ -32,9 +32,7 @@ namespace FileDataLib
 				return fData;//cancelled i/o op
 			}
 			
-			// Takes the last three characters of the file name, in lower case, as the extension, so
-			// "notes.RTF" gives "rtf"; a name shorter than three characters is taken whole.
-			string ext = fData.name.Substring(Math.Max(0, fData.name.Length -3)).ToLower();
+			string ext = extensionOf(fData.name);
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			if (ext.Equals("rtf") || ext.Equals("srt"))
@@ -110,7 +108,7 @@ namespace FileDataLib
 
 			// The name here is the full path from the dialog, so the last three characters are
 			// still the extension, for example "C:\\doc\\a.rtf" gives "rtf".
-			string ext = filedata.name.Substring (filedata.name.Length -3,3).ToLower();
+			string ext = extensionOf(filedata.name);
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			filedata.isRichText = false;
@@ -145,7 +143,7 @@ namespace FileDataLib
 				MessageBox.Show("Unable to save file. Use 'Save as' from the toolbar", "Save", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return fileData;
 			}
-			string ext = fileData.name.Substring(Math.Max(0, fileData.name.Length -3)).ToLower();
+			string ext = extensionOf(fileData.name);
 			
 			RichTextBoxStreamType t = RichTextBoxStreamType.PlainText;
 			fileData.isRichText = false;
@@ -190,6 +188,15 @@ namespace FileDataLib
 		}
 
 
+
+		/// <summary>
+		/// Takes the last three characters of the file name, in lower case, as the extension, so
+		/// "notes.RTF" gives "rtf"; a name shorter than three characters is taken whole.
+		/// </summary>
+		private static string extensionOf(string name)
+		{
+			return name.Substring(Math.Max(0, name.Length -3)).ToLower();
+		}
 
 		/// <summary>Tells the user that a save failed, with the reason.</summary>
 		private static void tellSaveFailed(Exception e)
