@@ -762,8 +762,8 @@ namespace script2_0
 
         /// <summary>
         /// This hides the base method rather than overriding it and reads the change flag from the
-        /// HTML form. A call through a CTextFile reference runs the base version. It returns true
-        /// only on Cancel; unlike the base method, a Yes whose save fails still returns false.
+        /// HTML form. A call through a CTextFile reference runs the base version. As there, it returns
+        /// true on Cancel, or on Yes when the save fails or is cancelled.
         /// </summary>
         public bool flagDocumentStateChange(bool allowCancel)
         {
@@ -782,6 +782,8 @@ namespace script2_0
                 switch (result)
                 {
                     case DialogResult.Yes:
+                        // A save that fails or is cancelled sets no taskBarHist.
+                        taskBarHist = "";
                         if (!docIsNew)
                         {
                             saveFile(docLoaded);
@@ -790,7 +792,7 @@ namespace script2_0
                         {
                             saveFile();
                         }
-                        return false;
+                        return allowCancel && taskBarHist.Length == 0;
                     case DialogResult.No:
                         return false;
                     case DialogResult.Cancel:

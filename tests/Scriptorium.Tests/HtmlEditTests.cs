@@ -78,6 +78,20 @@ namespace Scriptorium.Tests
 		}
 
 		[Fact]
+		public void ClosingWithYesKeepsTheWindowWhenTheSaveIsCancelled()
+		{
+			CApplication app = TestProgram.Start();
+			frmHtmlEdit frm = TypeGraceAndPeace(app);
+			TestProgram.Answer(DialogResult.Yes, DialogResult.Cancel);
+			frm.Close();
+			Assert.Equal("Save As", TestProgram.Answered);
+			Assert.False(frm.IsDisposed);
+			Assert.Equal("Grace and peace\nbe with you", frm.getDisplayText.Text);
+			TestProgram.Answer(DialogResult.No);
+			app.mainWindow.Close();
+		}
+
+		[Fact]
 		public void SaveWritesTheHtmlAndPreviewPutsItInTheDocumentsFolder()
 		{
 			CApplication app = TestProgram.Start();
